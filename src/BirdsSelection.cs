@@ -1,0 +1,493 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using EduUtils.Events;
+using EduUtils.Visual;
+using UnityEngine.SceneManagement;
+using EduUtils.Sound;
+using DG.Tweening;
+using EduUtils.GameUtil;
+
+/// <summary>
+/// Runs the three-digit addition and subtraction round. The player types the answer digit by digit,
+/// from units to hundreds, on numPad. Six correct answers win, and running out of lives loses.
+/// </summary>
+public class BirdsSelection : MainGameScript
+{
+    public LifeHUD lifes;
+    public AudioClip clickFX;
+    public AudioClip goodFX;
+    public AudioClip badFX;
+
+    SoundClip clickFXClip;
+    SoundClip goodFXClip;
+    SoundClip badFXClip;
+
+    public SimpleSpriteSequence birds;
+    public SimpleSpriteSequence operators;
+
+    Randomizer setOperator;
+    Randomizer setBirds;
+
+    public SimpleSpriteSequence firstNumberSute;
+    public SimpleSpriteSequence FirstnumbersZeci;
+    public SimpleSpriteSequence FirstNumbersUnitati;
+
+    public SimpleSpriteSequence secondNumberSute;
+    public SimpleSpriteSequence SecondNumbersZeci;
+    public SimpleSpriteSequence SecondNumbersUnitati;
+
+    public SimpleSpriteSequence ResultNumberUnitati;
+    public SimpleSpriteSequence ResultNumbersZeci;
+    public SimpleSpriteSequence ResultNumbersSute;
+
+    //second rand for FirstNumber -> 100
+    Randomizer setFirstNumber = new Randomizer(1, 9);
+    Randomizer setSecondNumber = new Randomizer(1, 9);
+    /// <summary>
+    /// One shared pool supplies all four tens and units digits, and it is refilled whenever it
+    /// empties.
+    /// </summary>
+    Randomizer setNumbers = new Randomizer(0, 9);
+
+    public GameObject[] numPad;
+
+    public GameObject punchSmothFX;
+    public GameObject StarsYelowFX;
+
+    public GameObject[] backWell;
+    public GameObject[] ResultNumbers;
+
+    public GameObject[] CorectAnswerBlocks;
+    public GameObject[] GoToPosition;
+
+    public GameObject boxOperation;
+    public GameObject Pasari;
+    public GameObject back;
+
+    int FinallResult;
+
+    int FirstResult;
+    int SecondResult;
+
+    int goodValue;
+    int rezultat;
+    int Birds_index;
+    int minusResult;
+
+    bool unitati_active = true;
+    bool zeci_active = true;
+    bool sute_Active = true;
+    bool canClick = true;
+
+    void Start()
+    {
+        SoundManager.reset();
+        clickFXClip = SoundManager.getInstance().addSound(clickFX, "SFX");
+        goodFXClip = SoundManager.getInstance().addSound(goodFX, "SFX");
+        badFXClip = SoundManager.getInstance().addSound(badFX, "SFX");
+
+        setBirds = new Randomizer(birds.sprites);
+
+        // The first operation must be generated before the pad is wired up.
+        Transformer();
+        foreach (GameObject item in numPad)
+        {
+            item.AddComponent<MouseEventSystem>().MouseEvent += putQ;
+        }
+
+
+    }
+
+    void putQ(GameObject target, MouseEventType type)
+    {
+        if (type == MouseEventType.MouseUpAsButton)
+        {
+            if (canClick)
+            {
+                // The pad button's position in numPad is used directly as the digit, so numPad
+                // must be ordered 0 to 9 to match the digit sprites.
+                int index = Array.IndexOf(numPad, target);
+                Instantiate(punchSmothFX, target.transform.position, Quaternion.identity);
+                // Digits fill from right to left, units first, matching the blink order in
+                // TranformObject.
+                if (unitati_active)
+                {
+                    ResultNumbers[2].SetActive(true);
+                    ResultNumberUnitati.setCurrentSpriteIndex(index);
+                    backWell[2].SetActive(false);
+                    unitati_active = false;
+                }
+                else if (zeci_active)
+                {
+                    ResultNumbers[1].SetActive(true);
+                    ResultNumbersZeci.setCurrentSpriteIndex(index);
+                    backWell[1].SetActive(false);
+                    zeci_active = false;
+                }
+                else if (sute_Active)
+                {
+                    ResultNumbers[0].SetActive(true);
+                    ResultNumbersSute.setCurrentSpriteIndex(index);
+                    backWell[0].SetActive(false);
+                    sute_Active = false;
+                }
+
+                // check for corect result
+                if (ResultNumbers[0].activeSelf && ResultNumbers[1].activeSelf && ResultNumbers[2].activeSelf)
+                {
+                    uint Unitati = ResultNumberUnitati.CurrentSpriteIndex;
+                    uint Zeci = ResultNumbersZeci.CurrentSpriteIndex;
+                    uint Sute = ResultNumbersSute.CurrentSpriteIndex;
+
+                    // Rebuilds the typed number from the sprite indices. For example, 4, 7 and 2
+                    // give 400 + 70 + 2 = 472.
+                    int FirstResultSute = (int)(100 * Sute);
+                    int FirstResultZeci = (int)(10 * Zeci);
+                    int FirstResultUnitati = (int)(Unitati);
+
+                    FinallResult = FirstResultSute + FirstResultZeci + FirstResultUnitati;
+
+                    if (operators.CurrentSpriteIndex == 0)
+                    {
+                        if (FirstResult + SecondResult == FinallResult)
+                        {
+                            UnityEngine.Debug.Log("Good Response");
+                            goodFXClip.Play();
+                            // goodValue picks which reward block flies into place.
+                            // CorectAnswerBlocks and GoToPosition need at least six entries.
+                            CorectAnswerBlocks[goodValue].transform.DOMove(GoToPosition[goodValue].transform.position, 1f).SetEase(Ease.OutBounce);
+                            goodValue++;
+                            StartCoroutine(FX());
+                            foreach (GameObject item in numPad)
+                            {
+                                item.GetComponent<BoxCollider2D>().enabled = false;
+                            }
+                            StartCoroutine(CheckForGoodValue());
+                        }
+                        else
+                        {
+                            UnityEngine.Debug.Log("Bad Response");
+                            int lifeTest = lifes.decreaseLifes();
+
+                            // Losing the last life ends the game right away. No bad sound plays
+                            // and the pad is not reset.
+                            if (lifeTest == 0)
+                            {
+                                die(0);
+                                return;
+                            }
+
+                            badFXClip.Play();
+                            StartCoroutine(CheckForBadValue());
+                            // The pad colliders stay off until CheckForBadValue clears the typed
+                            // digits two seconds later.
+                            foreach (GameObject item in numPad)
+                            {
+                                item.GetComponent<BoxCollider2D>().enabled = false;
+                            }
+                        }
+                    }
+                    else // for minus
+                    {
+                        if (FirstResult - SecondResult == FinallResult)
+                        {
+                            UnityEngine.Debug.Log("Good Response");
+                            goodFXClip.Play();
+                            CorectAnswerBlocks[goodValue].transform.DOMove(GoToPosition[goodValue].transform.position, 1f).SetEase(Ease.OutBounce);
+                            goodValue++;
+                            StartCoroutine(FX());
+                            StartCoroutine(CheckForGoodValue());
+                            foreach (GameObject item in numPad)
+                            {
+                                item.GetComponent<BoxCollider2D>().enabled = false;
+                            }
+                        }
+                        else
+                        {
+                            UnityEngine.Debug.Log("Bad Response");
+                            int lifeTest = lifes.decreaseLifes();
+
+                            if (lifeTest == 0)
+                            {
+                                die(0);
+                                return;
+                            }
+
+                            badFXClip.Play();
+                            StartCoroutine(CheckForBadValue());
+                            foreach (GameObject item in numPad)
+                            {
+                                item.GetComponent<BoxCollider2D>().enabled = false;
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    clickFXClip.Play();
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// After a wrong answer, clears the typed digits, shows the placeholders again and re-enables
+    /// the pad. The same operation is kept.
+    /// </summary>
+    IEnumerator CheckForBadValue()
+    {
+        yield return new WaitForSeconds(2f);
+        for (int i = 0; i < ResultNumbers.Length; i++)
+        {
+            ResultNumbers[i].SetActive(false);
+        }
+
+        for (int i = 0; i < backWell.Length; i++)
+        {
+            backWell[i].SetActive(true);
+        }
+        unitati_active = true;
+        sute_Active = true;
+        zeci_active = true;
+        foreach (GameObject item in numPad)
+        {
+            item.GetComponent<BoxCollider2D>().enabled = true;
+        }
+    }
+
+    /// <summary>
+    /// After a correct answer this waits 1 s, which lets the reward tween finish, and ends the game
+    /// on the sixth correct answer. Otherwise, after 2 more seconds it generates a new operation
+    /// and resets the input.
+    /// </summary>
+    IEnumerator CheckForGoodValue()
+    {
+        yield return new WaitForSeconds(1f);
+        if (goodValue >= 6)
+            Finish();
+        yield return new WaitForSeconds(2f);
+        // Finish clears canClick, so once the game is won no new operation is generated and the
+        // pad stays off.
+        if (canClick)
+        {
+            Invoke("Transformer", 0);
+
+            for (int i = 0; i < ResultNumbers.Length; i++)
+            {
+                ResultNumbers[i].SetActive(false);
+            }
+
+            for (int i = 0; i < backWell.Length; i++)
+            {
+                backWell[i].SetActive(true);
+            }
+            unitati_active = true;
+            sute_Active = true;
+            zeci_active = true;
+            if (goodValue >= 6)
+                Finish();
+            foreach (GameObject item in numPad)
+            {
+                item.GetComponent<BoxCollider2D>().enabled = true;
+            }
+        }
+    }
+
+    IEnumerator FX()
+    {
+        yield return new WaitForSeconds(1f);
+        // goodValue was already incremented when this coroutine started, so goodValue - 1 is the
+        // slot that was just filled.
+        Instantiate(StarsYelowFX, GoToPosition[goodValue - 1].transform.position, Quaternion.identity);
+    }
+
+    public void Finish()
+    {
+        UnityEngine.Debug.Log("END GAME , GOOD");
+        boxOperation.SetActive(false);
+        Pasari.SetActive(false);
+        back.SetActive(false);
+        canClick = false;
+        die(1);
+
+    }
+
+    /// <summary>
+    /// Picks a new bird, operator and pair of operands whose answer fits in three digits and needs
+    /// no carrying or borrowing.
+    /// </summary>
+    void Transformer()
+    {
+        Birds_index = setBirds.getRandom();
+        birds.setCurrentSpriteIndex(Birds_index);
+
+        // A new operator randomizer is built on every call, so its no-repeat state does not carry
+        // over between rounds.
+        setOperator = new Randomizer(operators.sprites);
+        int operatorValue = setOperator.getRandom();
+        operators.setCurrentSpriteIndex(operatorValue);
+
+        if (!setNumbers.randomRule.hasNumbersLeft())
+            setNumbers.randomRule.Reset();
+        int Unique1 = setNumbers.getRandom();
+        FirstnumbersZeci.setCurrentSpriteIndex(Unique1);
+
+        if (!setNumbers.randomRule.hasNumbersLeft())
+            setNumbers.randomRule.Reset();
+        int Unique2 = setNumbers.getRandom();
+        FirstNumbersUnitati.setCurrentSpriteIndex(Unique2);
+
+        if (!setNumbers.randomRule.hasNumbersLeft())
+            setNumbers.randomRule.Reset();
+        int Unique3 = setNumbers.getRandom();
+        SecondNumbersZeci.setCurrentSpriteIndex(Unique3);
+
+        if (!setNumbers.randomRule.hasNumbersLeft())
+            setNumbers.randomRule.Reset();
+        int Unique4 = setNumbers.getRandom();
+        SecondNumbersUnitati.setCurrentSpriteIndex(Unique4);
+
+        if (!setFirstNumber.randomRule.hasNumbersLeft())
+            setFirstNumber.randomRule.Reset();
+        int randomFirstnumber = setFirstNumber.getRandom();
+        firstNumberSute.setCurrentSpriteIndex(randomFirstnumber);
+
+        if (!setSecondNumber.randomRule.hasNumbersLeft())
+            setSecondNumber.randomRule.Reset();
+        int randomSecondnumber = setSecondNumber.getRandom();
+        secondNumberSute.setCurrentSpriteIndex(randomSecondnumber);
+
+
+        for (int i = 0; i < ResultNumbers.Length; i++)
+        {
+            ResultNumbers[i].SetActive(false);
+        }
+
+        // These names do not match their meaning. The values are the hundreds, tens and units
+        // parts of the first operand.
+        int fZeci = 100 * randomFirstnumber;
+        int fUnitati = 10 * Unique1;
+        int fRezultat = Unique2;
+        FirstResult = fZeci + fUnitati + fRezultat;
+
+        int SzecianZeci = 100 * randomSecondnumber;
+        int sunitatiUnitati = 10 * Unique3;
+        int sRezultat = Unique4;
+        SecondResult = SzecianZeci + sunitatiUnitati + sRezultat;
+
+
+        if (operators.CurrentSpriteIndex == 0)
+        {
+            rezultat = FirstResult + SecondResult;
+        }
+        else
+        {
+            rezultat = FirstResult - SecondResult;
+        }
+
+
+
+
+        // The loop draws everything again until the result is between 100 and 999 and no column
+        // carries or borrows. The values drawn before the loop are always replaced.
+        bool tryAgain = false;
+        while (tryAgain == false)
+        {
+            tryAgain = true;
+            if (!setOperator.randomRule.hasNumbersLeft())
+                setOperator.randomRule.Reset();
+            operatorValue = setOperator.getRandom();
+            operators.setCurrentSpriteIndex(operatorValue);
+
+            if (!setNumbers.randomRule.hasNumbersLeft())
+                setNumbers.randomRule.Reset();
+            Unique1 = setNumbers.getRandom();
+            FirstnumbersZeci.setCurrentSpriteIndex(Unique1);
+
+            if (!setNumbers.randomRule.hasNumbersLeft())
+                setNumbers.randomRule.Reset();
+            Unique2 = setNumbers.getRandom();
+            FirstNumbersUnitati.setCurrentSpriteIndex(Unique2);
+
+            if (!setNumbers.randomRule.hasNumbersLeft())
+                setNumbers.randomRule.Reset();
+            Unique3 = setNumbers.getRandom();
+            SecondNumbersZeci.setCurrentSpriteIndex(Unique3);
+
+            if (!setNumbers.randomRule.hasNumbersLeft())
+                setNumbers.randomRule.Reset();
+            Unique4 = setNumbers.getRandom();
+            SecondNumbersUnitati.setCurrentSpriteIndex(Unique4);
+
+            if (!setFirstNumber.randomRule.hasNumbersLeft())
+                setFirstNumber.randomRule.Reset();
+            randomFirstnumber = setFirstNumber.getRandom();
+            firstNumberSute.setCurrentSpriteIndex(randomFirstnumber);
+
+            if (!setSecondNumber.randomRule.hasNumbersLeft())
+                setSecondNumber.randomRule.Reset();
+            randomSecondnumber = setSecondNumber.getRandom();
+            secondNumberSute.setCurrentSpriteIndex(randomSecondnumber);
+
+            fZeci = 100 * randomFirstnumber;
+            fUnitati = 10 * Unique1;
+            fRezultat = Unique2;
+            FirstResult = fZeci + fUnitati + fRezultat;
+
+            SzecianZeci = 100 * randomSecondnumber;
+            sunitatiUnitati = 10 * Unique3;
+            sRezultat = Unique4;
+            SecondResult = SzecianZeci + sunitatiUnitati + sRezultat;
+
+            if (operators.CurrentSpriteIndex == 0)
+            {
+                rezultat = FirstResult + SecondResult;
+            }
+            else
+            {
+                rezultat = FirstResult - SecondResult;
+            }
+
+            // Rules out, for example, 123 - 456 (negative) and 600 + 500 (four digits).
+            if (rezultat < 100 || rezultat > 999)
+            {
+                tryAgain = false;
+            }
+            else
+            {
+                int calzeci = (int)FirstnumbersZeci.CurrentSpriteIndex;
+                int calUnitati = (int)FirstNumbersUnitati.CurrentSpriteIndex;
+                int calSzeci = (int)SecondNumbersZeci.CurrentSpriteIndex;
+                int calSunitati = (int)SecondNumbersUnitati.CurrentSpriteIndex;
+
+
+                if (operators.CurrentSpriteIndex == 0)
+                {
+                    // Addition is rejected if the tens or units column reaches 10. For example, 14
+                    // + 27 in the last two columns is rejected because 4 + 7 = 11.
+                    if (calzeci + calSzeci >= 10 || calUnitati + calSunitati >= 10)
+                    {
+                        tryAgain = false;
+                    }
+                }
+                else
+                {
+                    // Subtraction is rejected if a tens or units digit of the first number is
+                    // smaller than the one under it, since that would need borrowing.
+                    if (calzeci < calSzeci || calUnitati < calSunitati)
+                    {
+                        tryAgain = false;
+                    }
+                }
+            }
+        }
+
+
+        string calcul = (operators.CurrentSpriteIndex == 0) ? "+" : "-";
+
+        UnityEngine.Debug.Log(FirstResult + calcul + SecondResult + "=" + rezultat);
+    }
+}
