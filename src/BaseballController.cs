@@ -1,7 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Common.Sound.v2;
-using EduUtils.UITools;
 using EduUtils.Events;
 
 public class BaseballController : MonoBehaviour

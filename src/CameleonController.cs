@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using EduUtils.Events;
-using EduUtils.FSM;
 using EduUtils.GameUtil;
 using EduUtils.Sound;
 using EduUtils.Visual;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using EduUtils.Sound;
 using DG.Tweening;
 using EduUtils.GameUtil;

@@ -2,18 +2,12 @@ using System;
 using System.Security.Cryptography;
 using DG.Tweening;
 using EduUtils;
-using EduUtils.Animations;
-using EduUtils.Coroutines;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Sound;
-using EduUtils.Utils;
 using EduUtils.Visual;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.SceneManagement;
-using EduUtils.Flow;
-using ApplicationFlow = EduUtils.Flow.ApplicationFlow;
 
 /// <summary>
 /// One level: a grid of cells whose names hold "_row_column". Coordinate X is the row and Y is the

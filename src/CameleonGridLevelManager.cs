@@ -1,12 +1,10 @@
 using DG.Tweening;
 using EduUtils;
-using EduUtils.Coroutines;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using UnityEngine;
-using EduUtils.Flow;
 
 public class CameleonGridLevelManager : MainGameScript
 {

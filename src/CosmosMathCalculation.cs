@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic; 
 using UnityEngine;
-using UnityEngine.UI;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Sound;

@@ -5,13 +5,8 @@ using System.Collections.Generic;
 using EduUtils.Visual;
 using EduUtils;
 using EduUtils.Events;
-using EduUtils.Physic;
-using EduUtils.Coroutines;
 using DG.Tweening;
-using EduUtils.Animations;
-using UnityEngine.UI;
 
-using EduUtils.Flow;
 using EduUtils.Sound;
 
 /// <summary>

@@ -6,8 +6,6 @@ using EduUtils.GameUtil;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 
 /// <summary>
 /// Bat-swing mini-game: the bat's local Z angle at release picks one of three landing distances,

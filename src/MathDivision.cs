@@ -3,7 +3,6 @@ using System.Collections;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Sound;
-using EduUtils.FSM;
 using EduUtils.Visual;
 using DG.Tweening;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using UnityEngine;
-using UnityEngine.UI;
 using EduUtils.Events;
 using EduUtils.Visual;
-using UnityEngine.SceneManagement;
 using EduUtils.Sound;
 using DG.Tweening;
 using EduUtils.GameUtil;

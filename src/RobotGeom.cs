@@ -5,9 +5,7 @@ using DG.Tweening;
 using EduUtils.GameUtil;
 using EduUtils.Sound;
 using EduUtils.Events;
-using EduUtils.UITools;
 using EduUtils.Visual;
-using EduUtils.Configuration;
 
 /// <summary>
 /// Shape-to-robot matching: a correct robot is shot and falls, a wrong robot costs one life, once

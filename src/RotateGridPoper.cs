@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
-using EduUtils.UITools;
 using UnityEngine.Events;
 
 
