@@ -55,6 +55,9 @@ namespace UnityEngine
             Time.deltaTime = 0;
         }
 
+        /// <summary>The scene's objects, templates left out, in the order they were made.</summary>
+        public static GameObject[] Objects => objects.Where(go => !go.destroyed && !go.IsPrefab).ToArray();
+
         /// <summary>Marks a template object: it and its children never wake or update.</summary>
         public static GameObject Prefab(GameObject go)
         {

@@ -1,0 +1,8 @@
+using EduUtils.Visual;
+
+namespace EduUtils.Events
+{
+    public class SequenceMouseEvent : GenericMouseEvent<SimpleSpriteSequence>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace EduUtils.GameUtil
+{
+    public enum GameResult
+    {
+        LOSE = 0,
+        WIN = 1
+    }
+}

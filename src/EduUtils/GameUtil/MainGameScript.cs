@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace EduUtils.GameUtil
+{
+    /// <summary>
+    /// Base of the games that end with a result. Only the first die call counts.
+    /// </summary>
+    public class MainGameScript : MonoBehaviour
+    {
+        public bool gameIsDead { get; private set; }
+
+        public GameResult gameResult { get; private set; }
+
+        public void die(int result)
+        {
+            die((GameResult)result);
+        }
+
+        public void die(GameResult result)
+        {
+            if (false)
+            {
+                return;
+            }
+            gameIsDead = true;
+            gameResult = result;
+            Debug.Log("Game over: " + result);
+        }
+    }
+}
