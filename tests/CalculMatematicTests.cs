@@ -1,0 +1,30 @@
+using EduUtils.Visual;
+using UnityEngine;
+using Xunit;
+
+public class CalculMatematicTests
+{
+    static int Digit(string name) => (int)Play.Obj(name).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
+
+    [Fact]
+    public void SixRightResultsBringTheRobotAndSixHitsWin()
+    {
+        Play.Load("CalculMatematic");
+        for (int i = 0; i < 6; i++)
+        {
+            int a = Digit("left_2") * 100 + Digit("left_1") * 10 + Digit("left_0"), b = Digit("right_1") * 10 + Digit("right_0");
+            for (int j = 0, n = Digit("operator") == 0 ? a + b : a - b; j < 3; j++, n /= 10) Engine.Click(Play.Obj("key_" + n % 10));
+            Engine.Run(1.6f);
+            Assert.True(Play.Obj("bullet_" + i).activeSelf);
+        }
+        Assert.True(Play.Obj("robot").activeSelf);
+        for (int i = 0; i < 6; i++)
+        {
+            Assert.False(Play.Logged("Game over: WIN"));
+            Engine.Click(Play.Obj("robot"));
+            Engine.Run(0.3f);
+        }
+        Assert.False(Play.Obj("bullet_0").activeSelf);
+        Assert.True(Play.Logged("Game over: WIN"));
+    }
+}
