@@ -102,7 +102,11 @@ namespace Player
                 if (shown is object) s.Append(" frame=" + shown);
                 shown = c.GetType().GetProperty("number")?.GetValue(c);
                 if (shown is object) s.Append(" number=" + shown);
-                if (c is SpriteRenderer r && r.color != Color.white) s.Append(" colour=" + r.color);
+                if (c is SpriteRenderer r)
+                {
+                    if (r.sprite != null && r.sprite.name != go.name) s.Append(" sprite=" + r.sprite.name);
+                    if (r.color != Color.white) s.Append(" colour=" + r.color);
+                }
                 if (c is Animator a && a.state is object) s.Append(" state=" + a.state);
             }
             s.AppendLine();
