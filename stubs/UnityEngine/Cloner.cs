@@ -16,6 +16,9 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source is null) throw new ArgumentException("Instantiate needs a GameObject or a Component, got " + original);
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+            // Nothing in the copy wakes before its fields are copied and it is placed.
+            bool playing = Engine.playing;
+            Engine.playing = false;
             GameObject copy = CopyTree(source, map);
             copy.name = source.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map.ToArray())
@@ -26,6 +29,7 @@ namespace UnityEngine
             if (parent is object) t.SetParent(parent, false);
             if (position.HasValue) t.position = position.Value;
             if (rotation.HasValue) t.rotation = rotation.Value;
+            Engine.playing = playing;
             Engine.WakeTree(copy);
             return (T)map[original];
         }

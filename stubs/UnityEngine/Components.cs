@@ -145,7 +145,8 @@ namespace UnityEngine
         internal void Simulate(float dt)
         {
             if (isKinematic) return;
-            velocity += gravity * gravityScale * dt;
+            // A body in a solid contact rests on it: gravity does not pull it through.
+            if (!Engine.Resting(this)) velocity += gravity * gravityScale * dt;
             transform.position += (Vector3)(velocity * dt);
         }
     }

@@ -355,10 +355,17 @@ namespace UnityEngine
             if (begin) contacts.Add((ca, cb));
             else contacts.RemoveWhere(p => p == (ca, cb) || p == (cb, ca));
             bool trigger = ca.isTrigger || cb.isTrigger;
+            foreach (Rigidbody2D body in new[] { ca.attachedRigidbody, cb.attachedRigidbody })
+            {
+                if (begin && !trigger && body && !body.isKinematic) body.velocity = Vector2.zero;
+            }
             string message = trigger ? (begin ? "OnTriggerEnter2D" : "OnTriggerExit2D") : (begin ? "OnCollisionEnter2D" : "OnCollisionExit2D");
             SendAll(a, message, trigger ? cb : new Collision2D(cb));
             SendAll(b, message, trigger ? ca : new Collision2D(ca));
         }
+
+        internal static bool Resting(Rigidbody2D body) =>
+            contacts.Any(p => !p.Item1.isTrigger && !p.Item2.isTrigger && (p.Item1.attachedRigidbody == body || p.Item2.attachedRigidbody == body));
 
         internal static bool Touching(Collider2D a, Collider2D b) => contacts.Contains((a, b)) || contacts.Contains((b, a));
     }
