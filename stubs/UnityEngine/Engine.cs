@@ -355,9 +355,10 @@ namespace UnityEngine
             if (begin) contacts.Add((ca, cb));
             else contacts.RemoveWhere(p => p == (ca, cb) || p == (cb, ca));
             bool trigger = ca.isTrigger || cb.isTrigger;
+            // A falling body lands on a solid contact: it stops (a body without gravity is left to its script).
             foreach (Rigidbody2D body in new[] { ca.attachedRigidbody, cb.attachedRigidbody })
             {
-                if (begin && !trigger && body && !body.isKinematic) body.velocity = Vector2.zero;
+                if (begin && !trigger && body && !body.isKinematic && body.gravityScale != 0) body.velocity = Vector2.zero;
             }
             string message = trigger ? (begin ? "OnTriggerEnter2D" : "OnTriggerExit2D") : (begin ? "OnCollisionEnter2D" : "OnCollisionExit2D");
             SendAll(a, message, trigger ? cb : new Collision2D(cb));
