@@ -37,7 +37,7 @@ namespace Player
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                line = line.Split('#')[0].Trim();
+                line = System.Text.RegularExpressions.Regex.Replace(line, "#(?!\\d).*", "").Trim(); // '#' starts a comment, '#id' names an object
                 if (line.Length == 0) continue;
                 if (Console.IsInputRedirected) Console.WriteLine("> " + line);
                 try
