@@ -96,6 +96,7 @@ namespace Player
             StringBuilder s = new StringBuilder(string.Format(CultureInfo.InvariantCulture, "{0}#{1} {2}{3} ({4:0.##}, {5:0.##})",
                 indent, go.GetInstanceID(), go.name, go.activeSelf ? "" : " [off]", p.x, p.y));
             if (Math.Abs(t.eulerAngles.z) > 0.01f) s.AppendFormat(CultureInfo.InvariantCulture, " z={0:0.#}", t.eulerAngles.z);
+            if (t.localScale != Vector3.one) s.AppendFormat(CultureInfo.InvariantCulture, " scale=({0:0.##}, {1:0.##})", t.localScale.x, t.localScale.y);
             foreach (Component c in go.GetComponents<Component>())
             {
                 object shown = c.GetType().GetProperty("CurrentSpriteIndex")?.GetValue(c);
