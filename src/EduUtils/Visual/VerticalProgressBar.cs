@@ -33,7 +33,7 @@ namespace EduUtils.Visual
                 animaiting = true;
                 // Moves at a constant speed along y only; animaiting stays true until doneAnim
                 // runs on completion.
-                greenBar.transform.DOLocalMove(targetPos, timeCalc.calcTime(transform.localPosition, targetPos), false).SetEase(Ease.Linear).OnComplete(doneAnim);
+                greenBar.transform.DOLocalMove(targetPos, timeCalc.calcTime(greenBar.transform.localPosition, targetPos), false).SetEase(Ease.Linear).OnComplete(doneAnim);
             }
         }
     }
