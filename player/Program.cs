@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Player
@@ -37,7 +38,7 @@ namespace Player
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                line = System.Text.RegularExpressions.Regex.Replace(line, "#(?!\\d).*", "").Trim(); // '#' starts a comment, '#id' names an object
+                line = Regex.Replace(line, "#(?!\\d).*", "").Trim(); // '#' starts a comment, '#id' names an object
                 if (line.Length == 0) continue;
                 if (Console.IsInputRedirected) Console.WriteLine("> " + line);
                 try
