@@ -18,7 +18,7 @@ namespace EduUtils.GameUtil
 
         public void die(GameResult result)
         {
-            if (false)
+            if (gameIsDead)
             {
                 return;
             }
