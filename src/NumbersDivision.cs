@@ -208,9 +208,10 @@ public class NumbersDivision : MonoBehaviour {
 		Layers[LayerIndex].SetActive(false);
 		LayerIndex++;
 
+		// The answer that logged END GAME (LayerIndex was 5) leaves the pad locked.
 		foreach(GameObject clickenable in PadCiliders)
 		{
-			clickenable.GetComponent<BoxCollider2D>().enabled = true;
+			clickenable.GetComponent<BoxCollider2D>().enabled = LayerIndex <= 5;
 		}
 	}
 	
@@ -221,6 +222,8 @@ public class NumbersDivision : MonoBehaviour {
 			// The collider's index in PadCiliders is taken as the tapped digit, so the array order
 			// must match the pad digits.
 			TargetIndex = System.Array.IndexOf(PadCiliders,target);
+			// Getnumbers leaves sum at the last equation drawn; the one shown is equation index.
+			sum = (int)(10 * LeftZeciNumbers[index].CurrentSpriteIndex + LeftUnitatiNumbers[index].CurrentSpriteIndex) / (int)RightNumbers[index].CurrentSpriteIndex;
 			NumberResul[index].setCurrentSpriteIndex(TargetIndex);
 			if (sum == ((TargetIndex)))
 			{
