@@ -33,12 +33,7 @@ namespace Player.Scenes
             game.frame = Scene.Sprite("frame", 0, -3);
             Scene.Sprite("arrows", 0, -3, game.frame.transform);
             game.numPad = Scene.Obj("numPad", 0, -3);
-            game.NumPadColider = new GameObject[10];
-            for (int i = 0; i < 10; i++)
-            {
-                game.NumPadColider[i] = Scene.Sequence("key_" + i, 10, i - 5, -3, game.numPad.transform).gameObject;
-                game.NumPadColider[i].AddComponent<BoxCollider2D>();
-            }
+            game.NumPadColider = Scene.Pad<BoxCollider2D>(game.numPad);
             game.Bullets = new GameObject[6];
             for (int i = 0; i < 6; i++) game.Bullets[i] = Scene.Sprite("bullet_" + i, -8 + i * 0.5f, -4);
             game.Robot = Scene.Sprite("robot", 0, -2);

@@ -43,12 +43,7 @@ namespace Player.Scenes
             game.secondOperationSigns = signs[1];
             game.thirdOperationSigns = signs[2];
             game.NumPad = Scene.Obj("pad", 0, -5);
-            game.padColliders = new GameObject[10];
-            for (int d = 0; d < 10; d++)
-            {
-                game.padColliders[d] = Digit("key_" + d, d - 4.5f, game.NumPad.transform).gameObject;
-                game.padColliders[d].AddComponent<CircleCollider2D>();
-            }
+            game.padColliders = Scene.Pad<CircleCollider2D>(game.NumPad);
         }
 
         static SimpleSpriteSequence Digit(string name, float x, Transform parent) =>

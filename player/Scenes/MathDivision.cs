@@ -42,12 +42,7 @@ namespace Player.Scenes
                 game.RezultatNumbers[i] = game.RezultatIndex[i].gameObject;
             }
             game.numberPad = Scene.Obj("pad", 0, -5);
-            game.padColliders = new GameObject[10];
-            for (int d = 0; d < 10; d++)
-            {
-                game.padColliders[d] = Scene.Sequence("key_" + d, 10, d - 4.5f, -5, game.numberPad.transform).gameObject;
-                game.padColliders[d].AddComponent<BoxCollider2D>();
-            }
+            game.padColliders = Scene.Pad<BoxCollider2D>(game.numberPad);
         }
     }
 }

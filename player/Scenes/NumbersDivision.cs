@@ -40,12 +40,7 @@ namespace Player.Scenes
             // Shown in turn after the last equation's answer, as the next "operation".
             game.DisabledOperations[count] = Scene.Sprite("wellDone", 0, 5);
             game.NumPad = Scene.Obj("pad", 0, -5);
-            game.PadCiliders = new GameObject[10];
-            for (int d = 0; d < 10; d++)
-            {
-                game.PadCiliders[d] = Scene.Sequence("key_" + d, 10, d - 4.5f, -5, game.NumPad.transform).gameObject;
-                game.PadCiliders[d].AddComponent<BoxCollider2D>();
-            }
+            game.PadCiliders = Scene.Pad<BoxCollider2D>(game.NumPad);
         }
     }
 }

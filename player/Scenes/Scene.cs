@@ -48,6 +48,18 @@ namespace Player.Scenes
             return digits;
         }
 
+        /// <summary>A digit pad under the given object: key_0..key_9, sequences of 10 frames with a collider T, in digit order.</summary>
+        public static GameObject[] Pad<T>(GameObject pad) where T : Collider2D
+        {
+            GameObject[] keys = new GameObject[10];
+            for (int d = 0; d < 10; d++)
+            {
+                keys[d] = Sequence("key_" + d, 10, pad.transform.position.x + d - 4.5f, pad.transform.position.y, pad.transform).gameObject;
+                keys[d].AddComponent<T>();
+            }
+            return keys;
+        }
+
         /// <summary>A template effect: a particle system of the given length with the component T.</summary>
         public static T Effect<T>(string name, float seconds = 1) where T : Component
         {
