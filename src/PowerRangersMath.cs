@@ -322,8 +322,8 @@ public class PowerRangersMath : MainGameScript {
 								return;
 							}
 							
-							// A card picked wrongly is ignored for the rest of this round, so the
-							// same mistake can cost a life only once. putQ clears this list.
+							// A card picked wrongly is ignored while this choice stands, so the
+							// same mistake can cost a life only once. A new first choice clears this list.
 							alreadyClicked.Add (target);
 						}
 						
@@ -411,6 +411,7 @@ public class PowerRangersMath : MainGameScript {
 						
 					}
 					
+					alreadyClicked.Clear ();
 					leftNumberClickIndex = index;
 					
 					target.gameObject.GetComponent<SpriteRenderer>().color = clickedColor; 
@@ -604,6 +605,7 @@ public class PowerRangersMath : MainGameScript {
 					}
 					
 					
+					alreadyClicked.Clear ();
 					rightNumberClickIndex = index;
 					
 					target.gameObject.GetComponent<SpriteRenderer>().color = clickedColor; 
@@ -733,6 +735,7 @@ public class PowerRangersMath : MainGameScript {
 					}
 				}else
 				{
+					alreadyClicked.Clear ();
 					leftBgClickIndex = index;
 					
 					target.transform.GetChild(0).gameObject.GetComponent< SimpleSpriteSequence >().CurrentSprite.GetComponent<SpriteRenderer>().color = clickedColor; 
@@ -851,6 +854,7 @@ public class PowerRangersMath : MainGameScript {
 					}
 				}else
 				{
+					alreadyClicked.Clear ();
 					rightBgClickIndex = index;
 					
 					target.transform.GetChild(0).gameObject.GetComponent< SimpleSpriteSequence >().CurrentSprite.GetComponent<SpriteRenderer>().color = clickedColor; 

@@ -115,9 +115,9 @@ public class RobotGeom : MainGameScript {
 				
 				Vector2 direction = Robots[targetIndex].transform.position - Tun.transform.position;
 				Tun.transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90f);
+				EndGameIndex++;
 				StartCoroutine(WaitAndShot());
 				canClick = false;
-				EndGameIndex++;
 				// The fourth correct hit wins.
 				if(EndGameIndex > 3)
 				{

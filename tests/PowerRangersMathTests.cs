@@ -14,7 +14,7 @@ public class PowerRangersMathTests
     static int Half(string half) => (Play.Obj(half + "/tens").activeSelf ? Frame(half + "/tens") * 10 : 0) + Frame(half + "/units");
 
     [Fact]
-    public void CompletingEveryRobotWinsAndAWrongHalfCostsALifeOnce()
+    public void CompletingEveryRobotWinsAndAWrongHalfCostsALifeOncePerChoice()
     {
         Play.Load("PowerRangersMath");
         List<string> used = new List<string>();
@@ -24,16 +24,16 @@ public class PowerRangersMathTests
             used.Add(card);
             return card;
         }
-        for (int robot = 0; robot < 4; robot++)
+        int wrong = Enumerable.Range(1, 3).First(i => Half("robotLeft_" + i) != Half("robotLeft_0"));
+        Engine.Click(Play.Obj(Pick("left", Half("robotLeft_0"))));
+        Engine.Click(Play.Obj("robotLeft_" + wrong));
+        Engine.Click(Play.Obj("robotLeft_" + wrong));
+        Assert.Equal(1, Play.Count("BAD CLICK"));
+        used.Clear();
+        foreach (int robot in new[] { wrong }.Concat(Enumerable.Range(0, 4).Where(i => i != wrong)))
         {
             int product = Half("robotLeft_" + robot);
             Engine.Click(Play.Obj(Pick("left", product)));
-            if (robot == 0)
-            {
-                string wrong = Enumerable.Range(1, 3).Select(i => "robotLeft_" + i).First(h => Half(h) != product);
-                Engine.Click(Play.Obj(wrong));
-                Engine.Click(Play.Obj(wrong));
-            }
             Engine.Click(Play.Obj("robotLeft_" + robot));
             Engine.Click(Play.Obj(Pick("right", product)));
             Engine.Click(Play.Obj("robotRight_" + robot));

@@ -12,9 +12,9 @@ public class RobotGeomTests
             .Where(r => (Shape(r + "/shape") == Shape("tunFigures")) == wearsTheShape).Select(r => Play.Obj(r + "/body")).First();
 
     [Fact]
-    public void AWrongRobotCostsOneLifeAndFourHitsWin()
+    public void AWrongRobotCostsOneLifeAndFourHitsWinWithNoShapeAfter()
     {
-        Play.Load("RobotGeom");
+        Play.Load("RobotGeom", 4); // the last shape is 1, so the list runs empty
         GameObject wrong = Robot(false);
         Engine.Click(wrong);
         Engine.Click(wrong);
@@ -29,5 +29,6 @@ public class RobotGeomTests
         Assert.True(Play.Logged("Game over: WIN"));
         Engine.Run(3);
         Assert.DoesNotContain(Engine.Objects, go => go.name.StartsWith("robot_"));
+        Assert.DoesNotContain(Play.Log, line => line.Contains("Exception"));
     }
 }
