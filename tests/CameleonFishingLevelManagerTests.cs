@@ -8,7 +8,6 @@ public class CameleonFishingLevelManagerTests
     {
         Engine.Release();
         Engine.Step();
-        Engine.Hover(Play.Obj("stick"));
         Engine.Press(Play.Obj("stick"));
         Engine.Step();
         Vector3 end = Play.Obj(toward).transform.position;
@@ -20,9 +19,14 @@ public class CameleonFishingLevelManagerTests
     }
 
     [Fact]
-    public void LinesFromStickToFishWinAndABadObjectCostsALife()
+    public void LinesOnlyFromStickToFishWinAndABadObjectCostsALife()
     {
         Play.Load("CameleonFishingLevelManager");
+        Engine.Press(new Vector3(3, 3, 0));
+        Engine.Step();
+        Engine.Point(0, 0);
+        Engine.Step();
+        Assert.Null(GameObject.Find("lineHolder0"));
         GameObject line = Draw(0, "bad_1");
         Engine.Touch(line, Play.Obj("stick"));
         Engine.Touch(line, Play.Obj("bad_1"));

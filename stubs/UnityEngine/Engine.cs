@@ -293,9 +293,10 @@ namespace UnityEngine
             if (go) SendAll(go, "OnMouseUpAsButton");
         }
 
-        /// <summary>Holds mouse button 0 down on the object, which then gets OnMouseDrag each frame.</summary>
+        /// <summary>Holds mouse button 0 down on the object, entering it first; it then gets OnMouseDrag each frame.</summary>
         public static void Press(GameObject go)
         {
+            if (hovered != go) Hover(go);
             Point(go.transform.position.x, go.transform.position.y);
             Input.ButtonDown();
             if (!Clickable(go)) return;
@@ -303,9 +304,10 @@ namespace UnityEngine
             SendAll(go, "OnMouseDown");
         }
 
-        /// <summary>Holds mouse button 0 down at a point over no object.</summary>
+        /// <summary>Holds mouse button 0 down at a point over no object, leaving the one the pointer was over.</summary>
         public static void Press(Vector3 point)
         {
+            Hover(null);
             Point(point.x, point.y);
             Input.ButtonDown();
         }
