@@ -1,12 +1,9 @@
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class BirdsSelectionTests
 {
-    static int Digit(string name) => (int)Play.Obj(name).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
-
-    static int Number(string name) => Digit(name + "_2") * 100 + Digit(name + "_1") * 10 + Digit(name + "_0");
+    static int Number(string name) => Play.Frame(name + "_2") * 100 + Play.Frame(name + "_1") * 10 + Play.Frame(name + "_0");
 
     static void Type(int result)
     {
@@ -19,7 +16,7 @@ public class BirdsSelectionTests
         Play.Load("BirdsSelection");
         for (int i = 0; i < 6; i++)
         {
-            Type(Digit("operator") == 0 ? Number("first") + Number("second") : Number("first") - Number("second"));
+            Type(Play.Frame("operator") == 0 ? Number("first") + Number("second") : Number("first") - Number("second"));
             Engine.Run(3.2f);
         }
         Assert.Equal(6, Play.Count("Good Response"));
@@ -31,7 +28,7 @@ public class BirdsSelectionTests
     public void ThreeWrongResultsLoseOnce()
     {
         Play.Load("BirdsSelection");
-        int right = Digit("operator") == 0 ? Number("first") + Number("second") : Number("first") - Number("second");
+        int right = Play.Frame("operator") == 0 ? Number("first") + Number("second") : Number("first") - Number("second");
         for (int i = 0; i < 4; i++)
         {
             Type(right == 999 ? 998 : right + 1);

@@ -1,19 +1,16 @@
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class CalculMatematicTests
 {
-    static int Digit(string name) => (int)Play.Obj(name).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
-
     [Fact]
     public void SixRightResultsBringTheRobotAndSixHitsWin()
     {
         Play.Load("CalculMatematic");
         for (int i = 0; i < 6; i++)
         {
-            int a = Digit("left_2") * 100 + Digit("left_1") * 10 + Digit("left_0"), b = Digit("right_1") * 10 + Digit("right_0");
-            for (int j = 0, n = Digit("operator") == 0 ? a + b : a - b; j < 3; j++, n /= 10) Engine.Click(Play.Obj("key_" + n % 10));
+            int a = Play.Frame("left_2") * 100 + Play.Frame("left_1") * 10 + Play.Frame("left_0"), b = Play.Frame("right_1") * 10 + Play.Frame("right_0");
+            for (int j = 0, n = Play.Frame("operator") == 0 ? a + b : a - b; j < 3; j++, n /= 10) Engine.Click(Play.Obj("key_" + n % 10));
             Engine.Run(1.6f);
             Assert.True(Play.Obj("bullet_" + i).activeSelf);
         }

@@ -1,19 +1,16 @@
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class CosmosMathCalculationTests
 {
-    static int Frame(string path) => (int)Play.Obj(path).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
-
     /// <summary>The keys that answer the live exercise: the quotient, the divisor, or the dividend's tens and units.</summary>
     static int[] Answer()
     {
-        int kind = Frame("exercises");
+        int kind = Play.Frame("exercises");
         string e = "exercise_" + kind + "/";
-        if (kind == 2) return new[] { Frame(e + "divisor") * Frame(e + "result") / 10, Frame(e + "divisor") * Frame(e + "result") % 10 };
-        int dividend = Frame(e + "tens") * 10 + Frame(e + "units");
-        return new[] { dividend / Frame(e + (kind == 0 ? "divisor" : "result")) };
+        if (kind == 2) return new[] { Play.Frame(e + "divisor") * Play.Frame(e + "result") / 10, Play.Frame(e + "divisor") * Play.Frame(e + "result") % 10 };
+        int dividend = Play.Frame(e + "tens") * 10 + Play.Frame(e + "units");
+        return new[] { dividend / Play.Frame(e + (kind == 0 ? "divisor" : "result")) };
     }
 
     static void Tap(int[] keys)

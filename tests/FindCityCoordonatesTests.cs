@@ -1,11 +1,8 @@
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class FindCityCoordonatesTests
 {
-    static uint Digit(string name) => Play.Obj(name).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
-
     [Fact]
     public void FourRightPointsDrawTheOutlineAndWin()
     {
@@ -14,9 +11,9 @@ public class FindCityCoordonatesTests
         {
             Engine.Run(4.5f);
             Assert.Equal(i, Play.Count("GOOD MATCH"));
-            Engine.Click(Play.Obj("hundreds_" + Digit("coord_2")));
-            Engine.Click(Play.Obj("tens_" + Digit("coord_1")));
-            Engine.Click(Play.Obj("units_" + Digit("coord_0")));
+            Engine.Click(Play.Obj("hundreds_" + Play.Frame("coord_2")));
+            Engine.Click(Play.Obj("tens_" + Play.Frame("coord_1")));
+            Engine.Click(Play.Obj("units_" + Play.Frame("coord_0")));
         }
         Engine.Run(1.2f);
         LineRenderer outline = Play.Obj("outline").GetComponent<LineRenderer>();

@@ -1,14 +1,11 @@
 using System.Linq;
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class MathDivisionTests
 {
-    static int Digit(string path) => (int)Play.Obj(path).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
-
     static int Quotient(int i) =>
-        (Digit("equation_" + i + "/dividend/tens") * 10 + Digit("equation_" + i + "/dividend/units")) / Digit("equation_" + i + "/divisor/digit");
+        (Play.Frame("equation_" + i + "/dividend/tens") * 10 + Play.Frame("equation_" + i + "/dividend/units")) / Play.Frame("equation_" + i + "/divisor/digit");
 
     [Fact]
     public void SixRightQuotientsClimbTheTowerAndWin()

@@ -1,11 +1,8 @@
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class NumbersDivisionTests
 {
-    static int Digit(string path) => (int)Play.Obj(path).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
-
     [Fact]
     public void EachEquationTakesItsOwnQuotientThenTheGameEndsAndLocksThePad()
     {
@@ -13,7 +10,7 @@ public class NumbersDivisionTests
         for (int i = 0; i < 6; i++)
         {
             string eq = "equation_" + i + "/";
-            int quotient = (Digit(eq + "tens") * 10 + Digit(eq + "units")) / Digit(eq + "divisor");
+            int quotient = (Play.Frame(eq + "tens") * 10 + Play.Frame(eq + "units")) / Play.Frame(eq + "divisor");
             if (i == 0)
             {
                 Engine.Click(Play.Obj("key_" + (quotient + 1) % 10));

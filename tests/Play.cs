@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using EduUtils.Visual;
 using UnityEngine;
 
 /// <summary>Plays a game's scene as the player builds it: a fixed draw, the log, objects by name.</summary>
@@ -22,6 +23,9 @@ public static class Play
     }
 
     public static GameObject Obj(string name) => Player.Program.Find(name);
+
+    /// <summary>The frame a sprite sequence shows: a digit, a shape, a colour.</summary>
+    public static int Frame(string name) => (int)Obj(name).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
 
     public static bool Logged(string line) => Log.Contains(line);
 

@@ -1,17 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class PowerRangersMathTests
 {
-    static int Frame(string name) => (int)Play.Obj(name).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
-
-    static int Card(string card) => Frame(card + "/first") * Frame(card + "/second");
+    static int Card(string card) => Play.Frame(card + "/first") * Play.Frame(card + "/second");
 
     /// <summary>The product a robot half shows: its tens digit only when that digit is shown.</summary>
-    static int Half(string half) => (Play.Obj(half + "/tens").activeSelf ? Frame(half + "/tens") * 10 : 0) + Frame(half + "/units");
+    static int Half(string half) => (Play.Obj(half + "/tens").activeSelf ? Play.Frame(half + "/tens") * 10 : 0) + Play.Frame(half + "/units");
 
     [Fact]
     public void CompletingEveryRobotWinsAndAWrongHalfCostsALifeOncePerChoice()
@@ -37,7 +34,7 @@ public class PowerRangersMathTests
             Engine.Click(Play.Obj("robotLeft_" + robot));
             Engine.Click(Play.Obj(Pick("right", product)));
             Engine.Click(Play.Obj("robotRight_" + robot));
-            Assert.Equal(1, Frame("robotRight_" + robot + "/part"));
+            Assert.Equal(1, Play.Frame("robotRight_" + robot + "/part"));
             Engine.Run(1.1f);
         }
         Assert.Equal(1, Play.Count("BAD CLICK"));

@@ -1,15 +1,12 @@
 using System.Linq;
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class RobotGeomTests
 {
-    static uint Shape(string obj) => Play.Obj(obj).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
-
     static GameObject Robot(bool wearsTheShape) =>
         Enumerable.Range(0, 4).Select(i => "robot_" + i).Where(r => GameObject.Find(r) != null)
-            .Where(r => (Shape(r + "/shape") == Shape("tunFigures")) == wearsTheShape).Select(r => Play.Obj(r + "/body")).First();
+            .Where(r => (Play.Frame(r + "/shape") == Play.Frame("tunFigures")) == wearsTheShape).Select(r => Play.Obj(r + "/body")).First();
 
     [Fact]
     public void AWrongRobotCostsOneLifeAndFourHitsWinWithNoShapeAfter()

@@ -1,15 +1,12 @@
 using System.Linq;
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class RobotMathTests
 {
-    static int Frame(string name) => (int)Play.Obj(name).GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex;
-
     /// <summary>The number a robot shows: its tens digit only when that digit is shown.</summary>
     static int Shown(int robot) =>
-        (Play.Obj("robot_" + robot + "/number_1").activeSelf ? Frame("robot_" + robot + "/number_1") * 10 : 0) + Frame("robot_" + robot + "/number_0");
+        (Play.Obj("robot_" + robot + "/number_1").activeSelf ? Play.Frame("robot_" + robot + "/number_1") * 10 : 0) + Play.Frame("robot_" + robot + "/number_0");
 
     [Fact]
     public void SixRightRobotsWinAndAWrongOneCostsALifeOnce()
@@ -17,7 +14,7 @@ public class RobotMathTests
         Play.Load("RobotMath");
         for (int i = 0; i < 6; i++)
         {
-            int product = Frame("first") * Frame("second");
+            int product = Play.Frame("first") * Play.Frame("second");
             int right = Enumerable.Range(0, 4).Single(r => Shown(r) == product);
             if (i == 0)
             {

@@ -25,16 +25,31 @@ namespace Player.Scenes
             game.operators = Scene.Sequence("operator", 2, 0, 2, box);
             SimpleSpriteSequence[] second = Scene.Digits("second", 3, 2, 2, box);
             SimpleSpriteSequence[] result = Scene.Digits("result", 3, 5, 2, box);
-            (game.firstNumberSute, game.FirstnumbersZeci, game.FirstNumbersUnitati) = (first[2], first[1], first[0]);
-            (game.secondNumberSute, game.SecondNumbersZeci, game.SecondNumbersUnitati) = (second[2], second[1], second[0]);
-            (game.ResultNumbersSute, game.ResultNumbersZeci, game.ResultNumberUnitati) = (result[2], result[1], result[0]);
+            game.firstNumberSute = first[2];
+            game.FirstnumbersZeci = first[1];
+            game.FirstNumbersUnitati = first[0];
+            game.secondNumberSute = second[2];
+            game.SecondNumbersZeci = second[1];
+            game.SecondNumbersUnitati = second[0];
+            game.ResultNumbersSute = result[2];
+            game.ResultNumbersZeci = result[1];
+            game.ResultNumberUnitati = result[0];
             game.ResultNumbers = new[] { result[2].gameObject, result[1].gameObject, result[0].gameObject };
             game.backWell = new GameObject[3];
-            for (int i = 0; i < 3; i++) game.backWell[2 - i] = Scene.Sprite("place_" + i, 5 - i * 0.5f, 2, box);
+            for (int i = 0; i < 3; i++)
+            {
+                game.backWell[2 - i] = Scene.Sprite("place_" + i, 5 - i * 0.5f, 2, box);
+            }
             TranformObject blink = game.boxOperation.AddComponent<TranformObject>();
-            (blink.backWell, blink.number, blink.timeBetweenDisappears, blink.disappearTime) = (game.backWell, game.ResultNumbers, 0.5f, 0.3f);
+            blink.backWell = game.backWell;
+            blink.number = game.ResultNumbers;
+            blink.timeBetweenDisappears = 0.5f;
+            blink.disappearTime = 0.3f;
             game.numPad = new GameObject[10];
-            for (int i = 0; i < 10; i++) game.numPad[i] = Scene.Clickable("key_" + i, i - 5, -3);
+            for (int i = 0; i < 10; i++)
+            {
+                game.numPad[i] = Scene.Clickable("key_" + i, i - 5, -3);
+            }
             game.punchSmothFX = Scene.Effect<ParticleSystemCleaner>("punchSmoth", 0.5f).gameObject;
             game.StarsYelowFX = Scene.Effect<ParticleSystemCleaner>("starsYelow").gameObject;
             game.CorectAnswerBlocks = new GameObject[6];

@@ -30,7 +30,10 @@ namespace Player.Scenes
                 level.fish.gameObject.AddComponent<BoxCollider2D>();
                 level.waterObjects = new GameObject[4];
                 level.waterObjects[0] = Scene.Clickable("good", -2, 0, level.transform);
-                for (int b = 1; b < 4; b++) level.waterObjects[b] = Scene.Clickable("bad_" + b, b, -1, level.transform);
+                for (int b = 1; b < 4; b++)
+                {
+                    level.waterObjects[b] = Scene.Clickable("bad_" + b, b, -1, level.transform);
+                }
             }
         }
     }

@@ -71,7 +71,10 @@ namespace Player.Scenes
             SimpleSpriteSequence cameleon = Scene.Sequence("cameleon", 3, cell.position.x, cell.position.y, cell);
             foreach (GameObject frame in cameleon.sprites)
             {
-                foreach (string part in new[] { "head", "body", "leftLeg", "rightLeg" }) Scene.Sprite(part, cell.position.x, cell.position.y, frame.transform);
+                foreach (string part in new[] { "head", "body", "leftLeg", "rightLeg" })
+                {
+                    Scene.Sprite(part, cell.position.x, cell.position.y, frame.transform);
+                }
                 frame.AddComponent<Animator>();
             }
             cameleon.gameObject.AddComponent<BoxCollider2D>();

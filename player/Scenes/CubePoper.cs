@@ -28,7 +28,10 @@ namespace Player.Scenes
             level.bgCollider2D = Scene.Clickable("background", 0, -4, level.transform).GetComponent<BoxCollider2D>();
             level.finishCubeCollider2D = Scene.Clickable("finish", cubes - 1, -2, level.transform).GetComponent<BoxCollider2D>();
             level.cubesToClick = new GameObject[cubes];
-            for (int i = 0; i < cubes; i++) level.cubesToClick[i] = Scene.Clickable("cube_" + i, cubes - 1, i - 1, level.transform);
+            for (int i = 0; i < cubes; i++)
+            {
+                level.cubesToClick[i] = Scene.Clickable("cube_" + i, cubes - 1, i - 1, level.transform);
+            }
             level.mainCube = Scene.Sequence("mainCube", 5, cubes - 1, cubes - 1, level.transform);
             level.mainCube.gameObject.AddComponent<BoxCollider2D>();
             level.mainCubeRigidbody2D = level.mainCube.gameObject.AddComponent<Rigidbody2D>();

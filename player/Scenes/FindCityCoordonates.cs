@@ -10,7 +10,10 @@ namespace Player.Scenes
         static GameObject[] Buttons(string name, float y)
         {
             GameObject[] row = new GameObject[9];
-            for (int i = 0; i < 9; i++) row[i] = Scene.Clickable(name + "_" + (i + 1), 4 + i * 0.5f, y);
+            for (int i = 0; i < 9; i++)
+            {
+                row[i] = Scene.Clickable(name + "_" + (i + 1), 4 + i * 0.5f, y);
+            }
             return row;
         }
 
@@ -33,7 +36,10 @@ namespace Player.Scenes
             game.lineNumbersParent = Scene.Obj("coord", 5, 4);
             game.lineNumbers = Scene.Digits("coord", 3, 6, 4, game.lineNumbersParent.transform);
             game.rightSideNumbers = Scene.Digits("picked", 3, 6, 3);
-            foreach (SimpleSpriteSequence digit in game.rightSideNumbers) digit.gameObject.SetActive(false);
+            foreach (SimpleSpriteSequence digit in game.rightSideNumbers)
+            {
+                digit.gameObject.SetActive(false);
+            }
             game.sute = Buttons("hundreds", 1);
             game.zeci = Buttons("tens", 0);
             game.unitati = Buttons("units", -1);

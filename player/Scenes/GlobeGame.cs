@@ -31,7 +31,10 @@ namespace Player.Scenes
                 globe.globeNumber = start[i];
                 globe.globe = Scene.Sequence("globe", 2, x, y, globe.transform); // frame 0: the player's, 1: the computer's
                 globe.numbers = new MultiDimensionalSpriteArray[2];
-                for (int f = 0; f < 2; f++) globe.numbers[f] = new MultiDimensionalSpriteArray { sprites = Scene.Digits("n", 3, x + 0.5f, y, globe.globe.sprites[f].transform) };
+                for (int f = 0; f < 2; f++)
+                {
+                    globe.numbers[f] = new MultiDimensionalSpriteArray { sprites = Scene.Digits("n", 3, x + 0.5f, y, globe.globe.sprites[f].transform) };
+                }
                 globe.globe.setCurrentSpriteIndex(i == 0 ? 0 : 1);
                 globe.partsToClick = new GameObject[3];
                 for (int p = 0; p < 3; p++)

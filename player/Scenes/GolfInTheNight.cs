@@ -23,10 +23,16 @@ namespace Player.Scenes
             game.highlight2.SetActive(false);
             Scene.Clickable("mask_left", -1, 0).GetComponent<BoxCollider2D>().isTrigger = true;
             game.ball = Scene.Sequence("ball", 3, 0, -1);
-            foreach (GameObject frame in game.ball.sprites) Scene.Sprite("caught", 0, -1, frame.transform).SetActive(false);
+            foreach (GameObject frame in game.ball.sprites)
+            {
+                Scene.Sprite("caught", 0, -1, frame.transform).SetActive(false);
+            }
             game.askText = Scene.Obj("askText", 0, 4).AddComponent<SimpleSpriteSequence>();
             game.askText.sprites = new GameObject[3];
-            for (int i = 0; i < 3; i++) game.askText.sprites[i] = Scene.Sequence("question_" + i, i + 1, 0, 4, game.askText.transform).gameObject;
+            for (int i = 0; i < 3; i++)
+            {
+                game.askText.sprites[i] = Scene.Sequence("question_" + i, i + 1, 0, 4, game.askText.transform).gameObject;
+            }
             game.cameleon = Scene.Sequence("cameleon", 4, 218, -1);
             game.cameleon.setCurrentSpriteIndex(3);
             game.cameleonHeadPosition = Scene.Obj("cameleonHead", 218, 0).transform;

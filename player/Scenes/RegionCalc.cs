@@ -17,7 +17,10 @@ namespace Player.Scenes
             NumberDisplay display = Scene.Obj(name, x, y, parent).AddComponent<NumberDisplay>();
             display.numberSprites = digits;
             display.renderers = new SpriteRenderer[count];
-            for (int i = 0; i < count; i++) display.renderers[i] = Scene.Sprite("d" + i, x + i * 0.4f, y, display.transform).GetComponent<SpriteRenderer>();
+            for (int i = 0; i < count; i++)
+            {
+                display.renderers[i] = Scene.Sprite("d" + i, x + i * 0.4f, y, display.transform).GetComponent<SpriteRenderer>();
+            }
             return display;
         }
 
@@ -35,7 +38,10 @@ namespace Player.Scenes
 
         public static void Build()
         {
-            for (int i = 0; i < 10; i++) digits[i] = new Sprite(i.ToString());
+            for (int i = 0; i < 10; i++)
+            {
+                digits[i] = new Sprite(i.ToString());
+            }
             Scene.Camera();
             RegionCalc game = Scene.Obj("RegionCalc").AddComponent<RegionCalc>();
             game.lifes = Scene.Lives(3, -8, 4);

@@ -31,7 +31,10 @@ namespace Player.Scenes
                 robot.AddComponent<RobotController>();
                 game.RobotSequence[i] = Scene.Sequence("shape", 5, i * 4 - 6, 3, robot.transform);
                 game.formeGeometricPosition[i] = Scene.Sequence("slot", 5, i * 4 - 6, 2, robot.transform);
-                foreach (GameObject frame in game.formeGeometricPosition[i].sprites) frame.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+                foreach (GameObject frame in game.formeGeometricPosition[i].sprites)
+                {
+                    frame.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+                }
                 game.robotColliders[i] = Scene.Clickable("body", i * 4 - 6, 1.5f, robot.transform);
             }
         }

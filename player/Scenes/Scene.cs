@@ -36,7 +36,10 @@ namespace Player.Scenes
         {
             SimpleSpriteSequence sequence = Obj(name, x, y, parent).AddComponent<SimpleSpriteSequence>();
             sequence.sprites = new GameObject[frames];
-            for (int i = 0; i < frames; i++) sequence.sprites[i] = Sprite(i.ToString(), x, y, sequence.transform);
+            for (int i = 0; i < frames; i++)
+            {
+                sequence.sprites[i] = Sprite(i.ToString(), x, y, sequence.transform);
+            }
             return sequence;
         }
 
@@ -44,7 +47,10 @@ namespace Player.Scenes
         public static SimpleSpriteSequence[] Digits(string name, int count, float x = 0, float y = 0, Transform parent = null)
         {
             SimpleSpriteSequence[] digits = new SimpleSpriteSequence[count];
-            for (int i = 0; i < count; i++) digits[i] = Sequence(name + "_" + i, 10, x - i * 0.5f, y, parent);
+            for (int i = 0; i < count; i++)
+            {
+                digits[i] = Sequence(name + "_" + i, 10, x - i * 0.5f, y, parent);
+            }
             return digits;
         }
 
@@ -73,7 +79,10 @@ namespace Player.Scenes
         {
             LifeHUD hud = Obj("lives", x, y).AddComponent<LifeHUD>();
             hud.lifes = new GameObject[count];
-            for (int i = 0; i < count; i++) hud.lifes[i] = Sprite("life_" + i, x + i, y, hud.transform);
+            for (int i = 0; i < count; i++)
+            {
+                hud.lifes[i] = Sprite("life_" + i, x + i, y, hud.transform);
+            }
             return hud;
         }
 

@@ -203,7 +203,7 @@ namespace DG.Tweening
             });
 
         /// <summary>Moves in a straight line while the given number of arcs of the given height lift it.</summary>
-        public static Tweener DOJump(this Transform t, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false) =>
+        public static Tweener DOJump(this Transform t, Vector3 endValue, float jumpPower, int numJumps, float duration) =>
             TweenRunner.Add(t, duration, () =>
             {
                 Vector3 a = t.position;
@@ -223,6 +223,6 @@ namespace DG.Tweening
                 };
             });
 
-        public static int DOKill(this Transform t, bool complete = false) => TweenRunner.Kill(t);
+        public static int DOKill(this Transform t) => TweenRunner.Kill(t);
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
     {
         public Material(Shader shader) { name = shader?.name; }
 
-        public Color color { get; set; } = Color.white;
     }
 
     public class Renderer : Component
@@ -59,6 +58,7 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position) => points[index] = position;
 
         public Vector3 GetPosition(int index) => points[index];
+
     }
 
     public class Animator : Behaviour
@@ -66,22 +66,16 @@ namespace UnityEngine
         /// <summary>The state last played; shown by the host.</summary>
         public string state;
 
-        public void Play(string stateName) => state = stateName;
-
         public void Play(string stateName, int layer) => state = stateName;
     }
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5;
-
         public static Camera main => Engine.objects.Where(go => go.activeInHierarchy && !go.IsPrefab)
             .Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 
         /// <summary>Screen units are world units here.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
     }
 
     public class AudioClip : Object
@@ -92,8 +86,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
-        public bool loop;
 
         public void Play() => PlayOneShot(clip);
 
@@ -101,8 +93,6 @@ namespace UnityEngine
         {
             if (sound) Debug.Log("play sound " + sound.name);
         }
-
-        public void Stop() { }
     }
 
     public class ParticleSystem : Component
@@ -113,10 +103,6 @@ namespace UnityEngine
 
         internal override void OnWake() => startedAt = Engine.time;
 
-        public void Play() => startedAt = Engine.time;
-
-        public void Stop() => startedAt = double.MinValue;
-
         public bool IsAlive() => Engine.time < startedAt + duration;
     }
 
@@ -126,15 +112,13 @@ namespace UnityEngine
     {
         public static readonly Vector2 gravity = new Vector2(0, -9.81f);
         public Vector2 velocity;
-        public float angularVelocity;
         public bool isKinematic;
         public float gravityScale = 1;
-        public float mass = 1;
 
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
 
         public void AddForce(Vector2 force, ForceMode2D mode) =>
-            velocity += force / mass * (mode == ForceMode2D.Force ? Engine.FrameTime : 1f);
+            velocity += force * (mode == ForceMode2D.Force ? Engine.FrameTime : 1f);
 
         public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode) => AddForce(force, mode);
 
@@ -157,48 +141,28 @@ namespace UnityEngine
 
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 
-        public bool IsTouching(Collider2D other) => Engine.Touching(this, other);
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-        public Vector2 offset;
-    }
+    public class BoxCollider2D : Collider2D { }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        public Vector2 offset;
-    }
+    public class CircleCollider2D : Collider2D { }
 
     public class EdgeCollider2D : Collider2D
     {
         public Vector2[] points = new Vector2[0];
     }
 
-    public class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points = new Vector2[0];
-    }
+    public class PolygonCollider2D : Collider2D { }
 
     public class Collision2D
     {
         public Collision2D(Collider2D other) { collider = other; }
 
         public Collider2D collider { get; }
-
-        public GameObject gameObject => collider.gameObject;
-
-        public Transform transform => collider.transform;
-
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 
     public class SpringJoint2D : Behaviour
     {
         public Vector2 connectedAnchor;
-        public Rigidbody2D connectedBody;
-        public float distance = 1;
     }
 }

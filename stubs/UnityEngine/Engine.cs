@@ -159,9 +159,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour target, string method) =>
             invokes.RemoveAll(i => i.target == target && (method is null || i.method == method));
 
-        internal static bool IsInvoking(MonoBehaviour target, string method) =>
-            invokes.Any(i => i.target == target && i.method == method);
-
         static void RunInvokes()
         {
             foreach (Invocation i in invokes.ToArray())
@@ -186,15 +183,6 @@ namespace UnityEngine
             routines.Add(c);
             Advance(c);
             return c;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine routine)
-        {
-            foreach (Coroutine c in routines.Where(r => r.owner == owner && (routine is null || r == routine)).ToArray())
-            {
-                c.done = true;
-                routines.Remove(c);
-            }
         }
 
         static void Advance(Coroutine c)
@@ -376,8 +364,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-
-        public static float time => (float)Engine.time;
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -399,16 +385,14 @@ namespace UnityEngine
     {
         public static void Log(object message) => Application.Log(message, LogType.Log);
 
-        public static void LogWarning(object message) => Application.Log(message, LogType.Warning);
-
         public static void LogError(object message) => Application.Log(message, LogType.Error);
     }
 
-    public enum KeyCode { None, A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, Space, Return, Escape }
+    public enum KeyCode { None, A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow }
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static bool button, buttonDown, buttonUp;
 
         public static Vector3 mousePosition { get; internal set; }
@@ -422,8 +406,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(key);
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 
         internal static void ButtonDown() => button = buttonDown = true;
 
@@ -439,17 +421,12 @@ namespace UnityEngine
             down.Add(key);
         }
 
-        internal static void KeyUp(KeyCode key)
-        {
-            held.Remove(key);
-            up.Add(key);
-        }
+        internal static void KeyUp(KeyCode key) => held.Remove(key);
 
         internal static void EndFrame()
         {
             buttonDown = buttonUp = false;
             down.Clear();
-            up.Clear();
         }
 
         internal static void Clear()

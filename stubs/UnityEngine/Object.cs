@@ -38,8 +38,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => Cloner.Clone(original, null, null, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Clone(original, null, null, parent);
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Cloner.Clone(original, position, rotation, null);
 
@@ -47,8 +45,6 @@ namespace UnityEngine
             Cloner.Clone(original, position, rotation, parent);
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
-
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
     }
 
     public sealed class GameObject : Object
@@ -69,8 +65,6 @@ namespace UnityEngine
         public Transform transform => (Transform)components[0];
 
         public GameObject gameObject => this;
-
-        public int layer { get; set; }
 
         public bool activeSelf => active;
 
@@ -102,11 +96,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
@@ -166,11 +156,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 
@@ -187,8 +173,6 @@ namespace UnityEngine
         [SerializeField] bool m_Enabled = true;
 
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -203,15 +187,7 @@ namespace UnityEngine
 
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
 
-        public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, routine);
-
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
     }
 
     public sealed class Coroutine

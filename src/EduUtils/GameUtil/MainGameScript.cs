@@ -9,8 +9,6 @@ namespace EduUtils.GameUtil
     {
         public bool gameIsDead { get; private set; }
 
-        public GameResult gameResult { get; private set; }
-
         public void die(int result)
         {
             die((GameResult)result);
@@ -23,7 +21,6 @@ namespace EduUtils.GameUtil
                 return;
             }
             gameIsDead = true;
-            gameResult = result;
             Debug.Log("Game over: " + result);
         }
     }

@@ -3,19 +3,17 @@ using UnityEngine;
 namespace EduUtils.Sound
 {
     /// <summary>
-    /// A sound added to the SoundManager on a channel.
+    /// A sound added to the SoundManager (the channel is not kept).
     /// </summary>
     public class SoundClip
     {
         public AudioClip clip;
-        public string channel;
 
         private SoundManager manager;
 
-        public SoundClip(AudioClip clip, string channel, SoundManager manager)
+        public SoundClip(AudioClip clip, SoundManager manager)
         {
             this.clip = clip;
-            this.channel = channel;
             this.manager = manager;
         }
 

@@ -34,7 +34,7 @@ namespace EduUtils.Sound
 
         public SoundClip addSound(AudioClip clip, string channel)
         {
-            return new SoundClip(clip, channel, this);
+            return new SoundClip(clip, this);
         }
 
         public void Play(SoundClip soundClip)

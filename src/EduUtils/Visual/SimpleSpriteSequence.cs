@@ -33,10 +33,6 @@ namespace EduUtils.Visual
 
         public void setCurrentSpriteIndex(int index)
         {
-            if (index < 0)
-            {
-                throw new ArgumentOutOfRangeException("index", index, "no such frame in " + name);
-            }
             setCurrentSpriteIndex((uint)index);
         }
 
@@ -49,10 +45,7 @@ namespace EduUtils.Visual
             currentSpriteIndex = index;
             for (int i = 0; i < sprites.Length; i++)
             {
-                if (sprites[i] != null)
-                {
-                    sprites[i].SetActive(i == index);
-                }
+                sprites[i].SetActive(i == index);
             }
         }
     }
