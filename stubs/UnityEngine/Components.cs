@@ -19,7 +19,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material(Shader shader) { name = shader?.name; }
-
     }
 
     public class Renderer : Component
@@ -58,7 +57,6 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position) => points[index] = position;
 
         public Vector3 GetPosition(int index) => points[index];
-
     }
 
     public class Animator : Behaviour
@@ -140,7 +138,6 @@ namespace UnityEngine
         public bool isTrigger;
 
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-
     }
 
     public class BoxCollider2D : Collider2D { }
