@@ -219,7 +219,6 @@ public class CalculMatematic : MainGameScript {
 			canClick = false;
 			Robot.SetActive(true);
 			RobotPositions();
-			RobotMove();
 			OperationObject.SetActive(false);
 			SpriteRenderer[] spritesForDisable = numPad.GetComponentsInChildren<SpriteRenderer>();
 			for (int i = 0; i < spritesForDisable.Length; i++) {

@@ -37,11 +37,13 @@ public class CalculationDiplay : MonoBehaviour {
 		get {
 			return _Calculation;
 		}
-		// Setting OldCalculation here stops Update from rendering the same string a second time.
+		// Setting OldCalculation here stops Update from rendering the same string a second time, so
+		// hasTrecere is worked out here as well.
 		set {
 			_Calculation = value;
 			OldCalculation = value;
 			RendereCalc();
+			hasTrecere = HasTrecerePesteOrdin();
 		}
 	}
 

@@ -67,6 +67,7 @@ public class CameleonController : MonoBehaviour {
 	private void StartShrinking(float tempShrinkSpeed)
 	{
 		isMouseDown = false;
+		isShrinking = true;
 		tongueTop.transform.parent = transform;
 		tongueTopRigidBody2D.isKinematic = true;
 		tongueTopRigidBody2D.velocity = Vector2.zero;
@@ -92,7 +93,7 @@ public class CameleonController : MonoBehaviour {
 			
 			else if(other.name.Contains("metal"))
 			{
-				other.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(tongueTopRigidBody2D.velocity / 20, tongueTopRigidBody2D.velocity, ForceMode2D.Impulse);
+				other.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(tongueTopRigidBody2D.velocity / 20, tongueTop.transform.position, ForceMode2D.Impulse);
 				StartShrinking(shrinkSpeed);
 			}
 			

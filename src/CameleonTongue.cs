@@ -164,6 +164,7 @@ public class CameleonTongue : MonoBehaviour
                 // so both must be touched again by the same line.
                 if (line != null)
                 {
+                    Destroy(line.material);
                     Destroy(line.gameObject);
                     stickEntered = false;
                     fishEntered = false;
@@ -234,6 +235,7 @@ public class CameleonTongue : MonoBehaviour
 
     void DestroyLine()
     {
+        Destroy(line.material);
         Destroy(line.gameObject);
         line = null;
         stickEntered = false;
@@ -242,6 +244,10 @@ public class CameleonTongue : MonoBehaviour
 
     void OnDestroy()
     {
+        if (line != null)
+        {
+            Destroy(line.material);
+        }
         foreach (GameObject item in waterObjects)
         {
             if (item != null)

@@ -46,6 +46,7 @@ public class CameleonTongueLevelManager : MainGameScript {
 	{
 		if (currentLevel != null)
 		{
+			currentLevel.LevelDone -= levelDone;
 			Destroy(currentLevel.gameObject);
 			currentLevel = null;
 		}

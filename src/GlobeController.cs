@@ -53,6 +53,7 @@ public class GlobeController : MonoBehaviour
             {
                 numbers[(int)globe.CurrentSpriteIndex][2].gameObject.SetActive(true);
             }
+            numbers[(int)globe.CurrentSpriteIndex][1].gameObject.SetActive(true);
             numbers[(int)globe.CurrentSpriteIndex][2].setCurrentSpriteIndex(globeNumber / 100);
             int uz = globeNumber % 100;
             numbers[(int)globe.CurrentSpriteIndex][1].setCurrentSpriteIndex(uz / 10);

@@ -135,6 +135,7 @@ public class GlobeGame : MainGameScript
             globeControllers[AIGlobeToAttackIndex].RefreshNumbers();
 
             int otherGlobeIndex;
+            int amount = amountToSendValue;
 
             // The target must differ from the source, so this loop needs at least two planets or
             // it never ends.
@@ -152,7 +153,7 @@ public class GlobeGame : MainGameScript
                 .SetEase(Ease.Linear)
                 .OnComplete(() =>
                 {
-                    EffectMoveDone(redEffect, otherGlobeIndex);
+                    EffectMoveDone(redEffect, otherGlobeIndex, amount);
                 });
         }
     }
@@ -160,7 +161,7 @@ public class GlobeGame : MainGameScript
     /// <summary>
     /// Applies a computer shot when it lands, then destroys the flying effect.
     /// </summary>
-    void EffectMoveDone(GameObject redEffect,int otherGlobeIndex)
+    void EffectMoveDone(GameObject redEffect,int otherGlobeIndex, int amount)
     {
         Destroy(redEffect);
 
@@ -175,7 +176,7 @@ public class GlobeGame : MainGameScript
         // Exactly 0 stays the player's.
         if (globeControllers[otherGlobeIndex].isPlayersGlobe)
         {
-            globeControllers[otherGlobeIndex].globeNumber -= amountToSendValue;
+            globeControllers[otherGlobeIndex].globeNumber -= amount;
 
             if (globeControllers[otherGlobeIndex].globeNumber < 0)
             {
@@ -199,7 +200,7 @@ public class GlobeGame : MainGameScript
         else
         {
             // A shot landing on a computer planet reinforces it, capped at 999.
-            globeControllers[otherGlobeIndex].globeNumber += amountToSendValue;
+            globeControllers[otherGlobeIndex].globeNumber += amount;
 
             if(globeControllers[otherGlobeIndex].globeNumber > 999)
             {

@@ -124,6 +124,8 @@ public class MeteoritUniter : MainGameScript {
 				
 				target.Selected = false;
 				firstSelected.Selected = false;
+				target.Selectable = false;
+				firstSelected.Selectable = false;
 				
 				firstSelected.transform.DOMove(middle, t).SetEase(Ease.Linear);
 				// Only the second tween reports completion, since both have the same duration and

@@ -141,8 +141,8 @@ public class RegionCalc : MainGameScript {
 		// When every map is solved, the handlers switch to the ordering stage.
 		if (solvedMaps == allMaps.Length) {
 			for (int i = 0; i < allMaps.Length; i++) {
-				allMaps[i].gameObject.AddComponent<MapMouseEvent>().MouseEvent -= mapClickStage1;
-				allMaps[i].gameObject.AddComponent<MapMouseEvent>().MouseEvent += mapClickStage2;
+				allMaps[i].gameObject.GetComponent<MapMouseEvent>().MouseEvent -= mapClickStage1;
+				allMaps[i].gameObject.GetComponent<MapMouseEvent>().MouseEvent += mapClickStage2;
 			}
 		}
 		canClick = true;
@@ -204,8 +204,8 @@ public class RegionCalc : MainGameScript {
 
 					answers.Add(target.calc.Result);
 					// The decoys sit close to the correct result, shifted so none leaves the range
-					// the displays can show; at 10 and 999 they lie all on one side.
-					if (target.calc.Result == 10) {
+					// the displays can show; at 100 and 999 they lie all on one side.
+					if (target.calc.Result == 100) {
 						answers.Add(target.calc.Result + 3);
 						answers.Add(target.calc.Result + 1);
 						answers.Add(target.calc.Result + 2);

@@ -207,11 +207,11 @@ public class RotateGridPoper : MonoBehaviour {
 	
 	/// <summary>
 	/// Maps the settled z angle (within one degree) to one of four orientations; eulerAngles is in
-	/// 0 to 360, so 270 stands for -90.
+	/// 0 to 360, so 270 stands for -90 and 359 for -1.
 	/// </summary>
 	void MoveSmileyFacesAfterGridRotate()
 	{
-		if(grid.transform.rotation.eulerAngles.z >= -1 && grid.transform.rotation.eulerAngles.z <= +1)
+		if(grid.transform.rotation.eulerAngles.z >= 359 || grid.transform.rotation.eulerAngles.z <= +1)
 		{
 			gridPosition = 0;
 		}

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,12 @@ public class CalculMatematicTests
             Assert.True(Play.Obj("bullet_" + i).activeSelf);
         }
         Assert.True(Play.Obj("robot").activeSelf);
+        // Its second rise goes straight up from one of its places.
+        Engine.Run(2f);
+        float x = Play.Obj("robot").transform.position.x;
+        Engine.Run(0.2f);
+        Assert.Equal(x, Play.Obj("robot").transform.position.x);
+        Assert.Contains(x, Enumerable.Range(0, 7).Select(i => Play.Obj("robotPlace_" + i).transform.position.x));
         for (int i = 0; i < 6; i++)
         {
             Assert.False(Play.Logged("Game over: WIN"));

@@ -32,6 +32,18 @@ public class GlobeGameTests
     }
 
     [Fact]
+    public void AOneDigitPlanetGrownPastNinetyNineShowsAllThreeDigits()
+    {
+        Play.Load("GlobeGame");
+        GlobeController globe = Play.Obj("globe_0").GetComponent<GlobeController>();
+        globe.globeNumber = 5;
+        Engine.Run(1.1f);
+        globe.globeNumber = 150;
+        Engine.Run(1.1f);
+        Assert.Equal((true, 151), Planet(0));
+    }
+
+    [Fact]
     public void AnIdlePlayerLosesEveryPlanetToTheComputer()
     {
         Play.Load("GlobeGame");

@@ -22,6 +22,9 @@ public class MeteoritUniterTests
             {
                 Engine.Click(pair.First());
                 Engine.Click(pair.Last());
+                // A meteor on its way to merge can't be picked again.
+                Engine.Click(pair.First());
+                Assert.False(pair.First().GetComponent<Meteor>().Selected);
             }
             Engine.Run(3);
         }
