@@ -164,10 +164,7 @@ public class CameleonTongue : MonoBehaviour
                 // so both must be touched again by the same line.
                 if (line != null)
                 {
-                    Destroy(line.material);
-                    Destroy(line.gameObject);
-                    stickEntered = false;
-                    fishEntered = false;
+                    DestroyLine();
                 }
 
                 line = lineHolder.AddComponent<LineRenderer>();
