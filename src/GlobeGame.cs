@@ -53,7 +53,6 @@ public class GlobeGame : MainGameScript
     public bool isEnd;
 
     int AIGlobeToAttackIndex;
-    int amountToSendValue;
 
     void Start()
     {
@@ -107,7 +106,7 @@ public class GlobeGame : MainGameScript
             int randomAmmountIndex = UnityEngine.Random.Range(0, 3);
 
 
-            amountToSendValue = 0;
+            int amountToSendValue = 0;
             switch (randomAmmountIndex)
             {
                 case 0:
@@ -135,7 +134,6 @@ public class GlobeGame : MainGameScript
             globeControllers[AIGlobeToAttackIndex].RefreshNumbers();
 
             int otherGlobeIndex;
-            int amount = amountToSendValue;
 
             // The target must differ from the source, so this loop needs at least two planets or
             // it never ends.
@@ -153,7 +151,7 @@ public class GlobeGame : MainGameScript
                 .SetEase(Ease.Linear)
                 .OnComplete(() =>
                 {
-                    EffectMoveDone(redEffect, otherGlobeIndex, amount);
+                    EffectMoveDone(redEffect, otherGlobeIndex, amountToSendValue);
                 });
         }
     }
