@@ -67,12 +67,11 @@ public class BirdsSelection : MainGameScript
 
     int FinallResult;
 
-    int FirstResult;
-    int SecondResult;
+    int firstOperand;
+    int secondOperand;
 
-    int goodValue;
+    int goodAnswers;
     int rezultat;
-    int Birds_index;
     int minusResult;
 
     bool unitati_active = true;
@@ -142,22 +141,22 @@ public class BirdsSelection : MainGameScript
 
                     // Rebuilds the typed number from the sprite indices. For example, 4, 7 and 2
                     // give 400 + 70 + 2 = 472.
-                    int FirstResultSute = (int)(100 * Sute);
-                    int FirstResultZeci = (int)(10 * Zeci);
-                    int FirstResultUnitati = (int)(Unitati);
+                    int answerSute = (int)(100 * Sute);
+                    int answerZeci = (int)(10 * Zeci);
+                    int answerUnitati = (int)Unitati;
 
-                    FinallResult = FirstResultSute + FirstResultZeci + FirstResultUnitati;
+                    FinallResult = answerSute + answerZeci + answerUnitati;
 
                     if (operators.CurrentSpriteIndex == 0)
                     {
-                        if (FirstResult + SecondResult == FinallResult)
+                        if (firstOperand + secondOperand == FinallResult)
                         {
                             UnityEngine.Debug.Log("Good Response");
                             goodFXClip.Play();
-                            // goodValue picks which reward block flies into place.
+                            // goodAnswers picks which reward block flies into place.
                             // CorectAnswerBlocks and GoToPosition need at least six entries.
-                            CorectAnswerBlocks[goodValue].transform.DOMove(GoToPosition[goodValue].transform.position, 1f).SetEase(Ease.OutBounce);
-                            goodValue++;
+                            CorectAnswerBlocks[goodAnswers].transform.DOMove(GoToPosition[goodAnswers].transform.position, 1f).SetEase(Ease.OutBounce);
+                            goodAnswers++;
                             StartCoroutine(FX());
                             foreach (GameObject item in numPad)
                             {
@@ -168,11 +167,9 @@ public class BirdsSelection : MainGameScript
                         else
                         {
                             UnityEngine.Debug.Log("Bad Response");
-                            int lifeTest = lifes.decreaseLifes();
-
                             // Losing the last life ends the game right away. No bad sound plays
                             // and the pad is not reset.
-                            if (lifeTest == 0)
+                            if (lifes.decreaseLifes() == 0)
                             {
                                 die(0);
                                 return;
@@ -190,12 +187,12 @@ public class BirdsSelection : MainGameScript
                     }
                     else // for minus
                     {
-                        if (FirstResult - SecondResult == FinallResult)
+                        if (firstOperand - secondOperand == FinallResult)
                         {
                             UnityEngine.Debug.Log("Good Response");
                             goodFXClip.Play();
-                            CorectAnswerBlocks[goodValue].transform.DOMove(GoToPosition[goodValue].transform.position, 1f).SetEase(Ease.OutBounce);
-                            goodValue++;
+                            CorectAnswerBlocks[goodAnswers].transform.DOMove(GoToPosition[goodAnswers].transform.position, 1f).SetEase(Ease.OutBounce);
+                            goodAnswers++;
                             StartCoroutine(FX());
                             StartCoroutine(CheckForGoodValue());
                             foreach (GameObject item in numPad)
@@ -206,9 +203,7 @@ public class BirdsSelection : MainGameScript
                         else
                         {
                             UnityEngine.Debug.Log("Bad Response");
-                            int lifeTest = lifes.decreaseLifes();
-
-                            if (lifeTest == 0)
+                            if (lifes.decreaseLifes() == 0)
                             {
                                 die(0);
                                 return;
@@ -264,7 +259,7 @@ public class BirdsSelection : MainGameScript
     IEnumerator CheckForGoodValue()
     {
         yield return new WaitForSeconds(1f);
-        if (goodValue >= 6)
+        if (goodAnswers >= 6)
             Finish();
         yield return new WaitForSeconds(2f);
         // Finish clears canClick, so once the game is won no new operation is generated and the
@@ -285,7 +280,7 @@ public class BirdsSelection : MainGameScript
             unitati_active = true;
             sute_Active = true;
             zeci_active = true;
-            if (goodValue >= 6)
+            if (goodAnswers >= 6)
                 Finish();
             foreach (GameObject item in numPad)
             {
@@ -297,9 +292,9 @@ public class BirdsSelection : MainGameScript
     IEnumerator FX()
     {
         yield return new WaitForSeconds(1f);
-        // goodValue was already incremented when this coroutine started, so goodValue - 1 is the
+        // goodAnswers was already incremented when this coroutine started, so goodAnswers - 1 is the
         // slot that was just filled.
-        Instantiate(StarsYelowFX, GoToPosition[goodValue - 1].transform.position, Quaternion.identity);
+        Instantiate(StarsYelowFX, GoToPosition[goodAnswers - 1].transform.position, Quaternion.identity);
     }
 
     public void Finish()
@@ -319,8 +314,7 @@ public class BirdsSelection : MainGameScript
     /// </summary>
     void Transformer()
     {
-        Birds_index = setBirds.getRandom();
-        birds.setCurrentSpriteIndex(Birds_index);
+        birds.setCurrentSpriteIndex(setBirds.getRandom());
 
         // A new operator randomizer is built on every call, so its no-repeat state does not carry
         // over between rounds.
@@ -330,33 +324,33 @@ public class BirdsSelection : MainGameScript
 
         if (!setNumbers.randomRule.hasNumbersLeft())
             setNumbers.randomRule.Reset();
-        int Unique1 = setNumbers.getRandom();
-        FirstnumbersZeci.setCurrentSpriteIndex(Unique1);
+        int firstZeci = setNumbers.getRandom();
+        FirstnumbersZeci.setCurrentSpriteIndex(firstZeci);
 
         if (!setNumbers.randomRule.hasNumbersLeft())
             setNumbers.randomRule.Reset();
-        int Unique2 = setNumbers.getRandom();
-        FirstNumbersUnitati.setCurrentSpriteIndex(Unique2);
+        int firstUnitati = setNumbers.getRandom();
+        FirstNumbersUnitati.setCurrentSpriteIndex(firstUnitati);
 
         if (!setNumbers.randomRule.hasNumbersLeft())
             setNumbers.randomRule.Reset();
-        int Unique3 = setNumbers.getRandom();
-        SecondNumbersZeci.setCurrentSpriteIndex(Unique3);
+        int secondZeci = setNumbers.getRandom();
+        SecondNumbersZeci.setCurrentSpriteIndex(secondZeci);
 
         if (!setNumbers.randomRule.hasNumbersLeft())
             setNumbers.randomRule.Reset();
-        int Unique4 = setNumbers.getRandom();
-        SecondNumbersUnitati.setCurrentSpriteIndex(Unique4);
+        int secondUnitati = setNumbers.getRandom();
+        SecondNumbersUnitati.setCurrentSpriteIndex(secondUnitati);
 
         if (!setFirstNumber.randomRule.hasNumbersLeft())
             setFirstNumber.randomRule.Reset();
-        int randomFirstnumber = setFirstNumber.getRandom();
-        firstNumberSute.setCurrentSpriteIndex(randomFirstnumber);
+        int firstSute = setFirstNumber.getRandom();
+        firstNumberSute.setCurrentSpriteIndex(firstSute);
 
         if (!setSecondNumber.randomRule.hasNumbersLeft())
             setSecondNumber.randomRule.Reset();
-        int randomSecondnumber = setSecondNumber.getRandom();
-        secondNumberSute.setCurrentSpriteIndex(randomSecondnumber);
+        int secondSute = setSecondNumber.getRandom();
+        secondNumberSute.setCurrentSpriteIndex(secondSute);
 
 
         for (int i = 0; i < ResultNumbers.Length; i++)
@@ -364,26 +358,18 @@ public class BirdsSelection : MainGameScript
             ResultNumbers[i].SetActive(false);
         }
 
-        // These names do not match their meaning. The values are the hundreds, tens and units
-        // parts of the first operand.
-        int fZeci = 100 * randomFirstnumber;
-        int fUnitati = 10 * Unique1;
-        int fRezultat = Unique2;
-        FirstResult = fZeci + fUnitati + fRezultat;
+        firstOperand = 100 * firstSute + 10 * firstZeci + firstUnitati;
 
-        int SzecianZeci = 100 * randomSecondnumber;
-        int sunitatiUnitati = 10 * Unique3;
-        int sRezultat = Unique4;
-        SecondResult = SzecianZeci + sunitatiUnitati + sRezultat;
+        secondOperand = 100 * secondSute + 10 * secondZeci + secondUnitati;
 
 
         if (operators.CurrentSpriteIndex == 0)
         {
-            rezultat = FirstResult + SecondResult;
+            rezultat = firstOperand + secondOperand;
         }
         else
         {
-            rezultat = FirstResult - SecondResult;
+            rezultat = firstOperand - secondOperand;
         }
 
 
@@ -391,10 +377,10 @@ public class BirdsSelection : MainGameScript
 
         // The loop draws everything again until the result is between 100 and 999 and no column
         // carries or borrows. The values drawn before the loop are always replaced.
-        bool tryAgain = false;
-        while (tryAgain == false)
+        bool accepted = false;
+        while (!accepted)
         {
-            tryAgain = true;
+            accepted = true;
             if (!setOperator.randomRule.hasNumbersLeft())
                 setOperator.randomRule.Reset();
             operatorValue = setOperator.getRandom();
@@ -402,57 +388,51 @@ public class BirdsSelection : MainGameScript
 
             if (!setNumbers.randomRule.hasNumbersLeft())
                 setNumbers.randomRule.Reset();
-            Unique1 = setNumbers.getRandom();
-            FirstnumbersZeci.setCurrentSpriteIndex(Unique1);
+            firstZeci = setNumbers.getRandom();
+            FirstnumbersZeci.setCurrentSpriteIndex(firstZeci);
 
             if (!setNumbers.randomRule.hasNumbersLeft())
                 setNumbers.randomRule.Reset();
-            Unique2 = setNumbers.getRandom();
-            FirstNumbersUnitati.setCurrentSpriteIndex(Unique2);
+            firstUnitati = setNumbers.getRandom();
+            FirstNumbersUnitati.setCurrentSpriteIndex(firstUnitati);
 
             if (!setNumbers.randomRule.hasNumbersLeft())
                 setNumbers.randomRule.Reset();
-            Unique3 = setNumbers.getRandom();
-            SecondNumbersZeci.setCurrentSpriteIndex(Unique3);
+            secondZeci = setNumbers.getRandom();
+            SecondNumbersZeci.setCurrentSpriteIndex(secondZeci);
 
             if (!setNumbers.randomRule.hasNumbersLeft())
                 setNumbers.randomRule.Reset();
-            Unique4 = setNumbers.getRandom();
-            SecondNumbersUnitati.setCurrentSpriteIndex(Unique4);
+            secondUnitati = setNumbers.getRandom();
+            SecondNumbersUnitati.setCurrentSpriteIndex(secondUnitati);
 
             if (!setFirstNumber.randomRule.hasNumbersLeft())
                 setFirstNumber.randomRule.Reset();
-            randomFirstnumber = setFirstNumber.getRandom();
-            firstNumberSute.setCurrentSpriteIndex(randomFirstnumber);
+            firstSute = setFirstNumber.getRandom();
+            firstNumberSute.setCurrentSpriteIndex(firstSute);
 
             if (!setSecondNumber.randomRule.hasNumbersLeft())
                 setSecondNumber.randomRule.Reset();
-            randomSecondnumber = setSecondNumber.getRandom();
-            secondNumberSute.setCurrentSpriteIndex(randomSecondnumber);
+            secondSute = setSecondNumber.getRandom();
+            secondNumberSute.setCurrentSpriteIndex(secondSute);
 
-            fZeci = 100 * randomFirstnumber;
-            fUnitati = 10 * Unique1;
-            fRezultat = Unique2;
-            FirstResult = fZeci + fUnitati + fRezultat;
+            firstOperand = 100 * firstSute + 10 * firstZeci + firstUnitati;
 
-            SzecianZeci = 100 * randomSecondnumber;
-            sunitatiUnitati = 10 * Unique3;
-            sRezultat = Unique4;
-            SecondResult = SzecianZeci + sunitatiUnitati + sRezultat;
+            secondOperand = 100 * secondSute + 10 * secondZeci + secondUnitati;
 
             if (operators.CurrentSpriteIndex == 0)
             {
-                rezultat = FirstResult + SecondResult;
+                rezultat = firstOperand + secondOperand;
             }
             else
             {
-                rezultat = FirstResult - SecondResult;
+                rezultat = firstOperand - secondOperand;
             }
 
             // Rules out, for example, 123 - 456 (negative) and 600 + 500 (four digits).
             if (rezultat < 100 || rezultat > 999)
             {
-                tryAgain = false;
+                accepted = false;
             }
             else
             {
@@ -468,7 +448,7 @@ public class BirdsSelection : MainGameScript
                     // + 27 in the last two columns is rejected because 4 + 7 = 11.
                     if (calzeci + calSzeci >= 10 || calUnitati + calSunitati >= 10)
                     {
-                        tryAgain = false;
+                        accepted = false;
                     }
                 }
                 else
@@ -477,7 +457,7 @@ public class BirdsSelection : MainGameScript
                     // smaller than the one under it, since that would need borrowing.
                     if (calzeci < calSzeci || calUnitati < calSunitati)
                     {
-                        tryAgain = false;
+                        accepted = false;
                     }
                 }
             }
@@ -486,6 +466,6 @@ public class BirdsSelection : MainGameScript
 
         string calcul = (operators.CurrentSpriteIndex == 0) ? "+" : "-";
 
-        UnityEngine.Debug.Log(FirstResult + calcul + SecondResult + "=" + rezultat);
+        UnityEngine.Debug.Log(firstOperand + calcul + secondOperand + "=" + rezultat);
     }
 }

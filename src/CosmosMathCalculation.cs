@@ -56,20 +56,20 @@ public class CosmosMathCalculation: MainGameScript
     public GameObject firstResultFOActive;
     public GameObject secondNumberSOActive;
 
-    private int NumberIndexFO;
-    private int NumberIndexSO;
-    private int NumberIndexTO;
-    private int getSumaForFO;
-    private int getSumaForSO;
-    private int getSumaForTO;
-    private int NumberIndexSingleSO;
-    private int number_1;
-    private int number_2;
+    private int dividendFO;
+    private int dividendSO;
+    private int dividendTO;
+    private int quotientFO;
+    private int quotientSO;
+    private int quotientTO;
+    private int divisorSO;
+    private int typedTens;
+    private int typedUnits;
     private int thirdSum;
     /// <summary>
     /// Counts correct answers; GenerateAsNew raises it and calls EndGame once it reaches 7.
     /// </summary>
-    private int EndNumber;
+    private int goodAnswers;
     private int FirstCifra;
 
     public GameObject operationSequence;
@@ -82,7 +82,7 @@ public class CosmosMathCalculation: MainGameScript
     /// True while the tens digit of the third exercise is still expected; the next tap then gives
     /// the units digit.
     /// </summary>
-    private bool canClick = true;
+    private bool awaitingTens = true;
 
     void Start()
     {
@@ -92,14 +92,14 @@ public class CosmosMathCalculation: MainGameScript
         badFXClip = SoundManager.getInstance().addSound(badFX,"SFX");
         // Pad sprites get frames 0, 1, 2... in child order, so children must be ordered to match
         // padColliders, whose array index is read as the tapped digit.
-        int increment = 0;
+        int frame = 0;
         SimpleSpriteSequence[] numbers = NumPad.GetComponentsInChildren<SimpleSpriteSequence>();
         foreach (var item in numbers) {
-            item.setCurrentSpriteIndex(increment);
-            increment++;
+            item.setCurrentSpriteIndex(frame);
+            frame++;
         }
-        foreach (var obj in padColliders) {
-           obj.GetOrAddComponent<MouseEventSystem>().MouseEvent += setNumber; 
+        foreach (var padButton in padColliders) {
+           padButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += setNumber; 
         }
         DoStart();
     }
@@ -134,26 +134,26 @@ public class CosmosMathCalculation: MainGameScript
        thirdOperationSigns[1].DOFade(1f, .01f).SetEase(Ease.Linear);
 
        // A zero-delay Invoke runs DoStart on a later frame, not inside this coroutine.
-       Invoke("DoStart", (0));
+       Invoke("DoStart", 0);
        // Counted here, so the seventh good answer still builds a new exercise before EndGame hides
        // the board.
-       EndNumber++;
+       goodAnswers++;
        rezultatfromFO.setCurrentSpriteIndex(0);
        secondNumberSO.setCurrentSpriteIndex(0);
        firstNumberFromThirdOperation_1.setCurrentSpriteIndex(0);
        firstNumberFromThirdOperation_2.setCurrentSpriteIndex(0);
-       canClick = true;
+       awaitingTens = true;
 
-       if (EndNumber >= 7)
+       if (goodAnswers >= 7)
        {
            EndGame();
            
        }
 
-       foreach (var obj in padColliders)
+       foreach (var padButton in padColliders)
        {
            
-           obj.GetComponent<CircleCollider2D>().enabled = true;
+           padButton.GetComponent<CircleCollider2D>().enabled = true;
            
        }
     }
@@ -162,10 +162,10 @@ public class CosmosMathCalculation: MainGameScript
     {
         operationSequence.SetActive(false);
         NumPad.SetActive(false);
-        foreach (var obj in padColliders)
+        foreach (var padButton in padColliders)
         {
 
-            obj.GetComponent<CircleCollider2D>().enabled = false;
+            padButton.GetComponent<CircleCollider2D>().enabled = false;
 
         }
         Debug.Log("END GAME, GOOD");
@@ -193,40 +193,39 @@ public class CosmosMathCalculation: MainGameScript
         {
             operatorRND.randomRule.Reset();
         }
-        var ind = operatorRND.getRandom();
-        operationsIndex.setCurrentSpriteIndex(ind);
+        operationsIndex.setCurrentSpriteIndex(operatorRND.getRandom());
 
         if (!SingleNumberRnd.randomRule.hasNumbersLeft())
         {
             SingleNumberRnd.randomRule.Reset();
         }
-        NumberIndexSingleSO = SingleNumberRnd.getRandom();
-        var test_1 = NumberIndexSO % NumberIndexSingleSO;
-        getSumaForSO = NumberIndexSO / NumberIndexSingleSO;
+        divisorSO = SingleNumberRnd.getRandom();
+        var remainderSO = dividendSO % divisorSO;
+        quotientSO = dividendSO / divisorSO;
 
         // The loop has to draw again; a 10-99 dividend with quotient under 10 needs a divisor
         // above 1. For 10 every divisor gives a quotient of 10 or more, or leaves a remainder, so
         // a new dividend is drawn each pass.
-        while ((test_1 != 0) || (getSumaForSO >= 10))
+        while ((remainderSO != 0) || (quotientSO >= 10))
         {
             GetSecondNumberFromSecondOperation();
             if (!SingleNumberRnd.randomRule.hasNumbersLeft())
             {
                 SingleNumberRnd.randomRule.Reset();
             }
-            NumberIndexSingleSO = SingleNumberRnd.getRandom();
-            test_1 =  NumberIndexSO % NumberIndexSingleSO;
-            getSumaForSO = NumberIndexSO / NumberIndexSingleSO;
+            divisorSO = SingleNumberRnd.getRandom();
+            remainderSO =  dividendSO % divisorSO;
+            quotientSO = dividendSO / divisorSO;
         }
 
-        rezultatFromSO.setCurrentSpriteIndex(getSumaForSO);
+        rezultatFromSO.setCurrentSpriteIndex(quotientSO);
 
         if (!SingleNumberRnd.randomRule.hasNumbersLeft())
         {
             SingleNumberRnd.randomRule.Reset();
         }
-        var randomSingleNumber = SingleNumberRnd.getRandom();
-        SecondNumberFromFirstOperation.setCurrentSpriteIndex(randomSingleNumber);
+        var divisorFO = SingleNumberRnd.getRandom();
+        SecondNumberFromFirstOperation.setCurrentSpriteIndex(divisorFO);
 
         // This reset only refills the pool; the next draw happens inside the loop or at the third
         // exercise.
@@ -236,33 +235,33 @@ public class CosmosMathCalculation: MainGameScript
         }
 
 
-        // First exercise: the player taps the quotient, which must match getSumaForFO.
-        var test = NumberIndexFO % randomSingleNumber;
-        getSumaForFO = NumberIndexFO / randomSingleNumber;
-        while ((test != 0) || (getSumaForFO >= 10))
+        // First exercise: the player taps the quotient, which must match quotientFO.
+        var remainderFO = dividendFO % divisorFO;
+        quotientFO = dividendFO / divisorFO;
+        while ((remainderFO != 0) || (quotientFO >= 10))
         {
             GetFirstNumberFromFirstOperation();
             if (!SingleNumberRnd.randomRule.hasNumbersLeft())
             {
                 SingleNumberRnd.randomRule.Reset();
             }
-            randomSingleNumber = SingleNumberRnd.getRandom();
-            SecondNumberFromFirstOperation.setCurrentSpriteIndex(randomSingleNumber);
-            test = NumberIndexFO % randomSingleNumber;
-            getSumaForFO = NumberIndexFO / randomSingleNumber;
+            divisorFO = SingleNumberRnd.getRandom();
+            SecondNumberFromFirstOperation.setCurrentSpriteIndex(divisorFO);
+            remainderFO = dividendFO % divisorFO;
+            quotientFO = dividendFO / divisorFO;
         }
 
         if (!SingleNumberRnd.randomRule.hasNumbersLeft())
         {
             SingleNumberRnd.randomRule.Reset();
         }
-        var SingleNumberToAdd = SingleNumberRnd.getRandom();
-        SecondNumberFromThirdOperation.setCurrentSpriteIndex(SingleNumberToAdd);
+        var divisorTO = SingleNumberRnd.getRandom();
+        SecondNumberFromThirdOperation.setCurrentSpriteIndex(divisorTO);
         // Third exercise: the dividend is hidden and the player types it as two digits.
-        var test333 = NumberIndexTO % SingleNumberToAdd;
-        getSumaForTO = NumberIndexTO / SingleNumberToAdd;
+        var remainderTO = dividendTO % divisorTO;
+        quotientTO = dividendTO / divisorTO;
 
-        while ((test333 != 0) || (getSumaForTO >= 10))
+        while ((remainderTO != 0) || (quotientTO >= 10))
         {
             getNumberFromThirdOperation();
             if (!SingleNumberRnd.randomRule.hasNumbersLeft())
@@ -270,14 +269,14 @@ public class CosmosMathCalculation: MainGameScript
                 SingleNumberRnd.randomRule.Reset();
             }
            
-            SingleNumberToAdd = SingleNumberRnd.getRandom();
-            SecondNumberFromThirdOperation.setCurrentSpriteIndex(SingleNumberToAdd);
-            test333 = NumberIndexTO % SingleNumberToAdd;
-            getSumaForTO = NumberIndexTO / SingleNumberToAdd;
+            divisorTO = SingleNumberRnd.getRandom();
+            SecondNumberFromThirdOperation.setCurrentSpriteIndex(divisorTO);
+            remainderTO = dividendTO % divisorTO;
+            quotientTO = dividendTO / divisorTO;
 
         }
 
-        rezultatFromTO.setCurrentSpriteIndex(getSumaForTO);
+        rezultatFromTO.setCurrentSpriteIndex(quotientTO);
     }
 
     private void setNumber(GameObject target, MouseEventType type)
@@ -290,7 +289,7 @@ public class CosmosMathCalculation: MainGameScript
             {
                 // Index -1 when the target is not in padColliders; it never equals a quotient, so
                 // it counts as a wrong answer.
-                if (getSumaForFO == index)
+                if (quotientFO == index)
                 {
                     Debug.Log("Good Click");
                     goodFXClip.Play();
@@ -300,10 +299,10 @@ public class CosmosMathCalculation: MainGameScript
                     // GenerateAsNew turns them back on.
                     StartCoroutine(GenerateAsNew());
 
-                    foreach (var obj in padColliders)
+                    foreach (var padButton in padColliders)
                     {
 
-                        obj.GetComponent<CircleCollider2D>().enabled = false;
+                        padButton.GetComponent<CircleCollider2D>().enabled = false;
 
                     }
 
@@ -331,27 +330,27 @@ public class CosmosMathCalculation: MainGameScript
                         return;
                     }
                     
-                    StartCoroutine(Enabled_3());
-                    foreach (var obj in padColliders)
+                    StartCoroutine(ReopenPadAfterWrongFO());
+                    foreach (var padButton in padColliders)
                     {
-                        obj.GetComponent<CircleCollider2D>().enabled = false;
+                        padButton.GetComponent<CircleCollider2D>().enabled = false;
                     }
                 }
             }
             else if (operationsIndex.CurrentSpriteIndex == 1)
             {
                 // Second exercise: the hidden part is the divisor.
-                if (NumberIndexSingleSO == index)
+                if (divisorSO == index)
                 {
                     goodFXClip.Play();
                     Debug.Log("Good Click");
                     secondNumberSOActive.SetActive(true);
                     secondNumberSO.setCurrentSpriteIndex(index);
                     StartCoroutine(GenerateAsNew());
-                    foreach (var obj in padColliders)
+                    foreach (var padButton in padColliders)
                     {
 
-                        obj.GetComponent<CircleCollider2D>().enabled = false;
+                        padButton.GetComponent<CircleCollider2D>().enabled = false;
 
                     }
                     FirstNumberFromSecondOperation[0].CurrentSprite.GetComponent<SpriteRenderer>().DOFade(0f, 1f).SetEase(Ease.Linear);
@@ -374,41 +373,41 @@ public class CosmosMathCalculation: MainGameScript
                         die(0);
                         return;
                     }
-                    StartCoroutine(Enabled_2());
-                    foreach (var obj in padColliders)
+                    StartCoroutine(ReopenPadAfterWrongSO());
+                    foreach (var padButton in padColliders)
                     {
-                        obj.GetComponent<CircleCollider2D>().enabled = false;
+                        padButton.GetComponent<CircleCollider2D>().enabled = false;
                     }
                 }
             }
             else if (operationsIndex.CurrentSpriteIndex == 2)
             {
-                if (canClick)
+                if (awaitingTens)
                 {
                     clickFXClip.Play();
                     firstNumberFromThirdOperation_1.setCurrentSpriteIndex(index);
-                    // A tapped 7 then 2 gives 70 + 2 = 72, compared with NumberIndexTO.
-                    number_1 = 10 * (int)firstNumberFromThirdOperation_1.CurrentSpriteIndex;
+                    // A tapped 7 then 2 gives 70 + 2 = 72, compared with dividendTO.
+                    typedTens = 10 * (int)firstNumberFromThirdOperation_1.CurrentSpriteIndex;
                     thirdNumberSetActive[0].SetActive(true);
-                    canClick = false;
+                    awaitingTens = false;
                 }
                 else
                 {
                     firstNumberFromThirdOperation_2.setCurrentSpriteIndex(index);
-                    number_2 = (int)firstNumberFromThirdOperation_2.CurrentSpriteIndex;
+                    typedUnits = (int)firstNumberFromThirdOperation_2.CurrentSpriteIndex;
                     thirdNumberSetActive[1].SetActive(true);
-                    thirdSum = number_1 + number_2;
+                    thirdSum = typedTens + typedUnits;
 
-                    if (thirdSum == NumberIndexTO)
+                    if (thirdSum == dividendTO)
                     {
                         Debug.Log("Good Click");
                         goodFXClip.Play();
                         StartCoroutine(GenerateAsNew());
 
-                        foreach (var obj in padColliders)
+                        foreach (var padButton in padColliders)
                         {
 
-                            obj.GetComponent<CircleCollider2D>().enabled = false;
+                            padButton.GetComponent<CircleCollider2D>().enabled = false;
 
                         }
                         firstNumberFromThirdOperation_1.CurrentSprite.GetComponent<SpriteRenderer>().DOFade(0f, 1f).SetEase(Ease.Linear);
@@ -430,10 +429,10 @@ public class CosmosMathCalculation: MainGameScript
                             return;
                         }
                         badFXClip.Play();
-                        StartCoroutine(Enabled());
-                        foreach (var obj in padColliders)
+                        StartCoroutine(ReopenPadAfterWrongTO());
+                        foreach (var padButton in padColliders)
                         {
-                            obj.GetComponent<CircleCollider2D>().enabled = false;
+                            padButton.GetComponent<CircleCollider2D>().enabled = false;
                         }
                     }
                 }
@@ -441,42 +440,42 @@ public class CosmosMathCalculation: MainGameScript
         }
     }
     /// <summary>
-    /// Clears both typed digits and sets canClick back, so the next try starts again with the tens
+    /// Clears both typed digits and sets awaitingTens back, so the next try starts again with the tens
     /// digit.
     /// </summary>
-    IEnumerator Enabled()
+    IEnumerator ReopenPadAfterWrongTO()
     {
         yield return new WaitForSeconds(1.0f);
         for (int i = 0; i < thirdNumberSetActive.Length; i++)
         {
             thirdNumberSetActive[i].SetActive(false);
         }
-        canClick = true;
+        awaitingTens = true;
 
-        foreach (var obj in padColliders)
+        foreach (var padButton in padColliders)
         {
-            obj.GetComponent<CircleCollider2D>().enabled = true;
+            padButton.GetComponent<CircleCollider2D>().enabled = true;
         }
     }
     /// <summary>
     /// Hides the wrong divisor and re-opens the pad after one second.
     /// </summary>
-    IEnumerator Enabled_2()
+    IEnumerator ReopenPadAfterWrongSO()
     {
         yield return new WaitForSeconds(1.0f);
         secondNumberSOActive.SetActive(false);
-        foreach (var obj in padColliders)
+        foreach (var padButton in padColliders)
         {
-            obj.GetComponent<CircleCollider2D>().enabled = true;
+            padButton.GetComponent<CircleCollider2D>().enabled = true;
         }
     }
-    IEnumerator Enabled_3()
+    IEnumerator ReopenPadAfterWrongFO()
     {
         yield return new WaitForSeconds(1.0f);
         firstResultFOActive.SetActive(false);
-        foreach (var obj in padColliders)
+        foreach (var padButton in padColliders)
         {
-            obj.GetComponent<CircleCollider2D>().enabled = true;
+            padButton.GetComponent<CircleCollider2D>().enabled = true;
         }
     }
 
@@ -490,8 +489,8 @@ public class CosmosMathCalculation: MainGameScript
         {
             MultipleNumbersRnd.randomRule.Reset();
         }
-        NumberIndexFO = MultipleNumbersRnd.getRandom();
-        string numberFO = NumberIndexFO.ToString();
+        dividendFO = MultipleNumbersRnd.getRandom();
+        string numberFO = dividendFO.ToString();
         char[] cifriiFO = numberFO.ToCharArray();
         for (int i = 0; i < numberFO.Length; i++)
         {
@@ -499,7 +498,7 @@ public class CosmosMathCalculation: MainGameScript
             firstNumberFromFirstOperation[i].setCurrentSpriteIndex(FirstCifra);
             
         }  
-        return NumberIndexFO;
+        return dividendFO;
     }
 
     public int GetSecondNumberFromSecondOperation()
@@ -508,8 +507,8 @@ public class CosmosMathCalculation: MainGameScript
         {
             MultipleNumbersRnd.randomRule.Reset();
         }
-        NumberIndexSO = MultipleNumbersRnd.getRandom();
-        string numberSO = NumberIndexSO.ToString();
+        dividendSO = MultipleNumbersRnd.getRandom();
+        string numberSO = dividendSO.ToString();
         char[] cifriiSO = numberSO.ToCharArray();
         for (int i = 0; i < numberSO.Length; i++)
         {
@@ -518,7 +517,7 @@ public class CosmosMathCalculation: MainGameScript
             
         }
 
-        return NumberIndexSO;
+        return dividendSO;
     }
 
     /// <summary>
@@ -530,13 +529,13 @@ public class CosmosMathCalculation: MainGameScript
         {
             MultipleNumbersRnd.randomRule.Reset();
         }
-        NumberIndexTO = MultipleNumbersRnd.getRandom();
-        string numberTO = NumberIndexTO.ToString();
+        dividendTO = MultipleNumbersRnd.getRandom();
+        string numberTO = dividendTO.ToString();
         char[] cifriiTO = numberTO.ToCharArray();
         for (int i = 0; i < numberTO.Length; i++)
         {
             FirstCifra = int.Parse(cifriiTO[i].ToString());
         }
-        return NumberIndexTO;
+        return dividendTO;
     }
 }

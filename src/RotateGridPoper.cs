@@ -34,10 +34,10 @@ public class RotateGridPoper : MonoBehaviour {
 			go.GetOrAddComponent<MouseEventSystem>().MouseEvent += ButtonClicked;
 		}
 		
-		foreach (SimpleSpriteSequence go in smileyFaces)
+		foreach (SimpleSpriteSequence face in smileyFaces)
 		{
-			go.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += SmileyFaceClicked;
-			ObjectController oc = go.gameObject.GetComponent<ObjectController>();
+			face.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += SmileyFaceClicked;
+			ObjectController oc = face.gameObject.GetComponent<ObjectController>();
 			oc.transform.parent = grid[oc.x][oc.y].transform;
 			oc.transform.localPosition = Vector3.zero;
 		}
@@ -67,10 +67,10 @@ public class RotateGridPoper : MonoBehaviour {
 					go.transform.parent = null;
 					// A hat is the first child of the current sprite; it is detached and shown so
 					// it stays after its face is destroyed.
-					Transform hatAnim = go.GetComponent<SimpleSpriteSequence>().CurrentSprite.transform;
-					if(hatAnim.childCount > 0)
+					Transform currentSprite = go.GetComponent<SimpleSpriteSequence>().CurrentSprite.transform;
+					if(currentSprite.childCount > 0)
 					{
-						GameObject hat = hatAnim.GetChild(0).gameObject;
+						GameObject hat = currentSprite.GetChild(0).gameObject;
 						hat.transform.parent = null;
 						hat.SetActive(true);
 					}
@@ -88,23 +88,23 @@ public class RotateGridPoper : MonoBehaviour {
 	/// </summary>
 	bool MoreMoves()
 	{
-		bool b = false;
+		bool hasMove = false;
 		int[] samePoints = new int[4];
-		foreach(SimpleSpriteSequence go in smileyFaces)
+		foreach(SimpleSpriteSequence face in smileyFaces)
 		{
-			if(go != null)
+			if(face != null)
 			{
-				if(go.CurrentSpriteIndex == 0) continue;
+				if(face.CurrentSpriteIndex == 0) continue;
 				// Index above 4 would overflow this four-slot array.
-				samePoints[go.CurrentSpriteIndex-1]++;
-				if(samePoints[go.CurrentSpriteIndex-1] > 2)
+				samePoints[face.CurrentSpriteIndex-1]++;
+				if(samePoints[face.CurrentSpriteIndex-1] > 2)
 				{
-					b = true;
+					hasMove = true;
 					break;
 				}
 			}
 		}
-		return b;
+		return hasMove;
 	}
 	
 	/// <summary>
@@ -115,7 +115,7 @@ public class RotateGridPoper : MonoBehaviour {
 	{
 		smileyFacesToRemove.Add(target);
 		ObjectController oc = target.GetComponent<ObjectController>();
-		SimpleSpriteSequence myHat = target.GetComponent<SimpleSpriteSequence>();
+		SimpleSpriteSequence targetSequence = target.GetComponent<SimpleSpriteSequence>();
 		
 		if(oc.x-1 >= 0) //stanga
 		{
@@ -124,8 +124,8 @@ public class RotateGridPoper : MonoBehaviour {
 				GameObject smFace = grid[oc.x-1][oc.y].transform.GetChild(0).gameObject;
 				if(!smileyFacesToRemove.Contains(smFace))
 				{
-					SimpleSpriteSequence smHat = smFace.GetComponent<SimpleSpriteSequence>();
-					if(smHat.CurrentSpriteIndex == myHat.CurrentSpriteIndex)
+					SimpleSpriteSequence neighbourSequence = smFace.GetComponent<SimpleSpriteSequence>();
+					if(neighbourSequence.CurrentSpriteIndex == targetSequence.CurrentSpriteIndex)
 					{
 						CheckNeighbours(smFace);
 					}
@@ -141,8 +141,8 @@ public class RotateGridPoper : MonoBehaviour {
 				GameObject smFace = grid[oc.x][oc.y+1].transform.GetChild(0).gameObject;
 				if(!smileyFacesToRemove.Contains(smFace))
 				{
-					SimpleSpriteSequence smHat = smFace.GetComponent<SimpleSpriteSequence>();
-					if(smHat.CurrentSpriteIndex == myHat.CurrentSpriteIndex)
+					SimpleSpriteSequence neighbourSequence = smFace.GetComponent<SimpleSpriteSequence>();
+					if(neighbourSequence.CurrentSpriteIndex == targetSequence.CurrentSpriteIndex)
 					{
 						CheckNeighbours(smFace);
 					}
@@ -156,8 +156,8 @@ public class RotateGridPoper : MonoBehaviour {
 				GameObject smFace = grid[oc.x+1][oc.y].transform.GetChild(0).gameObject;
 				if(!smileyFacesToRemove.Contains(smFace))
 				{
-					SimpleSpriteSequence smHat = smFace.GetComponent<SimpleSpriteSequence>();
-					if(smHat.CurrentSpriteIndex == myHat.CurrentSpriteIndex)
+					SimpleSpriteSequence neighbourSequence = smFace.GetComponent<SimpleSpriteSequence>();
+					if(neighbourSequence.CurrentSpriteIndex == targetSequence.CurrentSpriteIndex)
 					{
 						CheckNeighbours(smFace);
 					}
@@ -171,8 +171,8 @@ public class RotateGridPoper : MonoBehaviour {
 				GameObject smFace = grid[oc.x][oc.y-1].transform.GetChild(0).gameObject;
 				if(!smileyFacesToRemove.Contains(smFace))
 				{
-					SimpleSpriteSequence smHat = smFace.GetComponent<SimpleSpriteSequence>();
-					if(smHat.CurrentSpriteIndex == myHat.CurrentSpriteIndex)
+					SimpleSpriteSequence neighbourSequence = smFace.GetComponent<SimpleSpriteSequence>();
+					if(neighbourSequence.CurrentSpriteIndex == targetSequence.CurrentSpriteIndex)
 					{
 						CheckNeighbours(smFace);
 					}
@@ -230,7 +230,7 @@ public class RotateGridPoper : MonoBehaviour {
 		}
 		
 		float moveTime = 0;
-		float moveTime2 = 0;
+		float longestMoveTime = 0;
 		switch(gridPosition)
 		{
 		// Gravity toward higher x. Cells are walked from the far end so faces nearest the floor
@@ -261,7 +261,7 @@ public class RotateGridPoper : MonoBehaviour {
 						moveTime = timeCalc.calcTime(smileyFace.localPosition, Vector3.zero);
 						// Keeps the longest fall so input re-enables only after every face has
 						// landed.
-						if(moveTime > moveTime2) moveTime2 = moveTime;
+						if(moveTime > longestMoveTime) longestMoveTime = moveTime;
 						
 						smileyFace.DOLocalMove(Vector3.zero, moveTime).SetEase(Ease.InQuad);
 					}
@@ -289,7 +289,7 @@ public class RotateGridPoper : MonoBehaviour {
 						smileyFace.parent = grid[i][actualYindex].transform;
 						smileyFace.gameObject.GetComponent<ObjectController>().y = actualYindex;
 						moveTime = timeCalc.calcTime(smileyFace.localPosition, Vector3.zero);
-						if(moveTime > moveTime2) moveTime2 = moveTime;
+						if(moveTime > longestMoveTime) longestMoveTime = moveTime;
 						
 						smileyFace.DOLocalMove(Vector3.zero, moveTime).SetEase(Ease.InQuad);
 					}
@@ -317,7 +317,7 @@ public class RotateGridPoper : MonoBehaviour {
 						smileyFace.parent = grid[actualXindex][j].transform;
 						smileyFace.gameObject.GetComponent<ObjectController>().x = actualXindex;
 						moveTime = timeCalc.calcTime(smileyFace.localPosition, Vector3.zero);
-						if(moveTime > moveTime2) moveTime2 = moveTime;
+						if(moveTime > longestMoveTime) longestMoveTime = moveTime;
 						
 						smileyFace.DOLocalMove(Vector3.zero, moveTime).SetEase(Ease.InQuad);
 					}
@@ -345,7 +345,7 @@ public class RotateGridPoper : MonoBehaviour {
 						smileyFace.parent = grid[i][actualYindex].transform;
 						smileyFace.gameObject.GetComponent<ObjectController>().y = actualYindex;
 						moveTime = timeCalc.calcTime(smileyFace.localPosition, Vector3.zero);
-						if(moveTime > moveTime2) moveTime2 = moveTime;
+						if(moveTime > longestMoveTime) longestMoveTime = moveTime;
 						
 						smileyFace.DOLocalMove(Vector3.zero, moveTime).SetEase(Ease.InQuad);
 					}
@@ -356,8 +356,8 @@ public class RotateGridPoper : MonoBehaviour {
 		default:
 			break;
 		}
-		// With nothing moving moveTime2 stays 0 and putQ runs next frame.
-		Invoke("putQ", moveTime2);
+		// With nothing moving longestMoveTime stays 0 and putQ runs next frame.
+		Invoke("putQ", longestMoveTime);
 	}
 	
 	/// <summary>
