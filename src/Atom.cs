@@ -7,8 +7,6 @@ public class Atom : MonoBehaviour
 
     public int nr = 0;
 
-    public Atom() { }
-
     public void Start()
     {
         GetNumber();
@@ -24,8 +22,8 @@ public class Atom : MonoBehaviour
     public void setSprites()
     {
         atomNumbers[0].setCurrentSpriteIndex(nr / 100);
-        int u = nr % 100;
-        atomNumbers[1].setCurrentSpriteIndex(u / 10); // zeci   
-        atomNumbers[2].setCurrentSpriteIndex(u % 10); // unitati
+        int tensAndUnits = nr % 100;
+        atomNumbers[1].setCurrentSpriteIndex(tensAndUnits / 10); // zeci   
+        atomNumbers[2].setCurrentSpriteIndex(tensAndUnits % 10); // unitati
     }
 }

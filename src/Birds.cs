@@ -13,8 +13,7 @@ public class Birds : MonoBehaviour
     {
         // Shows a random bird sprite once at start. It never changes after that.
         birds_Rnd = new Randomizer(birds.sprites);
-        int index = birds_Rnd.getRandom();
-        birds.setCurrentSpriteIndex(index);
+        birds.setCurrentSpriteIndex(birds_Rnd.getRandom());
 
     }
 }

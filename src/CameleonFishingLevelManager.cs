@@ -68,11 +68,11 @@ public class CameleonFishingLevelManager : MainGameScript
         canClick = true;
     }
 
-    void levelDone(int doneIndex)
+    void levelDone(int result)
     {
         canClick = false;
         // Any other done value loads the same level index again after the delay.
-        if (doneIndex == 1)
+        if (result == 1)
         {
             currentLevelIndex++;
         }
@@ -92,9 +92,7 @@ public class CameleonFishingLevelManager : MainGameScript
         else if (soundType == 0)
         {
             sManager.Play(badFXClip);
-            int lifeTest = lifeHUD.decreaseLifes();
-
-            if (lifeTest == 0)
+            if (lifeHUD.decreaseLifes() == 0)
             {
                 canClick = false;
                 UnityEngine.Debug.Log("END GAME BAD");

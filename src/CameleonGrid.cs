@@ -269,9 +269,9 @@ public class CameleonGrid : MonoBehaviour
                     }
 
                     cameleon.gameObject.SetActive(false);
-                    var psc = Instantiate(fieldEffectPrefab,cameleon.transform.position , Quaternion.identity);
+                    var fieldEffect = Instantiate(fieldEffectPrefab,cameleon.transform.position , Quaternion.identity);
 
-                    psc.ParticleSystemDone += BadEffectDone;
+                    fieldEffect.ParticleSystemDone += BadEffectDone;
                     
                     return;
                 }
@@ -341,9 +341,9 @@ public class CameleonGrid : MonoBehaviour
                     }
 
                     cameleon.gameObject.SetActive(false);
-                    var psc = Instantiate(fieldEffectPrefab, cameleon.transform.position, Quaternion.identity);
+                    var fieldEffect = Instantiate(fieldEffectPrefab, cameleon.transform.position, Quaternion.identity);
 
-                    psc.ParticleSystemDone += BadEffectDone;
+                    fieldEffect.ParticleSystemDone += BadEffectDone;
 
                     return;
                 }
@@ -398,9 +398,9 @@ public class CameleonGrid : MonoBehaviour
                     }
 
                     cameleon.gameObject.SetActive(false);
-                    var psc = Instantiate(fieldEffectPrefab, cameleon.transform.position, Quaternion.identity);
+                    var fieldEffect = Instantiate(fieldEffectPrefab, cameleon.transform.position, Quaternion.identity);
 
-                    psc.ParticleSystemDone += BadEffectDone;
+                    fieldEffect.ParticleSystemDone += BadEffectDone;
 
                     return;
                 }
@@ -454,9 +454,9 @@ public class CameleonGrid : MonoBehaviour
                     }
 
                     cameleon.gameObject.SetActive(false);
-                    var psc = Instantiate(fieldEffectPrefab, cameleon.transform.position, Quaternion.identity);
+                    var fieldEffect = Instantiate(fieldEffectPrefab, cameleon.transform.position, Quaternion.identity);
 
-                    psc.ParticleSystemDone += BadEffectDone;
+                    fieldEffect.ParticleSystemDone += BadEffectDone;
 
                     return;
                 }

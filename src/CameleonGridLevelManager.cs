@@ -73,9 +73,9 @@ public class CameleonGridLevelManager : MainGameScript
     /// Code 0 advances to the next level. Any other code replays the current one, and passing the
     /// last level wins.
     /// </summary>
-    void levelDone(int index)
+    void levelDone(int result)
     {
-        if(index == 0)
+        if(result == 0)
         {
             currentLevelIndex++;
         }

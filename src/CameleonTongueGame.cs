@@ -18,7 +18,7 @@ public class CameleonTongueGame : MonoBehaviour {
 	/// </summary>
 	public void EndLevel(Vector3 goodEffectPosition)
 	{
-		ParticleSystemCleaner goodEffect = Instantiate(goodEffectPrefab, goodEffectPosition, Quaternion.identity) as ParticleSystemCleaner;
+		ParticleSystemCleaner goodEffect = Instantiate(goodEffectPrefab, goodEffectPosition, Quaternion.identity);
 		goodEffect.ParticleSystemDone += GoodEffectDone;
 	}
 
@@ -31,11 +31,11 @@ public class CameleonTongueGame : MonoBehaviour {
 		}
 	}
 
-	public void MakeSound(int index)
+	public void MakeSound(int soundType)
 	{
 		if (DoSound != null)
 		{
-			DoSound(index);
+			DoSound(soundType);
 		}
 	}
 }

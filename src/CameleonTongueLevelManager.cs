@@ -50,16 +50,16 @@ public class CameleonTongueLevelManager : MainGameScript {
 			Destroy(currentLevel.gameObject);
 			currentLevel = null;
 		}
-		currentLevel = Instantiate(levels[currentLevelIndex]) as CameleonTongueGame;
+		currentLevel = Instantiate(levels[currentLevelIndex]);
 		currentLevel.LevelDone += levelDone;
 		currentLevel.DoSound += DoSound;
 		currentLevel.gameObject.SetActive(true);
 	}
 
-	private void levelDone(int index)
+	private void levelDone(int result)
 	{
 		// Only a result of 0 advances; any other value replays the same level.
-		if(index == 0)
+		if(result == 0)
 		{
 			currentLevelIndex++;
 		}

@@ -64,10 +64,10 @@ public class CubePoperLevelManager : MainGameScript
 		currentLevel.gameObject.SetActive(true);
 	}
 	
-	private void levelDone(int index)
+	private void levelDone(int result)
 	{
-		// Any other index replays the same level.
-		if (index == 0) //goodmove
+		// Any other result replays the same level.
+		if (result == 0) //goodmove
 		{
 			currentLevelIndex++;
 		}

@@ -22,8 +22,6 @@ public class MoleculeGameMain : MainGameScript
     private SoundClip goodFXClip;
     private SoundClip badFXClip;
 
-    public MoleculeGameMain() { }
-
     // Use this for initialization
     void Start()
     {
@@ -33,9 +31,9 @@ public class MoleculeGameMain : MainGameScript
         goodFXClip = sManager.addSound(goodFX, "SFX");
         badFXClip = sManager.addSound(badFX, "SFX");
         
-        foreach (var obj in spawners)
+        foreach (var spawner in spawners)
         {
-            obj.Init();
+            spawner.Init();
         }
         
         spawnRandom = Randomizer.CreateRandomizer<RandomizerRules.SemiRandom>(spawners);
@@ -53,7 +51,7 @@ public class MoleculeGameMain : MainGameScript
         for (int i = 0; i < molecula.atom.Length; i++)
         {
             molecula.atom[i].gameObject.AddComponent<MouseEventSystem>()
-                .MouseEvent += GetValue;
+                .MouseEvent += AtomClicked;
         }
 
         // Waits so each atom's Start has drawn its number before the numbers are adjusted here.
@@ -95,7 +93,7 @@ public class MoleculeGameMain : MainGameScript
         StartCoroutine(SpawnMolecule());
     }
 
-    void GetValue(GameObject target, MouseEventType type)
+    void AtomClicked(GameObject target, MouseEventType type)
     {
         if (type == MouseEventType.mouseUpAsButton)
         {

@@ -61,18 +61,18 @@ public class NumberDisplay : MonoBehaviour {
 	/// longer numbers keep all their digits. Example: (7, 3) gives 0,0,7.
 	/// </summary>
 	public static int[] NumberToElements(int number, int expectedLenght) {
-		List<int> newElement = new List<int>();
+		List<int> digits = new List<int>();
 		string str = number.ToString();
 		while (str.Length < expectedLenght) {
 			str = "0" + str;
 		}
-		char[] numArray = str.ToCharArray();
+		char[] digitChars = str.ToCharArray();
 
 		for (int i = 0; i < str.Length; i++) {
-			newElement.Add(int.Parse(numArray[i].ToString()));
+			digits.Add(int.Parse(digitChars[i].ToString()));
 		}
 
-		return newElement.ToArray();
+		return digits.ToArray();
 	}
 
 	// Update is called once per frame

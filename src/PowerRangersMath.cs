@@ -93,12 +93,12 @@ public class PowerRangersMath : MainGameScript {
 
 
 		int leftIndex;
-		int n1, n2, r;
+		int factor1, factor2, product;
 		int bgIndex;
 		string pair1 = string.Empty;
 		string pair2 = string.Empty;
 		List<int> usedRightIndexes = new List<int> ();
-		List<string> used = new List<string> ();
+		List<string> usedPairs = new List<string> ();
 		// Build one factor pair per slot. Each iteration fills one left card, one robot (both
 		// halves) and one right card that all show the same product.
 		for (int i = 0; i < leftNumbers.Length; i++) {
@@ -110,26 +110,26 @@ public class PowerRangersMath : MainGameScript {
 				// Factors run 1 to 9 because Random.Range with ints excludes the upper bound, so
 				// the product is at most 72 (8 x 9, since equal factors are rejected) and always
 				// fits in two digits.
-				n1 = UnityEngine.Random.Range (1, 10);
-				n2 = UnityEngine.Random.Range (1, 10);
+				factor1 = UnityEngine.Random.Range (1, 10);
+				factor2 = UnityEngine.Random.Range (1, 10);
 				
-				r = n1 * n2;
-				pair1 = n1.ToString () + "_" + n2.ToString () + "_" + r.ToString ();
-				pair2 = n2.ToString () + "_" + n1.ToString () + "_" + r.ToString ();
+				product = factor1 * factor2;
+				pair1 = factor1.ToString () + "_" + factor2.ToString () + "_" + product.ToString ();
+				pair2 = factor2.ToString () + "_" + factor1.ToString () + "_" + product.ToString ();
 				
 				
-			} while(used.Contains (pair1)||used.Contains (pair2)|| n1 == n2);
+			} while(usedPairs.Contains (pair1)||usedPairs.Contains (pair2)|| factor1 == factor2);
 				
 				
 			// Only pair1 is stored, but the loop condition checks both orders, so one entry covers
 			// both.
-			used.Add (pair1);
+			usedPairs.Add (pair1);
 				
 				
 			// Digit sprites are indexed by the digit value itself, so sprite index n shows the
 			// digit n.
-			leftNumbers [leftIndex] [0].setCurrentSpriteIndex (n1);
-			leftNumbers [leftIndex] [1].setCurrentSpriteIndex (n2);
+			leftNumbers [leftIndex] [0].setCurrentSpriteIndex (factor1);
+			leftNumbers [leftIndex] [1].setCurrentSpriteIndex (factor2);
 				
 			// The product digits start hidden. They are shown only when the card is matched
 			// correctly, so the child must work out the product.
@@ -139,69 +139,69 @@ public class PowerRangersMath : MainGameScript {
 			// A one-digit product has no tens digit, so the ones digit moves left by
 			// singleNumberMoveDistance to sit where the two-digit number would begin. Example: 2 x
 			// 3 = 6 leaves tens unused and shifts the 6 left.
-			if (r < 10) {
+			if (product < 10) {
 				leftNumbers [leftIndex] [3].transform.position = new Vector3 (leftNumbers [leftIndex] [3].transform.position.x - singleNumberMoveDistance, leftNumbers [leftIndex] [3].transform.position.y, 0);
 			} else {
 				// Split the product into digits. For 7 x 6 = 42, the tens sprite is 4 (42 / 10)
 				// and the ones sprite is 2 (42 % 10).
-				leftNumbers [leftIndex] [2].setCurrentSpriteIndex (r / 10);
+				leftNumbers [leftIndex] [2].setCurrentSpriteIndex (product / 10);
 			}
 				
-			leftNumbers [leftIndex] [3].setCurrentSpriteIndex (r % 10);
+			leftNumbers [leftIndex] [3].setCurrentSpriteIndex (product % 10);
 			
 			// Both robot halves use this same index, so the left and right halves of one robot
 			// always carry the same product.
-			int robotLeftIndex = rndRobotLeftNumbers.getRandom (false);
+			int robotIndex = rndRobotLeftNumbers.getRandom (false);
 				
-			if (r < 10) {
-				robotLeftNumbers [robotLeftIndex] [0].gameObject.SetActive (false);
-				robotLeftNumbers [robotLeftIndex] [1].transform.position = new Vector3 (robotLeftNumbers [robotLeftIndex] [1].transform.position.x - singleNumberMoveDistance, robotLeftNumbers [robotLeftIndex] [1].transform.position.y, 0);
+			if (product < 10) {
+				robotLeftNumbers [robotIndex] [0].gameObject.SetActive (false);
+				robotLeftNumbers [robotIndex] [1].transform.position = new Vector3 (robotLeftNumbers [robotIndex] [1].transform.position.x - singleNumberMoveDistance, robotLeftNumbers [robotIndex] [1].transform.position.y, 0);
 			} else {
-				robotLeftNumbers [robotLeftIndex] [0].setCurrentSpriteIndex (r / 10);
+				robotLeftNumbers [robotIndex] [0].setCurrentSpriteIndex (product / 10);
 			}
 				
-			robotLeftNumbers [robotLeftIndex] [1].setCurrentSpriteIndex (r % 10);
+			robotLeftNumbers [robotIndex] [1].setCurrentSpriteIndex (product % 10);
 				
 			// Both halves also share one background index, so a robot's two halves look alike even
 			// though their click handlers are separate.
 			bgIndex = rndBG.getRandom (false);
-			robotLeftBgs [robotLeftIndex].setCurrentSpriteIndex (bgIndex);
+			robotLeftBgs [robotIndex].setCurrentSpriteIndex (bgIndex);
 			
-			if (r < 10) {
-				robotRightNumbers [robotLeftIndex] [0].gameObject.SetActive (false);
-				robotRightNumbers [robotLeftIndex] [1].transform.position = new Vector3 (robotRightNumbers [robotLeftIndex] [1].transform.position.x - singleNumberMoveDistance, robotRightNumbers [robotLeftIndex] [1].transform.position.y, 0);
+			if (product < 10) {
+				robotRightNumbers [robotIndex] [0].gameObject.SetActive (false);
+				robotRightNumbers [robotIndex] [1].transform.position = new Vector3 (robotRightNumbers [robotIndex] [1].transform.position.x - singleNumberMoveDistance, robotRightNumbers [robotIndex] [1].transform.position.y, 0);
 			} else {
-				robotRightNumbers [robotLeftIndex] [0].setCurrentSpriteIndex (r / 10);
+				robotRightNumbers [robotIndex] [0].setCurrentSpriteIndex (product / 10);
 			}
 		
-			robotRightNumbers [robotLeftIndex] [1].setCurrentSpriteIndex (r % 10);
+			robotRightNumbers [robotIndex] [1].setCurrentSpriteIndex (product % 10);
 				
-			robotRightBgs [robotLeftIndex].setCurrentSpriteIndex (bgIndex);
+			robotRightBgs [robotIndex].setCurrentSpriteIndex (bgIndex);
 			
 	 		int rightIndex;
 			do {
 				rightIndex = UnityEngine.Random.Range (0, rightNumbers.Length);
-			} while((i < leftNumbers.Length - 1 ? rightIndex == leftIndex : false) || usedRightIndexes.Contains (rightIndex));
+			} while((i < leftNumbers.Length - 1 && rightIndex == leftIndex) || usedRightIndexes.Contains (rightIndex));
 				
 			usedRightIndexes.Add (rightIndex);
 
 
-			// The right card shows the factors swapped (n2 x n1) with the same product, so
+			// The right card shows the factors swapped (factor2 x factor1) with the same product, so
 			// matching is done by product, not by factor order.
-			rightNumbers [rightIndex] [0].setCurrentSpriteIndex (n2);
-			rightNumbers [rightIndex] [1].setCurrentSpriteIndex (n1);
+			rightNumbers [rightIndex] [0].setCurrentSpriteIndex (factor2);
+			rightNumbers [rightIndex] [1].setCurrentSpriteIndex (factor1);
 		
 			rightNumbers [rightIndex] [2].gameObject.SetActive (false);
 			rightNumbers [rightIndex] [3].gameObject.SetActive (false);
 		
 
-			if (r < 10) {
+			if (product < 10) {
 				rightNumbers [rightIndex] [3].transform.position = new Vector3 (rightNumbers [rightIndex] [3].transform.position.x - singleNumberMoveDistance, rightNumbers [rightIndex] [3].transform.position.y, 0);
 			} else {
-				rightNumbers [rightIndex] [2].setCurrentSpriteIndex (r / 10);
+				rightNumbers [rightIndex] [2].setCurrentSpriteIndex (product / 10);
 			}
 					
-			rightNumbers [rightIndex] [3].setCurrentSpriteIndex (r % 10);
+			rightNumbers [rightIndex] [3].setCurrentSpriteIndex (product % 10);
 		
 		}
 
@@ -245,33 +245,33 @@ public class PowerRangersMath : MainGameScript {
 						MultiDimensionalSpriteArray [] sel = (leftBgClickIndex > -1 ? robotLeftNumbers : robotRightNumbers);
 						int selectedIndex =  (leftBgClickIndex > -1 ? leftBgClickIndex : rightBgClickIndex);
 						
-						int nr1 = 0;
+						int robotProduct = 0;
 						// A one-digit product has its tens sprite disabled in Start. Checking
 						// activeSelf keeps a leftover tens index on that sprite from being
 						// counted.
 						if(sel[selectedIndex][0].gameObject.activeSelf){
-							nr1 = (int)sel[selectedIndex][0].CurrentSpriteIndex * 10;
+							robotProduct = (int)sel[selectedIndex][0].CurrentSpriteIndex * 10;
 						}
 						
-						nr1 += (int)sel[selectedIndex][1].CurrentSpriteIndex;
+						robotProduct += (int)sel[selectedIndex][1].CurrentSpriteIndex;
 						
 						
-						int nr2 = 0;
+						int cardProduct = 0;
 						// The value is rebuilt from the sprites as tens x 10 + ones. For example,
 						// sprites 4 and 2 give 42, and a one-digit product like 6 leaves the tens
 						// index at 0, so 6 is read.
 						if(leftNumbers[index][2].CurrentSpriteIndex > 0){
-							nr2 = (int)leftNumbers[index][2].CurrentSpriteIndex * 10;
+							cardProduct = (int)leftNumbers[index][2].CurrentSpriteIndex * 10;
 						}
 						
-						nr2 += (int)leftNumbers[index][3].CurrentSpriteIndex;
+						cardProduct += (int)leftNumbers[index][3].CurrentSpriteIndex;
 						
 						
-						if(nr1 == nr2){
+						if(robotProduct == cardProduct){
 							
 							leftNumberClickIndex = index;
 							
-							target.gameObject.GetComponent<SpriteRenderer>().color = clickedColor;
+							target.GetComponent<SpriteRenderer>().color = clickedColor;
 							
 							if(leftBgClickIndex > -1){
 								canLeftNumberClick = false;
@@ -292,7 +292,7 @@ public class PowerRangersMath : MainGameScript {
 
 							leftNumberClickIndex = index;
 							
-							target.gameObject.GetComponent<SpriteRenderer>().color = clickedColor; 
+							target.GetComponent<SpriteRenderer>().color = clickedColor; 
 							
 							if(leftNumbers[leftNumberClickIndex][2].CurrentSpriteIndex > 0){
 								leftNumbers[leftNumberClickIndex][2].gameObject.SetActive (true);
@@ -334,22 +334,22 @@ public class PowerRangersMath : MainGameScript {
 					
 					
 					// calculate if number is equal with the right number 
-					int nr11 = 0;
+					int leftProduct = 0;
 					if(leftNumbers[index][2].CurrentSpriteIndex > 0){
-						nr11 = (int)leftNumbers[index][2].CurrentSpriteIndex * 10;
+						leftProduct = (int)leftNumbers[index][2].CurrentSpriteIndex * 10;
 					}
 					
-					nr11 += (int)leftNumbers[index][3].CurrentSpriteIndex;
+					leftProduct += (int)leftNumbers[index][3].CurrentSpriteIndex;
 					
 					
-					int nr22 = 0;
+					int rightProduct = 0;
 					if(rightNumbers[rightNumberClickIndex][2].CurrentSpriteIndex > 0){
-						nr22 = (int)rightNumbers[rightNumberClickIndex][2].CurrentSpriteIndex * 10;
+						rightProduct = (int)rightNumbers[rightNumberClickIndex][2].CurrentSpriteIndex * 10;
 					}
 					
-					nr22 += (int)rightNumbers[rightNumberClickIndex][3].CurrentSpriteIndex;
+					rightProduct += (int)rightNumbers[rightNumberClickIndex][3].CurrentSpriteIndex;
 					
-					if(nr11 == nr22){
+					if(leftProduct == rightProduct){
 						
 
 						Debug.Log ("GOOD CLICK");
@@ -360,7 +360,7 @@ public class PowerRangersMath : MainGameScript {
 
 						leftNumberClickIndex = index;
 						
-						target.gameObject.GetComponent<SpriteRenderer>().color = clickedColor; 
+						target.GetComponent<SpriteRenderer>().color = clickedColor; 
 						
 						if(leftNumbers[leftNumberClickIndex][2].CurrentSpriteIndex > 0){
 							leftNumbers[leftNumberClickIndex][2].gameObject.SetActive (true);
@@ -414,7 +414,7 @@ public class PowerRangersMath : MainGameScript {
 					alreadyClicked.Clear ();
 					leftNumberClickIndex = index;
 					
-					target.gameObject.GetComponent<SpriteRenderer>().color = clickedColor; 
+					target.GetComponent<SpriteRenderer>().color = clickedColor; 
 					
 					if(leftBgClickIndex > -1){
 						canLeftNumberClick = false;
@@ -463,27 +463,27 @@ public class PowerRangersMath : MainGameScript {
 						MultiDimensionalSpriteArray [] sel = (leftBgClickIndex > -1 ? robotLeftNumbers : robotRightNumbers);
 						int selectedIndex =  (leftBgClickIndex > -1 ? leftBgClickIndex : rightBgClickIndex);
 						
-						int nr1 = 0;
+						int robotProduct = 0;
 						if(sel[selectedIndex][0].CurrentSpriteIndex > 0){
-							nr1 = (int)sel[selectedIndex][0].CurrentSpriteIndex * 10;
+							robotProduct = (int)sel[selectedIndex][0].CurrentSpriteIndex * 10;
 						}
 						
-						nr1 += (int)sel[selectedIndex][1].CurrentSpriteIndex;
+						robotProduct += (int)sel[selectedIndex][1].CurrentSpriteIndex;
 						
 						
-						int nr2 = 0;
+						int cardProduct = 0;
 						if(rightNumbers[index][2].CurrentSpriteIndex > 0){
-							nr2 = (int)rightNumbers[index][2].CurrentSpriteIndex * 10;
+							cardProduct = (int)rightNumbers[index][2].CurrentSpriteIndex * 10;
 						}
 						
-						nr2 += (int)rightNumbers[index][3].CurrentSpriteIndex;
+						cardProduct += (int)rightNumbers[index][3].CurrentSpriteIndex;
 						
 						
-						if(nr1 == nr2){
+						if(robotProduct == cardProduct){
 							
 							rightNumberClickIndex = index;
 							
-							target.gameObject.GetComponent<SpriteRenderer>().color = clickedColor;
+							target.GetComponent<SpriteRenderer>().color = clickedColor;
 							
 							if(leftBgClickIndex > -1){
 								canRightNumberClick = false;
@@ -503,7 +503,7 @@ public class PowerRangersMath : MainGameScript {
 
 							rightNumberClickIndex = index;
 							
-							target.gameObject.GetComponent<SpriteRenderer>().color = clickedColor; 
+							target.GetComponent<SpriteRenderer>().color = clickedColor; 
 							
 							if(rightNumbers[rightNumberClickIndex][2].CurrentSpriteIndex > 0){
 								rightNumbers[rightNumberClickIndex][2].gameObject.SetActive (true);
@@ -538,22 +538,22 @@ public class PowerRangersMath : MainGameScript {
 					}else{
 						
 						// calculate if number is equal with the left number 
-						int nr11 = 0;
+						int rightProduct = 0;
 						if(rightNumbers[index][2].CurrentSpriteIndex > 0){
-							nr11 = (int)rightNumbers[index][2].CurrentSpriteIndex * 10;
+							rightProduct = (int)rightNumbers[index][2].CurrentSpriteIndex * 10;
 						}
 						
-						nr11 += (int)rightNumbers[index][3].CurrentSpriteIndex;
+						rightProduct += (int)rightNumbers[index][3].CurrentSpriteIndex;
 						
 						
-						int nr22 = 0;
+						int leftProduct = 0;
 						if(leftNumbers[leftNumberClickIndex][2].CurrentSpriteIndex > 0){
-							nr22 = (int)leftNumbers[leftNumberClickIndex][2].CurrentSpriteIndex * 10;
+							leftProduct = (int)leftNumbers[leftNumberClickIndex][2].CurrentSpriteIndex * 10;
 						}
 						
-						nr22 += (int)leftNumbers[leftNumberClickIndex][3].CurrentSpriteIndex;
+						leftProduct += (int)leftNumbers[leftNumberClickIndex][3].CurrentSpriteIndex;
 						
-						if(nr11 == nr22){
+						if(rightProduct == leftProduct){
 
 							Debug.Log ("GOOD CLICK");
 							
@@ -563,7 +563,7 @@ public class PowerRangersMath : MainGameScript {
 
 							rightNumberClickIndex = index;
 							
-							target.gameObject.GetComponent<SpriteRenderer>().color = clickedColor; 
+							target.GetComponent<SpriteRenderer>().color = clickedColor; 
 							
 							if(rightNumbers[rightNumberClickIndex][2].CurrentSpriteIndex > 0){
 								rightNumbers[rightNumberClickIndex][2].gameObject.SetActive (true);
@@ -608,7 +608,7 @@ public class PowerRangersMath : MainGameScript {
 					alreadyClicked.Clear ();
 					rightNumberClickIndex = index;
 					
-					target.gameObject.GetComponent<SpriteRenderer>().color = clickedColor; 
+					target.GetComponent<SpriteRenderer>().color = clickedColor; 
 					
 					if(leftBgClickIndex > -1){
 						canRightNumberClick = false;
@@ -661,23 +661,23 @@ public class PowerRangersMath : MainGameScript {
 					int selectedIndex =  (leftNumberClickIndex > -1 ? leftNumberClickIndex : rightNumberClickIndex);
 					
 					// clicked bg nr 
-					int nr1 = 0;
+					int robotProduct = 0;
 					if(robotLeftNumbers[index][0].CurrentSpriteIndex > 0){
-						nr1 = (int)robotLeftNumbers[index][0].CurrentSpriteIndex * 10;
+						robotProduct = (int)robotLeftNumbers[index][0].CurrentSpriteIndex * 10;
 					}
 					
-					nr1 += (int)robotLeftNumbers[index][1].CurrentSpriteIndex;
+					robotProduct += (int)robotLeftNumbers[index][1].CurrentSpriteIndex;
 					
 					// already selected left or right number 
-					int nr2 = 0;
+					int cardProduct = 0;
 					if(sel[selectedIndex][2].CurrentSpriteIndex > 0){
-						nr2 = (int)sel[selectedIndex][2].CurrentSpriteIndex * 10;
+						cardProduct = (int)sel[selectedIndex][2].CurrentSpriteIndex * 10;
 					}
 					
-					nr2 += (int)sel[selectedIndex][3].CurrentSpriteIndex;
+					cardProduct += (int)sel[selectedIndex][3].CurrentSpriteIndex;
 					
 					// do we have a match
-					if(nr1 == nr2){
+					if(robotProduct == cardProduct){
 						
 						// A correct match reveals the product on the chosen number card and locks
 						// that card in.
@@ -785,22 +785,22 @@ public class PowerRangersMath : MainGameScript {
 					MultiDimensionalSpriteArray [] sel = (leftNumberClickIndex > -1 ? leftNumbers : rightNumbers);
 					int selectedIndex =  (leftNumberClickIndex > -1 ? leftNumberClickIndex : rightNumberClickIndex);
 					
-					int nr1 = 0;
+					int robotProduct = 0;
 					if(robotRightNumbers[index][0].CurrentSpriteIndex > 0){
-						nr1 = (int)robotRightNumbers[index][0].CurrentSpriteIndex * 10;
+						robotProduct = (int)robotRightNumbers[index][0].CurrentSpriteIndex * 10;
 					}
 					
-					nr1 += (int)robotRightNumbers[index][1].CurrentSpriteIndex;
+					robotProduct += (int)robotRightNumbers[index][1].CurrentSpriteIndex;
 					
 					
-					int nr2 = 0;
+					int cardProduct = 0;
 					if(sel[selectedIndex][2].CurrentSpriteIndex > 0){
-						nr2 = (int)sel[selectedIndex][2].CurrentSpriteIndex * 10;
+						cardProduct = (int)sel[selectedIndex][2].CurrentSpriteIndex * 10;
 					}
 					
-					nr2 += (int)sel[selectedIndex][3].CurrentSpriteIndex;
+					cardProduct += (int)sel[selectedIndex][3].CurrentSpriteIndex;
 					
-					if(nr1 == nr2){
+					if(robotProduct == cardProduct){
 						
 						if(leftNumberClickIndex > -1){
 							canLeftNumberClick = false;
@@ -897,26 +897,26 @@ public class PowerRangersMath : MainGameScript {
 			canClick = false;
 			
 			// fade the matched elements
-			SpriteRenderer rL = leftNumbersParents[leftNrIndex].GetComponent<SpriteRenderer>();
+			SpriteRenderer leftNumberRenderer = leftNumbersParents[leftNrIndex].GetComponent<SpriteRenderer>();
 			// Reset to white first, so the half alpha is applied to white and not to clickedColor.
-			rL.color = Color.white; 
-			rL.color = new Color(rL.color.r, rL.color.g, rL.color.b, 0.5f);
+			leftNumberRenderer.color = Color.white; 
+			leftNumberRenderer.color = new Color(leftNumberRenderer.color.r, leftNumberRenderer.color.g, leftNumberRenderer.color.b, 0.5f);
 			// Unsubscribing makes a finished card permanently unclickable in later rounds. This
 			// works without any extra per-round list.
 			leftNumbersParents[leftNrIndex].GetComponent< MouseEventSystem >().MouseEvent -= LeftNumberClicked;
 			
-			SpriteRenderer rR = rightNumbersParents[rightNrIndex].GetComponent<SpriteRenderer>();
-			rR.color = Color.white; 
-			rR.color = new Color(rR.color.r, rR.color.g, rR.color.b, 0.5f);
+			SpriteRenderer rightNumberRenderer = rightNumbersParents[rightNrIndex].GetComponent<SpriteRenderer>();
+			rightNumberRenderer.color = Color.white; 
+			rightNumberRenderer.color = new Color(rightNumberRenderer.color.r, rightNumberRenderer.color.g, rightNumberRenderer.color.b, 0.5f);
 			rightNumbersParents[rightNrIndex].GetComponent< MouseEventSystem >().MouseEvent -= RightNumberClicked;
 			
-			SpriteRenderer rLB =  leftBgs[leftBgClickIndex].transform.GetChild(0).gameObject.GetComponent< SimpleSpriteSequence >().CurrentSprite.GetComponent<SpriteRenderer>();
-			rLB.color = Color.white; 
-			rLB.color = new Color(rLB.color.r, rLB.color.g, rLB.color.b, 0.5f);
+			SpriteRenderer leftBgRenderer =  leftBgs[leftBgClickIndex].transform.GetChild(0).gameObject.GetComponent< SimpleSpriteSequence >().CurrentSprite.GetComponent<SpriteRenderer>();
+			leftBgRenderer.color = Color.white; 
+			leftBgRenderer.color = new Color(leftBgRenderer.color.r, leftBgRenderer.color.g, leftBgRenderer.color.b, 0.5f);
 			
-			SpriteRenderer rRB =  rightBgs[rightBgClickIndex].transform.GetChild(0).gameObject.GetComponent< SimpleSpriteSequence >().CurrentSprite.GetComponent<SpriteRenderer>();
-			rRB.color = Color.white; 
-			rRB.color = new Color(rRB.color.r, rRB.color.g, rRB.color.b, 0.5f);
+			SpriteRenderer rightBgRenderer =  rightBgs[rightBgClickIndex].transform.GetChild(0).gameObject.GetComponent< SimpleSpriteSequence >().CurrentSprite.GetComponent<SpriteRenderer>();
+			rightBgRenderer.color = Color.white; 
+			rightBgRenderer.color = new Color(rightBgRenderer.color.r, rightBgRenderer.color.g, rightBgRenderer.color.b, 0.5f);
 			
 			leftBgs[leftBgClickIndex].GetComponent< MouseEventSystem >().MouseEvent -= LeftBgClick;
 			rightBgs[rightBgClickIndex].GetComponent< MouseEventSystem >().MouseEvent -= RightBgClick;

@@ -56,10 +56,10 @@ public class RotateGridPoperLevelManager : MainGameScript {
 		currentLevel.gameObject.SetActive(true);
 	}
 	
-	void levelDone(int index)
+	void levelDone(int result)
 	{
 		// Only 0 advances; any other value replays the same index.
-		if(index == 0)
+		if(result == 0)
 		{
 			currentLevelIndex++;
 		}

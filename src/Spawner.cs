@@ -10,28 +10,24 @@ public class Spawner : MonoBehaviour
     public float spawnWait;
     public float startWait;
 
-    private Randomizer spawner;
-
-    public Spawner() { }
+    private Randomizer prefabRandomizer;
 
     public void Init()
     {
-        spawner = new Randomizer(spawnPrefabs);
+        prefabRandomizer = new Randomizer(spawnPrefabs);
     }
 
     public Molecule_Script SpawnWaves()
     {
         // Refills the random pool when all prefabs were drawn, so getRandom always has a choice.
-        if (spawner.randomRule.hasNumbersLeft() == false)
+        if (prefabRandomizer.randomRule.hasNumbersLeft() == false)
         {
-            spawner.randomRule.Reset();
+            prefabRandomizer.randomRule.Reset();
         }
-        Molecule_Script result;
 
-        Molecule_Script objectToSpawn = spawnPrefabs[spawner.getRandom(false)];
-        Quaternion spawnRoatation = Quaternion.identity;
+        Molecule_Script objectToSpawn = spawnPrefabs[prefabRandomizer.getRandom(false)];
 
-        result = (Molecule_Script)Instantiate(objectToSpawn, transform.position, spawnRoatation);
+        Molecule_Script result = Instantiate(objectToSpawn, transform.position, Quaternion.identity);
         // Launched from the spawner toward the target point with the given force.
         Geom.launchObj(result.gameObject, transform.position, goToThisPositions.transform.position, LauchForce);
 

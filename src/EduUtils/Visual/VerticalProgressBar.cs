@@ -6,10 +6,6 @@ namespace EduUtils.Visual
     public class VerticalProgressBar : ProgressBar
     {
 
-        public VerticalProgressBar()
-        {
-        }
-
         public override void setToTarget(float targetValue)
         {
             setToTarget(targetValue, false);
