@@ -22,8 +22,8 @@ public class MathDivision : MainGameScript
 	private SimpleSpriteSequence[] FirstNumber;
 	private SimpleSpriteSequence[] secondNumber;
 	public GameObject numberPad;
-	private SimpleSpriteSequence[] padIndex;
-	private SimpleSpriteSequence[] operandIndex;
+	private SimpleSpriteSequence[] padSprites;
+	private SimpleSpriteSequence[] operandSprites;
 	public GameObject[] padColliders;
 	public GameObject[] RezultatNumbers;
 	public GameObject[] operand;
@@ -33,12 +33,12 @@ public class MathDivision : MainGameScript
 	public GameObject Robot;
 	public GameObject StrechFX;
 	
-	private int suma;
-	private int N1Index;
-	private int N2Index;
+	private int quotient;
+	private int dividend;
+	private int divisor;
 	private int FirstCifra;
 	private int eqIndex = 0;
-	private int index = 0;
+	private int padDigit = 0;
 	private int resIndex = 0;
 	private int layerIndex = 0;
 	private int indexPosition = -1;
@@ -49,8 +49,8 @@ public class MathDivision : MainGameScript
 
 	private bool CanClick = true;
 
-	Randomizer firstIndex = new Randomizer(10, 99);
-	Randomizer secondIndex = new Randomizer(1, 9);
+	Randomizer dividendRandom = new Randomizer(10, 99);
+	Randomizer divisorRandom = new Randomizer(1, 9);
 	
 	void Start()
 	{
@@ -60,11 +60,11 @@ public class MathDivision : MainGameScript
 
 		// Pad sprites get digits 0, 1, 2... in child order, so the pad must list its digit
 		// children in ascending order.
-		padIndex = numberPad.GetComponentsInChildren<SimpleSpriteSequence>();
-		foreach (SimpleSpriteSequence indexSprite in padIndex)
+		padSprites = numberPad.GetComponentsInChildren<SimpleSpriteSequence>();
+		foreach (SimpleSpriteSequence padSprite in padSprites)
 		{
-			indexSprite.setCurrentSpriteIndex(index);
-			index++;
+			padSprite.setCurrentSpriteIndex(padDigit);
+			padDigit++;
 		}
 
 		foreach (GameObject collider in padColliders)
@@ -95,22 +95,22 @@ public class MathDivision : MainGameScript
 		operand[eqIndex].SetActive(true);
 		FirstNumber = FirstNumberEquations[eqIndex].GetComponentsInChildren<SimpleSpriteSequence>();
 		secondNumber = SecondNumberEquations[eqIndex].GetComponentsInChildren<SimpleSpriteSequence>();
-		operandIndex = operand[eqIndex].GetComponentsInChildren<SimpleSpriteSequence>();
+		operandSprites = operand[eqIndex].GetComponentsInChildren<SimpleSpriteSequence>();
 		GetFirstNumber();
 		GetSecondNumber();
 		// Rerolls until the division is exact and the quotient is a single digit, since the pad
 		// only offers one digit. Example: 72 / 8 = 9 is kept, 72 / 5 leaves a remainder and 84 / 2
 		// = 42 is too large.
-		int mod = N1Index % N2Index;
-		suma = N1Index / N2Index;
-		while (mod != 0 || suma>=10)
+		int mod = dividend % divisor;
+		quotient = dividend / divisor;
+		while (mod != 0 || quotient>=10)
 		{
 			GetFirstNumber();
 			GetSecondNumber();
-			mod = N1Index % N2Index;
-			suma = N1Index / N2Index; 
+			mod = dividend % divisor;
+			quotient = dividend / divisor; 
 		}
-		print(N1Index +"/"+ N2Index + "=" + suma);
+		print(dividend +"/"+ divisor + "=" + quotient);
 	}
 
 
@@ -132,9 +132,9 @@ public class MathDivision : MainGameScript
 		allOperators = operand[eqIndex].GetComponentsInChildren<SpriteRenderer>();
 		Instantiate(StrechFX, RobotPosition[eqIndex].transform.position, Quaternion.identity);
 
-		for (int i=0;i<operandIndex.Length;i++)
+		for (int i=0;i<operandSprites.Length;i++)
 		{
-			operandIndex[i].CurrentSprite.GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
+			operandSprites[i].CurrentSprite.GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
 		}
 		RezultatIndex[eqIndex].CurrentSprite.GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
 
@@ -160,24 +160,24 @@ public class MathDivision : MainGameScript
 		layers[layerIndex].SetActive(false);
 		layerIndex++;
 		yield return new  WaitForSeconds(2f);
-		foreach(GameObject clickEnable in padColliders)
+		foreach(GameObject padCollider in padColliders)
 		{
-			clickEnable.GetComponent<BoxCollider2D>().enabled = true;
+			padCollider.GetComponent<BoxCollider2D>().enabled = true;
 		}
 	}
 
 	private void setValue(GameObject target, MouseEventType type)
 	{
-		if ((type == MouseEventType.MOUSE_CLICKED) && (CanClick))
+		if (type == MouseEventType.MOUSE_CLICKED && CanClick)
 		{
 			// The position of the tapped collider in padColliders is the digit answered.
-			int index = System.Array.IndexOf(padColliders, target);
-			RezultatIndex[resIndex].setCurrentSpriteIndex(index);
-			if (suma == index)
+			int tappedDigit = System.Array.IndexOf(padColliders, target);
+			RezultatIndex[resIndex].setCurrentSpriteIndex(tappedDigit);
+			if (quotient == tappedDigit)
 			{
-				foreach(GameObject clickDisable in padColliders)
+				foreach(GameObject padCollider in padColliders)
 				{
-					clickDisable.GetComponent<BoxCollider2D>().enabled = false;
+					padCollider.GetComponent<BoxCollider2D>().enabled = false;
 				}
 				Debug.Log("Good Click");
 				// The coroutine runs up to its first wait before the counters below change, so it
@@ -218,12 +218,12 @@ public class MathDivision : MainGameScript
 
 	public int GetFirstNumber()
 	{
-		if (!firstIndex.randomRule.hasNumbersLeft())
+		if (!dividendRandom.randomRule.hasNumbersLeft())
 		{
-			firstIndex.randomRule.Reset();
+			dividendRandom.randomRule.Reset();
 		}
-		N1Index = firstIndex.getRandom(false);
-		string currentNumber = N1Index.ToString();
+		dividend = dividendRandom.getRandom(false);
+		string currentNumber = dividend.ToString();
 		char[] digits = currentNumber.ToCharArray();
 		// Writes one digit sprite per decimal digit, so FirstNumber needs at least two sprites for
 		// numbers 10 to 99.
@@ -232,24 +232,24 @@ public class MathDivision : MainGameScript
 			FirstCifra = int.Parse(digits[i].ToString());
 			FirstNumber[i].setCurrentSpriteIndex(FirstCifra);
 		}
-		return N1Index;
+		return dividend;
 	}
 	
 	public int GetSecondNumber()
 	{	
-		if (!secondIndex.randomRule.hasNumbersLeft())
+		if (!divisorRandom.randomRule.hasNumbersLeft())
 		{
-			secondIndex.randomRule.Reset();
+			divisorRandom.randomRule.Reset();
 		}
-		N2Index = secondIndex.getRandom(false);
-		string currentNumber = N2Index.ToString();
+		divisor = divisorRandom.getRandom(false);
+		string currentNumber = divisor.ToString();
 		char[] digits = currentNumber.ToCharArray();
 		for (int i=0; i<currentNumber.Length; i++)
 		{
 			FirstCifra = int.Parse(digits[i].ToString());
 			secondNumber[i].setCurrentSpriteIndex(FirstCifra);
 		}
-		return N2Index;
+		return divisor;
 
 	}
 }

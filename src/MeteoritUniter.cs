@@ -78,16 +78,16 @@ public class MeteoritUniter : MainGameScript {
 			madeIt = isGoodLocation(pos) && isGoodLocation(posMoving);
 		}
 		
-		Meteor met = Instantiate(meteorPrefabs[meteorSpawnTypeRandom.getRandom(true)]);//0 or 1 belongs to start meteorites!
-		met.transform.position = pos;
-		met.gameObject.AddComponent<MeteorMouseEvent>().MouseEvent += doMeteorClick;
+		Meteor meteor = Instantiate(meteorPrefabs[meteorSpawnTypeRandom.getRandom(true)]);//0 or 1 belongs to start meteorites!
+		meteor.transform.position = pos;
+		meteor.gameObject.AddComponent<MeteorMouseEvent>().MouseEvent += doMeteorClick;
 		
 		// Takes the lowest sorting order not yet used by a meteor on screen.
-		met.sortOder = getLowestSortingOrder();
+		meteor.sortOder = getLowestSortingOrder();
 		
-		moveMeteorToRandom(met);
+		moveMeteorToRandom(meteor);
 		
-		meteorsOnScreen.Add(met);
+		meteorsOnScreen.Add(meteor);
 		
 		// Spawning reschedules itself every 3 to 6 s until the game is over.
 		if (!gameIsDead)
@@ -147,8 +147,7 @@ public class MeteoritUniter : MainGameScript {
 	
 	private void renderBar() {
 		// Y scale runs from 0 to 1; for example, 3 of 15 collected gives 0.2.
-		Vector3 barMax = new Vector3(1, (float)collectedMeteors / (float)toCollect, 1);
-		bar.localScale = barMax;
+		bar.localScale = new Vector3(1, (float)collectedMeteors / toCollect, 1);
 	}
 	
 	private void doneUniteTween (MeteorPair pair) {
@@ -174,10 +173,10 @@ public class MeteoritUniter : MainGameScript {
 		{	//bling!
 			
 			//eat 
-			var test1 = posToSpawn;
-			test1.y = -10f;
-			float t1 = tCalc.calcTime(posToSpawn, test1)/10;
-			spawnedMeteor.transform.DOMove(test1, t1).OnComplete(doneFallTween);
+			var fallTarget = posToSpawn;
+			fallTarget.y = -10f;
+			float fallTime = tCalc.calcTime(posToSpawn, fallTarget)/10;
+			spawnedMeteor.transform.DOMove(fallTarget, fallTime).OnComplete(doneFallTween);
 			
 			
 			// The count is capped at toCollect; once it is reached, the remaining meteors can no
@@ -201,7 +200,7 @@ public class MeteoritUniter : MainGameScript {
 			
 			meteorsOnScreen.Add(spawnedMeteor);
 			moveMeteorToRandom(spawnedMeteor);
-			spawnedMeteor.gameObject.AddComponent<MeteorMouseEvent>().MouseEvent += new GenericMouseEvent<Meteor>.MouseDelegate(doMeteorClick);
+			spawnedMeteor.gameObject.AddComponent<MeteorMouseEvent>().MouseEvent += doMeteorClick;
 		}
 	}
 	

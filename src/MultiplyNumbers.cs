@@ -36,7 +36,7 @@ public class MultiplyNumbers : MainGameScript
 	private int resultPartBigNumber;
 	private int minNumberToAsk;
 	private int maxNumberToAsk;
-	private List<string> usedNumbers;
+	private List<string> usedPairs;
 	private List<GameObject> alreadyClicked;
 	private Vector3 resultInitialPosition0;
 	private Vector3 resultInitialPosition1;
@@ -65,7 +65,7 @@ public class MultiplyNumbers : MainGameScript
 		// 7..10 and a largest product of 100.
 		minNumberToAsk = UnityEngine.Random.Range(1, 8);
 		maxNumberToAsk = minNumberToAsk + 3;
-		usedNumbers = new List<string>();
+		usedPairs = new List<string>();
 
 		resultInitialPosition0 = resultPartBigNumbers[0].transform.position;
 		resultInitialPosition1 = resultPartBigNumbers[1].transform.position;
@@ -79,10 +79,10 @@ public class MultiplyNumbers : MainGameScript
 		if(type == MouseEventType.MOUSE_DOWN && canClick && !alreadyClicked.Contains(target)){
 			// Tile names must read "first_second_result", for example "7_8_56"; any other name
 			// makes Int32.Parse throw.
-			string[] name = target.name.Split('_');
-			int clickedFirstNumber = Int32.Parse(name[0]);
-			int clickedSecondNumber = Int32.Parse(name[1]);
-			int clickedResult = Int32.Parse(name[2]);
+			string[] nameParts = target.name.Split('_');
+			int clickedFirstNumber = Int32.Parse(nameParts[0]);
+			int clickedSecondNumber = Int32.Parse(nameParts[1]);
+			int clickedResult = Int32.Parse(nameParts[2]);
 
 			if(clickedFirstNumber == firstPartBigNumber &&
 				clickedSecondNumber == secondPartBigNumber &&
@@ -119,12 +119,12 @@ public class MultiplyNumbers : MainGameScript
 					newPosition = new Vector3(target.transform.position.x + 0.3f, target.transform.position.y, 0);
 				}
 				
-				ParticleSystemCleaner onGoodEffect = Instantiate(goodEffectPrefab, newPosition, Quaternion.identity);
+				ParticleSystemCleaner goodEffect = Instantiate(goodEffectPrefab, newPosition, Quaternion.identity);
 				// The round advances only from this callback, so the prefab must raise
 				// ParticleSystemDone or the game stalls.
-				onGoodEffect.ParticleSystemDone += GoodEffectDone;
+				goodEffect.ParticleSystemDone += GoodEffectDone;
 				
-				GameObject badRobot = Instantiate(badRobotPrefab, onGoodEffect.transform.position, Quaternion.identity);
+				GameObject badRobot = Instantiate(badRobotPrefab, goodEffect.transform.position, Quaternion.identity);
 				badRobot.GetComponent<SpriteRenderer>().DOFade(
 					1f, 
 					3).SetEase(Ease.Linear);
@@ -182,11 +182,11 @@ public class MultiplyNumbers : MainGameScript
 			secondPartBigNumber = UnityEngine.Random.Range(minNumberToAsk, maxNumberToAsk + 1);
 
 			key = firstPartBigNumber.ToString() + "_" + secondPartBigNumber.ToString();
-		} while(usedNumbers.Contains(key));
+		} while(usedPairs.Contains(key));
 
-		usedNumbers.Add(key);
+		usedPairs.Add(key);
 		// The mirrored pair is blocked too, so 3x4 and 4x3 count as one question.
-		usedNumbers.Add(secondPartBigNumber.ToString() + "_" + firstPartBigNumber.ToString());
+		usedPairs.Add(secondPartBigNumber.ToString() + "_" + firstPartBigNumber.ToString());
 		resultPartBigNumber = firstPartBigNumber * secondPartBigNumber;
 
 		if(firstPartBigNumber < 10){
@@ -246,10 +246,10 @@ public class MultiplyNumbers : MainGameScript
 		} else {
 			resultPartBigNumbers[2].setCurrentSpriteIndex(resultPartBigNumber / 100);
 
-			int isolatedNumber = resultPartBigNumber % 100;
+			int tensAndUnits = resultPartBigNumber % 100;
 
-			resultPartBigNumbers[1].setCurrentSpriteIndex(isolatedNumber / 10);
-			resultPartBigNumbers[0].setCurrentSpriteIndex(isolatedNumber % 10);
+			resultPartBigNumbers[1].setCurrentSpriteIndex(tensAndUnits / 10);
+			resultPartBigNumbers[0].setCurrentSpriteIndex(tensAndUnits % 10);
 		}
 		// Enabled last so taps cannot read a half-built question.
 		canClick = true;

@@ -21,7 +21,7 @@ public class NumbersDivision : MonoBehaviour {
 	public SimpleSpriteSequence[] LeftZeciNumbers;
 	public SimpleSpriteSequence[] LeftUnitatiNumbers;
 	public SimpleSpriteSequence[] RightNumbers;
-	private SimpleSpriteSequence[] numbers;
+	private SimpleSpriteSequence[] padNumbers;
 	public SimpleSpriteSequence[] NumberResul;
 
 	public GameObject[] hideRezultat;
@@ -32,11 +32,11 @@ public class NumbersDivision : MonoBehaviour {
 	public GameObject[] RobotPositions;
 
 	private int TargetIndex;
-	private int sum;
-	private int index = 0;
+	private int quotient;
+	private int equationIndex = 0;
 	private int Modulo;
 	private int LayerIndex = 0;
-	private int showRezultat = 0;
+	private int rezultatIndex = 0;
 	private int firstIndex = 0;
 	private int CurentIndex = 0;
 
@@ -57,13 +57,11 @@ public class NumbersDivision : MonoBehaviour {
 			Getnumbers(i);
 		}
 
-		int padnumbersIndex = 0;
-		numbers = NumPad.GetComponentsInChildren<SimpleSpriteSequence>();
+		padNumbers = NumPad.GetComponentsInChildren<SimpleSpriteSequence>();
 
-		for(int i = 0; i<numbers.Length; i++)
+		for(int i = 0; i<padNumbers.Length; i++)
 		{
-			numbers[i].setCurrentSpriteIndex(padnumbersIndex);
-			padnumbersIndex++;
+			padNumbers[i].setCurrentSpriteIndex(i);
 		}
 
 		foreach (GameObject collider in PadCiliders)
@@ -96,8 +94,7 @@ public class NumbersDivision : MonoBehaviour {
 				
 			}
 
-			int number = NumberSequence.getRandom(false);
-			LeftZeciNumbers[index].setCurrentSpriteIndex(number);
+			LeftZeciNumbers[index].setCurrentSpriteIndex(NumberSequence.getRandom(false));
 			
 			if (!NumberSequence.randomRule.hasNumbersLeft())
 			{
@@ -105,63 +102,58 @@ public class NumbersDivision : MonoBehaviour {
 				
 			}
 
-			int number2 = NumberSequence.getRandom(false);
-			LeftUnitatiNumbers[index].setCurrentSpriteIndex(number2);
+			LeftUnitatiNumbers[index].setCurrentSpriteIndex(NumberSequence.getRandom(false));
 
 			if (!NumberSequence.randomRule.hasNumbersLeft())
 			{
 				NumberSequence.randomRule.Reset();		
 				
 			}
-			int number3 = NumberSequence.getRandom(false);
-			RightNumbers[index].setCurrentSpriteIndex(number3);
+			RightNumbers[index].setCurrentSpriteIndex(NumberSequence.getRandom(false));
 
 			// The dividend is rebuilt from the shown sprites. Example: tens 7 and units 2 give 72;
 			// with divisor 8 the answer is 9.
-			int zeci = 10*(int)(LeftZeciNumbers[index].CurrentSpriteIndex);
-			int unitati = (int)(LeftUnitatiNumbers[index].CurrentSpriteIndex);
+			int zeci = 10*(int)LeftZeciNumbers[index].CurrentSpriteIndex;
+			int unitati = (int)LeftUnitatiNumbers[index].CurrentSpriteIndex;
 			int Deimpartit = zeci+unitati;
-			int Impartitor = (int)(RightNumbers[index].CurrentSpriteIndex);
+			int Impartitor = (int)RightNumbers[index].CurrentSpriteIndex;
 
 			Modulo = Deimpartit % Impartitor;
-			sum = Deimpartit / Impartitor;
+			quotient = Deimpartit / Impartitor;
 
 			// Rerolls all three digits until the division is exact and the quotient fits on a
 			// one-digit pad.
-			while (Modulo != 0 || sum >= 10)
+			while (Modulo != 0 || quotient >= 10)
 			{
 				if (!NumberSequence.randomRule.hasNumbersLeft())
 				{
 					NumberSequence.randomRule.Reset();
 				}
-				number = NumberSequence.getRandom(false);
-				LeftZeciNumbers[index].setCurrentSpriteIndex(number);
+				LeftZeciNumbers[index].setCurrentSpriteIndex(NumberSequence.getRandom(false));
 				
 				if (!NumberSequence.randomRule.hasNumbersLeft())
 				{
 					NumberSequence.randomRule.Reset();		
 				}
-				number2 = NumberSequence.getRandom(false);
-				LeftUnitatiNumbers[index].setCurrentSpriteIndex(number2);
+				LeftUnitatiNumbers[index].setCurrentSpriteIndex(NumberSequence.getRandom(false));
 				
 				if (!NumberSequence.randomRule.hasNumbersLeft())
 				{
 					NumberSequence.randomRule.Reset();		
 				}
-				number3 = NumberSequence.getRandom(false);
-				RightNumbers[index].setCurrentSpriteIndex(number3);
+				RightNumbers[index].setCurrentSpriteIndex(NumberSequence.getRandom(false));
 				
-				zeci = 10*(int)(LeftZeciNumbers[index].CurrentSpriteIndex);
-				unitati = (int)(LeftUnitatiNumbers[index].CurrentSpriteIndex);
+				zeci = 10*(int)LeftZeciNumbers[index].CurrentSpriteIndex;
+				unitati = (int)LeftUnitatiNumbers[index].CurrentSpriteIndex;
 				Deimpartit = zeci+unitati;
-				Impartitor = (int)(RightNumbers[index].CurrentSpriteIndex);
+				Impartitor = (int)RightNumbers[index].CurrentSpriteIndex;
 				
 				Modulo = Deimpartit % Impartitor;
-				sum = Deimpartit / Impartitor;
+				quotient = Deimpartit / Impartitor;
 
 			}
 			
-			UnityEngine.Debug.Log(Deimpartit+":"+Impartitor + "="+ sum);
+			UnityEngine.Debug.Log(Deimpartit+":"+Impartitor + "="+ quotient);
 			
 		}
 
@@ -172,11 +164,11 @@ public class NumbersDivision : MonoBehaviour {
 	IEnumerator GetRezultat()
 	{
 		
-		// index is still the old value here, because it is only incremented after the wait.
-		Instantiate(StrechPsFx, RobotPositions[index].transform.position, Quaternion.identity);
+		// equationIndex is still the old value here, because it is only incremented after the wait.
+		Instantiate(StrechPsFx, RobotPositions[equationIndex].transform.position, Quaternion.identity);
 		SimpleSpriteSequence[] fadeNumbers = DisabledOperations[CurentIndex].GetComponentsInChildren<SimpleSpriteSequence>();
-		SimpleSpriteSequence[] fadeRezultat = hideRezultat[showRezultat].GetComponentsInChildren<SimpleSpriteSequence>();
-		SpriteRenderer[] num = DisabledOperations[CurentIndex].GetComponentsInChildren<SpriteRenderer>();
+		SimpleSpriteSequence[] fadeRezultat = hideRezultat[rezultatIndex].GetComponentsInChildren<SimpleSpriteSequence>();
+		SpriteRenderer[] operationRenderers = DisabledOperations[CurentIndex].GetComponentsInChildren<SpriteRenderer>();
 
 		Layers[LayerIndex].GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
 
@@ -185,9 +177,9 @@ public class NumbersDivision : MonoBehaviour {
 			fadeNumbers[i].CurrentSprite.GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
 		}
 
-		for (int i=0; i<num.Length; i++)
+		for (int i=0; i<operationRenderers.Length; i++)
 		{
-			num[i].GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
+			operationRenderers[i].GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
 		}
 
 		for (int i=0; i<fadeRezultat.Length; i++)
@@ -203,15 +195,15 @@ public class NumbersDivision : MonoBehaviour {
 		// RobotPosIndex starts at -1 and is raised in Calculate before this line runs, so the
 		// first move uses position 0.
 		Robot.transform.DOMove(RobotPositions[RobotPosIndex].transform.position, 1f, false).SetEase(Ease.Linear);
-		index++;
+		equationIndex++;
 		
 		Layers[LayerIndex].SetActive(false);
 		LayerIndex++;
 
 		// The answer that logged END GAME (LayerIndex was 5) leaves the pad locked.
-		foreach(GameObject clickenable in PadCiliders)
+		foreach(GameObject padCollider in PadCiliders)
 		{
-			clickenable.GetComponent<BoxCollider2D>().enabled = LayerIndex <= 5;
+			padCollider.GetComponent<BoxCollider2D>().enabled = LayerIndex <= 5;
 		}
 	}
 	
@@ -222,25 +214,25 @@ public class NumbersDivision : MonoBehaviour {
 			// The collider's index in PadCiliders is taken as the tapped digit, so the array order
 			// must match the pad digits.
 			TargetIndex = System.Array.IndexOf(PadCiliders,target);
-			// Getnumbers leaves sum at the last equation drawn; the one shown is equation index.
-			sum = (int)(10 * LeftZeciNumbers[index].CurrentSpriteIndex + LeftUnitatiNumbers[index].CurrentSpriteIndex) / (int)RightNumbers[index].CurrentSpriteIndex;
-			NumberResul[index].setCurrentSpriteIndex(TargetIndex);
-			if (sum == ((TargetIndex)))
+			// Getnumbers leaves quotient at the last equation drawn; the one shown is equationIndex.
+			quotient = (int)(10 * LeftZeciNumbers[equationIndex].CurrentSpriteIndex + LeftUnitatiNumbers[equationIndex].CurrentSpriteIndex) / (int)RightNumbers[equationIndex].CurrentSpriteIndex;
+			NumberResul[equationIndex].setCurrentSpriteIndex(TargetIndex);
+			if (quotient == TargetIndex)
 			{
 				UnityEngine.Debug.Log ("Good Answer");
 
-				foreach(GameObject clickdisable in PadCiliders)
+				foreach(GameObject padCollider in PadCiliders)
 				{
-					clickdisable.GetComponent<BoxCollider2D>().enabled = false;
+					padCollider.GetComponent<BoxCollider2D>().enabled = false;
 				}
 
 				// The coroutine runs up to its first wait before the counters below change, so it
 				// still fades the current equation.
 				StartCoroutine (GetRezultat());
 				
-				hideRezultat[showRezultat].SetActive(true);
+				hideRezultat[rezultatIndex].SetActive(true);
 
-				showRezultat++;
+				rezultatIndex++;
 				RobotPosIndex ++;
 				CurentIndex ++;
 
@@ -249,9 +241,9 @@ public class NumbersDivision : MonoBehaviour {
 				if (LayerIndex >= 5)
 				{
 					UnityEngine.Debug.Log ("END GAME, GOOD");
-					foreach(GameObject clickdisable in PadCiliders)
+					foreach(GameObject padCollider in PadCiliders)
 					{
-						clickdisable.GetComponent<BoxCollider2D>().enabled = false;
+						padCollider.GetComponent<BoxCollider2D>().enabled = false;
 					}
 				}
 
@@ -259,7 +251,7 @@ public class NumbersDivision : MonoBehaviour {
 			else 
 			{
 				UnityEngine.Debug.Log ("Bad Answer");
-				hideRezultat[showRezultat].SetActive(true);
+				hideRezultat[rezultatIndex].SetActive(true);
 			}
 		}
 	}

@@ -46,30 +46,30 @@ public class RegionCalc : MainGameScript {
 		badFXClip = SoundManager.getInstance().addSound(badFX, "SFX");
 
 		// One calculation per map, sorted high to low so the first three are the largest results.
-		Calculation[] tempResults = new Calculation[allMaps.Length];
+		Calculation[] sortedResults = new Calculation[allMaps.Length];
 
-		for (int i = 0; i < tempResults.Length; i++) {
-			tempResults[i] = getCalc();
+		for (int i = 0; i < sortedResults.Length; i++) {
+			sortedResults[i] = getCalc();
 		}
 
-		Array.Sort(tempResults, compareCalc);
+		Array.Sort(sortedResults, compareCalc);
 		// The three largest go to three adjacent maps starting at a random index; the upper bound
 		// allMaps.Length - 3 keeps that run inside the array.
-		Randomizer ran = new Randomizer(0, allMaps.Length - 3);
+		Randomizer startIndexRandom = new Randomizer(0, allMaps.Length - 3);
 		int index = 0;
 		Calculation[] orderedResults = new Calculation[allMaps.Length];
 
-		highestMapStartIndex = ran.getRandom(false);
+		highestMapStartIndex = startIndexRandom.getRandom(false);
 		currentHighestMapIndex = highestMapStartIndex;
 		for (int i = highestMapStartIndex; i < highestMapStartIndex + 3; i++) {
-			orderedResults[i] = tempResults[index];
+			orderedResults[i] = sortedResults[index];
 			index++;
 		}
 
 		// Remaining maps get the smaller results in sorted order, filling the slots left null.
 		for (int i = 0; i < orderedResults.Length; i++) {
 			if (orderedResults[i] == null) {
-				orderedResults[i] = tempResults[index];
+				orderedResults[i] = sortedResults[index];
 				index++;
 			}
 		}
@@ -102,7 +102,7 @@ public class RegionCalc : MainGameScript {
 						Debug.Log("Good click");
 						goodFXClip.Play();
 						currentCalc.hideResult = false;
-						NumberDisplay moveAnswer = Instantiate(BigAnswerPrefab, target.transform.position, Quaternion.identity) as NumberDisplay;
+						NumberDisplay moveAnswer = Instantiate(BigAnswerPrefab, target.transform.position, Quaternion.identity);
 						moveAnswer.number = choice.number;
 						moveAnswer.transform.DOMove(currentSelected.flyTarget.transform.position, 1).SetEase(Ease.Linear);
 						moveAnswer.transform.DOScale(currentSelected.flyTarget.transform.localScale, 0.3f).SetEase(Ease.Linear).SetDelay(1f);
@@ -114,7 +114,7 @@ public class RegionCalc : MainGameScript {
 						// A wrong choice is removed from the board so it cannot be picked again,
 						// unless this was the last life.
 						if (lifes.decreaseLifes() != 0) {
-							target.gameObject.SetActive(false);
+							target.SetActive(false);
 							Debug.Log("Bad click");
 							badFXClip.Play();
 						}
@@ -194,9 +194,9 @@ public class RegionCalc : MainGameScript {
 					}
 					clickFXClip.Play();
 					target.sRenderer.color = Color.grey;
-					int mapElement = Array.IndexOf(allMaps, target);
+					int mapIndex = Array.IndexOf(allMaps, target);
 					smallMaps.gameObject.SetActive(true);
-					smallMaps.setCurrentSpriteIndex(mapElement);
+					smallMaps.setCurrentSpriteIndex(mapIndex);
 					currentCalc.gameObject.SetActive(true);
 					currentCalc.hideResult = true;
 					currentCalc.calculation = target.calc.calculation + "=" + target.calc.Result;
@@ -265,7 +265,7 @@ public class RegionCalc : MainGameScript {
 				nr2Random.randomRule.Reset();
 			}
 
-			op = UnityEngine.Random.Range((float)0, 1) < 0.5f ? 0 : 1;
+			op = UnityEngine.Random.Range(0f, 1) < 0.5f ? 0 : 1;
 
 			nr1 = nr1Random.getRandom(false);
 			nr2 = nr2Random.getRandom(false);

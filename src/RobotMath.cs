@@ -103,8 +103,8 @@ public class RobotMath : MainGameScript
 					}
 				}
 
-				ParticleSystemCleaner onGoodEffect = Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity);
-				onGoodEffect.ParticleSystemDone += GoodEffectDone;
+				ParticleSystemCleaner goodEffect = Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity);
+				goodEffect.ParticleSystemDone += GoodEffectDone;
 			} else {
 				Debug.Log("BAD CLICK");
 
@@ -225,8 +225,8 @@ public class RobotMath : MainGameScript
 			robotNumbers[goodRobotIndex][0].setCurrentSpriteIndex(resultBigNumber % 10);
 		}
 
-		int newNr;
-		List<int> addedNumbers = new List<int>();
+		int wrongNumber;
+		List<int> wrongNumbers = new List<int>();
 		// Wrong answers come from within ten of the product, clamped to 1..99; Range excludes its
 		// upper bound, so maxRangeAdd itself is never chosen.
 		int minRangeAdd = resultBigNumber-10;
@@ -244,18 +244,18 @@ public class RobotMath : MainGameScript
 			
 			if(i != goodRobotIndex){
 				do{
-					newNr = UnityEngine.Random.Range(minRangeAdd, maxRangeAdd);
-				} while (newNr == resultBigNumber || newNr == 0 || addedNumbers.Contains(newNr));
+					wrongNumber = UnityEngine.Random.Range(minRangeAdd, maxRangeAdd);
+				} while (wrongNumber == resultBigNumber || wrongNumber == 0 || wrongNumbers.Contains(wrongNumber));
 
-				addedNumbers.Add(newNr);
+				wrongNumbers.Add(wrongNumber);
 
-				if(newNr < 10){
+				if(wrongNumber < 10){
 					if(robotNumbers[i][1].gameObject.activeSelf){
 						robotNumbers[i][1].gameObject.SetActive(false);
 					}
 					
 					robotNumbers[i][1].setCurrentSpriteIndex(0);
-					robotNumbers[i][0].setCurrentSpriteIndex(newNr);
+					robotNumbers[i][0].setCurrentSpriteIndex(wrongNumber);
 
 					robotNumbers[i][0].transform.position =
 						new Vector3(
@@ -267,8 +267,8 @@ public class RobotMath : MainGameScript
 						robotNumbers[i][1].gameObject.SetActive(true);
 					}
 
-					robotNumbers[i][1].setCurrentSpriteIndex(newNr / 10);
-					robotNumbers[i][0].setCurrentSpriteIndex(newNr % 10);
+					robotNumbers[i][1].setCurrentSpriteIndex(wrongNumber / 10);
+					robotNumbers[i][0].setCurrentSpriteIndex(wrongNumber % 10);
 				}
 			}
 		}
