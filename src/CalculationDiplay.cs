@@ -66,8 +66,8 @@ public class CalculationDiplay : MonoBehaviour {
 			Debug.LogError("Someting wrong with number diplays");
 			return;
 		}
-		Calculation tempCalc = GetCalculation(_Calculation);
-		if (tempCalc.isAddition) {
+		Calculation calc = GetCalculation(_Calculation);
+		if (calc.isAddition) {
 			operatorRenderer.sprite = operators[0];
 		}
 		else {
@@ -75,20 +75,20 @@ public class CalculationDiplay : MonoBehaviour {
 		}
 		// When HasResult the result is taken from the text after '=', not recomputed, so a wrong
 		// equation is shown as given.
-		_Result = tempCalc.nr3;
+		_Result = calc.nr3;
 
 		int[] toDisplay;
 		if (HasResult) {
 			toDisplay = new int[] {
-			tempCalc.nr1,
-				tempCalc.nr2,
-				tempCalc.nr3
+			calc.nr1,
+				calc.nr2,
+				calc.nr3
 			};
 		}
 		else {
 			toDisplay = new int[] {
-				tempCalc.nr1,
-				tempCalc.nr2
+				calc.nr1,
+				calc.nr2
 			};
 		}
 
@@ -107,20 +107,20 @@ public class CalculationDiplay : MonoBehaviour {
 
 	Calculation GetCalculation(string Calc) {
 		int nr1, nr2, nr3 = 0;
-		// A string holding both signs counts as addition and is split on '+', so "12+-3" would
+		// A string holding both signs counts as addition and is split on '+', so "12-3+4" would
 		// fail to parse.
 		bool isAddition = _Calculation.Contains("+");
 		
-		string temp = _Calculation; 
+		string operandPart = _Calculation; 
 		if (HasResult) {
-			string[] split = temp.Split('=');
+			string[] split = operandPart.Split('=');
 			nr3= int.Parse(split[1]);
-			temp = split[0];
+			operandPart = split[0];
 		}
 
 		// Split on '-' means a negative operand cannot be parsed; operands are expected to be
 		// non-negative.
-		string[] calcParts = temp.Split(isAddition ? '+' : '-');
+		string[] calcParts = operandPart.Split(isAddition ? '+' : '-');
 		nr1 = int.Parse(calcParts[0]);
 		nr2 = int.Parse(calcParts[1]);
 		if (!HasResult) {
@@ -186,8 +186,7 @@ public class CalculationDiplay : MonoBehaviour {
 		if (!isValid) {
 			throw new Exception("Wait for first render");
 		}
-		Calculation tempCalc = GetCalculation(_Calculation);
-		return HasTrecerePesteOrdin(tempCalc);
+		return HasTrecerePesteOrdin(GetCalculation(_Calculation));
 
 	}
 
@@ -196,12 +195,12 @@ public class CalculationDiplay : MonoBehaviour {
 	/// padded to the longer length: 345+56 becomes 3,4,5 and 0,5,6, and 4+5 and 5+6 are checked;
 	/// 5+6 &gt; 9 gives true.
 	/// </summary>
-	public static bool HasTrecerePesteOrdin(Calculation tempCalc) {
-		int maxLenght = tempCalc.nr1 > tempCalc.nr2 ? tempCalc.nr1.ToString().Length : tempCalc.nr2.ToString().Length;
+	public static bool HasTrecerePesteOrdin(Calculation calc) {
+		int maxLenght = calc.nr1 > calc.nr2 ? calc.nr1.ToString().Length : calc.nr2.ToString().Length;
 
-		int[] elements1 = NumberDisplay.NumberToElements(tempCalc.nr1, maxLenght);
-		int[] elements2 = NumberDisplay.NumberToElements(tempCalc.nr2, maxLenght);
-		if (tempCalc.isAddition) {
+		int[] elements1 = NumberDisplay.NumberToElements(calc.nr1, maxLenght);
+		int[] elements2 = NumberDisplay.NumberToElements(calc.nr2, maxLenght);
+		if (calc.isAddition) {
 			for (int i = 0; i < elements1.Length; i++) {
 				if (elements1[i] + elements2[i] > 9) {
 					return true;

@@ -64,14 +64,14 @@ public class CameleonController : MonoBehaviour {
 	/// Parents the tip back under the chameleon and makes it kinematic, so the local move toward
 	/// zero is not resisted by physics.
 	/// </summary>
-	private void StartShrinking(float tempShrinkSpeed)
+	private void StartShrinking(float duration)
 	{
 		isMouseDown = false;
 		isShrinking = true;
 		tongueTop.transform.parent = transform;
 		tongueTopRigidBody2D.isKinematic = true;
 		tongueTopRigidBody2D.velocity = Vector2.zero;
-		tongueTop.transform.DOLocalMove(Vector3.zero, tempShrinkSpeed, false).SetEase(Ease.Linear);
+		tongueTop.transform.DOLocalMove(Vector3.zero, duration, false).SetEase(Ease.Linear);
 	}
 	
 	private void TongueTopTriggerEntered (ColliderEventSystem eventTarget, Collider2D other)
@@ -175,14 +175,14 @@ public class CameleonController : MonoBehaviour {
 				// Stops any running retract tween, which would otherwise fight the launch.
 				tongueTop.transform.DOKill();
 				
-				Vector3 launchVector = EDUCam.Instance.attachedCamera.ScreenToWorldPoint(Input.mousePosition);
-				launchVector.z = 0;
+				Vector3 launchTarget = EDUCam.Instance.attachedCamera.ScreenToWorldPoint(Input.mousePosition);
+				launchTarget.z = 0;
 				
-				transform.LookAt2D(launchVector);
+				transform.LookAt2D(launchTarget);
 				
 				tongueTopRigidBody2D.isKinematic = false;
 				mainScript.MakeSound(2);
-				Geom.launchObj(tongueTop, tongueTop.transform.position, launchVector, launchForce);
+				Geom.launchObj(tongueTop, tongueTop.transform.position, launchTarget, launchForce);
 				
 			} else {
 				transform.LookAt2D(tongueTop.transform.position);

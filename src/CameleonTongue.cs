@@ -35,7 +35,7 @@ public class CameleonTongue : MonoBehaviour
     LineRenderer line;
     bool stickEntered;
     bool fishEntered;
-    EdgeCollider2D edCol;
+    EdgeCollider2D edgeCollider;
     Vector3 mousePos;
 
     void Start()
@@ -43,11 +43,11 @@ public class CameleonTongue : MonoBehaviour
         stick.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += StickTriggerEntered;
         fish.gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += FishTriggerEntered;
 
-        foreach (GameObject item in waterObjects)
+        foreach (GameObject waterObject in waterObjects)
         {
-            if (item != null)
+            if (waterObject != null)
             {
-                item.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += WaterObjectTriggerEntered;
+                waterObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += WaterObjectTriggerEntered;
             }
         }
         putQ();
@@ -181,7 +181,7 @@ public class CameleonTongue : MonoBehaviour
                 pointsList = new List<Vector3>();
 
                 colliderPoints = new List<Vector2>();
-                edCol = null;
+                edgeCollider = null;
             }
 
             mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
@@ -210,14 +210,14 @@ public class CameleonTongue : MonoBehaviour
                         return;
                     }
 
-                    if (edCol == null)
-                        edCol = line.gameObject.AddComponent<EdgeCollider2D>();
-                    edCol.points = colliderPoints.ToArray();
-                    edCol.isTrigger = true;
+                    if (edgeCollider == null)
+                        edgeCollider = line.gameObject.AddComponent<EdgeCollider2D>();
+                    edgeCollider.points = colliderPoints.ToArray();
+                    edgeCollider.isTrigger = true;
                 }
 
                 line.positionCount = pointsList.Count;
-                line.SetPosition(pointsList.Count - 1, (Vector3)pointsList[pointsList.Count - 1]);
+                line.SetPosition(pointsList.Count - 1, pointsList[pointsList.Count - 1]);
             }
 
         }
@@ -245,11 +245,11 @@ public class CameleonTongue : MonoBehaviour
         {
             Destroy(line.material);
         }
-        foreach (GameObject item in waterObjects)
+        foreach (GameObject waterObject in waterObjects)
         {
-            if (item != null)
+            if (waterObject != null)
             {
-                item.GetComponent<ColliderEventSystem>().TriggerEntered -= WaterObjectTriggerEntered;
+                waterObject.GetComponent<ColliderEventSystem>().TriggerEntered -= WaterObjectTriggerEntered;
             }
         }
     }

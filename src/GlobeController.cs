@@ -55,9 +55,9 @@ public class GlobeController : MonoBehaviour
             }
             numbers[(int)globe.CurrentSpriteIndex][1].gameObject.SetActive(true);
             numbers[(int)globe.CurrentSpriteIndex][2].setCurrentSpriteIndex(globeNumber / 100);
-            int uz = globeNumber % 100;
-            numbers[(int)globe.CurrentSpriteIndex][1].setCurrentSpriteIndex(uz / 10);
-            numbers[(int)globe.CurrentSpriteIndex][0].setCurrentSpriteIndex(uz % 10);
+            int tensAndUnits = globeNumber % 100;
+            numbers[(int)globe.CurrentSpriteIndex][1].setCurrentSpriteIndex(tensAndUnits / 10);
+            numbers[(int)globe.CurrentSpriteIndex][0].setCurrentSpriteIndex(tensAndUnits % 10);
         }
         else
         {
@@ -117,15 +117,15 @@ public class GlobeController : MonoBehaviour
             return;
         }
         // A negative amount means no send is pending and nothing changes.
-        int number = mainScript.DisableSelectColliders();
-        if (number < 0)
+        int sentAmount = mainScript.DisableSelectColliders();
+        if (sentAmount < 0)
         {
             return;
         }
 
         if (isPlayersGlobe)
         {
-            globeNumber += number;
+            globeNumber += sentAmount;
             if (globeNumber > 999)
             {
                 globeNumber = 999;
@@ -137,7 +137,7 @@ public class GlobeController : MonoBehaviour
         {
             // Going below zero captures the globe: it turns to sprite 0, becomes the player's, and
             // keeps the overshoot as its amount, e.g. 30 minus 45 leaves 15.
-            globeNumber -= number;
+            globeNumber -= sentAmount;
             if (globeNumber < 0)
             {
                 globe.setCurrentSpriteIndex(0);

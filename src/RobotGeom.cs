@@ -39,36 +39,36 @@ public class RobotGeom : MainGameScript {
 	private List<GameObject> badClicks;
 
 	
-	int tunNumberIndex;
-	int robotSeqIndex;
-	int EndGameIndex;
+	int tunFigureIndex;
+	int robotFigureIndex;
+	int goodHits;
 	bool canClick = true;
 	
-	private List<int> arrayNumbers= new List<int>();
+	private List<int> remainingFigures= new List<int>();
 
-	private bool Inactiv = true;
+	private bool drawNextFigure = true;
 	
-	int IndexRandom;
+	int currentFigure;
 	
 	void Start() {
 		SoundManager.reset();
 		goodFXClip = SoundManager.getInstance().addSound(goodFX, "SFX");
 		badFXClip = SoundManager.getInstance().addSound(badFX, "SFX");
 		
-	foreach (GameObject go in robotColliders)
+	foreach (GameObject robotCollider in robotColliders)
 		{
-			go.GetOrAddComponent<MouseEventSystem>().MouseEvent += SetGeometricFigure;
+			robotCollider.GetOrAddComponent<MouseEventSystem>().MouseEvent += SetGeometricFigure;
 		}
 	
-	// Draws shape indices 0 to 3, resetting the draw when exhausted, so more than four robots
+	// Draws shape indices 0 to 4, resetting the draw when exhausted, so more than five robots
 	// reuse shapes.
 	for (int i = 0 ; i < RobotSequence.Length ; i++)
 	{
-				if(!(figuriRnd.randomRule.hasNumbersLeft()))
+				if(!figuriRnd.randomRule.hasNumbersLeft())
 				figuriRnd.randomRule.Reset();
 				figureIndex = figuriRnd.getRandom(false);
 				RobotSequence[i].setCurrentSpriteIndex(figureIndex);
-				arrayNumbers.Add (figureIndex);
+				remainingFigures.Add (figureIndex);
 	}
 		for (int i = 0 ; i < formeGeometricPosition.Length ; i++)
 	{
@@ -82,7 +82,7 @@ public class RobotGeom : MainGameScript {
 
 			
 	/// <summary>
-	/// Picks the next shape to shoot from shapes of robots not yet hit; arrayNumbers shrinks after
+	/// Picks the next shape to shoot from shapes of robots not yet hit; remainingFigures shrinks after
 	/// each hit.
 	/// </summary>
 	public void GetFigure()
@@ -92,13 +92,13 @@ public class RobotGeom : MainGameScript {
 		
 		
 		badClicks = new List<GameObject>();
-			rnd = new Randomizer (arrayNumbers);
-			if(!(rnd.randomRule.hasNumbersLeft()))
+			rnd = new Randomizer (remainingFigures);
+			if(!rnd.randomRule.hasNumbersLeft())
 			rnd.randomRule.Reset();
-			IndexRandom = (arrayNumbers[rnd.getRandom(false)]);
-		tunFiguresSequence.setCurrentSpriteIndex(IndexRandom);	
+			currentFigure = remainingFigures[rnd.getRandom(false)];
+		tunFiguresSequence.setCurrentSpriteIndex(currentFigure);	
 		
-		tunNumberIndex = (int)tunFiguresSequence.CurrentSpriteIndex;
+		tunFigureIndex = (int)tunFiguresSequence.CurrentSpriteIndex;
 			
 	}
 	
@@ -107,21 +107,21 @@ public class RobotGeom : MainGameScript {
 		if(type == MouseEventType.ET_TOUCH_DOWN && canClick)
 		{
 			targetIndex = System.Array.IndexOf(robotColliders, target);
-			robotSeqIndex = (int)RobotSequence[targetIndex].CurrentSpriteIndex;
+			robotFigureIndex = (int)RobotSequence[targetIndex].CurrentSpriteIndex;
 			// A correct click blocks input until WaitAndShot finishes.
-			if(tunNumberIndex == robotSeqIndex)
+			if(tunFigureIndex == robotFigureIndex)
 			{
 				Debug.Log("Good Click");
 				
 				Vector2 direction = Robots[targetIndex].transform.position - Tun.transform.position;
 				Tun.transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90f);
-				EndGameIndex++;
+				goodHits++;
 				StartCoroutine(WaitAndShot());
 				canClick = false;
 				// The fourth correct hit wins.
-				if(EndGameIndex > 3)
+				if(goodHits > 3)
 				{
-				IndexRandom = 1;
+				currentFigure = 1;
 				Debug.Log("END GAME, GOOD");
 				die(GameResult.WIN);
 				}
@@ -154,9 +154,9 @@ public class RobotGeom : MainGameScript {
 	IEnumerator WaitAndShot()
 	{
 		// Stops GetFigure after the winning shot, so no shape is drawn from an empty list.
-		if(EndGameIndex > 3)
+		if(goodHits > 3)
 		{
-		Inactiv = false;
+		drawNextFigure = false;
 		}
 		tunFiguresSequence.CurrentSprite.transform.position = InstancePosition.transform.position;
 		tunFiguresSequence.CurrentSprite.GetComponent<SpriteRenderer>().sortingLayerName = "Foreground1";
@@ -168,10 +168,10 @@ public class RobotGeom : MainGameScript {
 		formeGeometricPosition[targetIndex].CurrentSprite.GetComponent<SpriteRenderer>().DOFade(1.0f, 2.0f).SetEase(Ease.Linear);
 		yield return new WaitForSeconds(1.5f);
 		// Removes one entry equal to the shot shape so it is not offered again.
-		if(tunNumberIndex == robotSeqIndex)
+		if(tunFigureIndex == robotFigureIndex)
 			{
-				arrayNumbers.Remove(IndexRandom);
-				GameObject bzzFX = Instantiate(TonBzzFX, Robots[targetIndex].transform.position,Quaternion.identity) as GameObject;
+				remainingFigures.Remove(currentFigure);
+				Instantiate(TonBzzFX, Robots[targetIndex].transform.position, Quaternion.identity);
 				tunFiguresSequence.CurrentSprite.GetComponent<SpriteRenderer>().enabled = false;
 				yield return new WaitForSeconds(2f);
 				// Enabling gravity lets the robot fall; RobotKill destroys it once below the
@@ -187,7 +187,7 @@ public class RobotGeom : MainGameScript {
 				}
 				Tun.transform.rotation = Quaternion.Euler(0,-4.5363f,0);
 				
-			if(Inactiv)
+			if(drawNextFigure)
 			{		
 			Invoke("GetFigure", 0.0f);
 			}

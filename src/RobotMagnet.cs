@@ -171,8 +171,8 @@ public class RobotMagnet : MonoBehaviour {
 
             // Assumes exactly two buttons: the other one is restored to full opacity while the
             // clicked one is dimmed to 0.5.
-            SpriteRenderer clearBtn = buttons[(colorClickedIndex == 0) ? 1 : 0].GetComponent<SpriteRenderer>();
-            clearBtn.color = new Color(clearBtn.color.r, clearBtn.color.g, clearBtn.color.b, 1f);
+            SpriteRenderer otherBtn = buttons[(colorClickedIndex == 0) ? 1 : 0].GetComponent<SpriteRenderer>();
+            otherBtn.color = new Color(otherBtn.color.r, otherBtn.color.g, otherBtn.color.b, 1f);
             SpriteRenderer clickBtn = buttons[colorClickedIndex].GetComponent<SpriteRenderer>();
             clickBtn.color = new Color(clickBtn.color.r, clickBtn.color.g, clickBtn.color.b, 0.5f);
 
