@@ -29,19 +29,19 @@ public class CalculMatematic : MainGameScript {
 	public GameObject Robot;
 	public GameObject[] RobotBottomPosition;
 
-	SimpleSpriteSequence[] firstNumberIndex;
-	SimpleSpriteSequence[] SecondNumberIndex;
+	SimpleSpriteSequence[] firstNumberDigits;
+	SimpleSpriteSequence[] secondNumberDigits;
 	public SimpleSpriteSequence ResultNumberUnitati, ResultNumbersZeci, ResultNumbersSute;
 
 	public GameObject[] BackWell, NumbersResult;
 	public GameObject PunchSpikyFX;
-	int firstIndex, SecondIndex;
+	int firstNumber, secondNumber;
 	int FirstCifra, SecondCifra;
 	int BoxResult, resultat;
 
-	Randomizer fIndex = new Randomizer(100, 999);
-	Randomizer sIndex = new Randomizer(10, 99);
-	Randomizer operatorIndex = new Randomizer(0, 1);
+	Randomizer firstNumberRandomizer = new Randomizer(100, 999);
+	Randomizer secondNumberRandomizer = new Randomizer(10, 99);
+	Randomizer operatorRandomizer = new Randomizer(0, 1);
 	public int buletIndex = -1;
 	bool unitati_active = true, zeci_active = true, sute_Active = true;
 
@@ -50,10 +50,10 @@ public class CalculMatematic : MainGameScript {
 	/// <summary>
 	/// Amount the robot life bar grows per hit; six hits add 1.
 	/// </summary>
-	float index = 1.0f / 6.0f;
+	float robotLifeStep = 1.0f / 6.0f;
 	bool IsMoving = true, canClick = true;
 
-	Randomizer robotPosIndex;
+	Randomizer robotPosRandomizer;
 
 	public GameObject RobotLife, OperationObject;
 
@@ -73,12 +73,12 @@ public class CalculMatematic : MainGameScript {
 
 		// Upper bound 6 picks among seven bottom positions; RobotBottomPosition needs that many
 		// entries.
-		robotPosIndex = new Randomizer(0, 6);
+		robotPosRandomizer = new Randomizer(0, 6);
 
 		DoStart();
 
-		foreach (GameObject column in NumPadColider) {
-			column.AddComponent<MouseEventSystem>().MouseEvent += SetNumbers;
+		foreach (GameObject key in NumPadColider) {
+			key.AddComponent<MouseEventSystem>().MouseEvent += SetNumbers;
 		}
 
 		Robot.AddComponent<MouseEventSystem>().MouseEvent += RobotKill;
@@ -95,18 +95,17 @@ public class CalculMatematic : MainGameScript {
 			NumbersResult[i].SetActive(false);
 		}
 
-		if (!operatorIndex.randomRule.hasNumbersLeft()) {
-			operatorIndex.randomRule.Reset();
+		if (!operatorRandomizer.randomRule.hasNumbersLeft()) {
+			operatorRandomizer.randomRule.Reset();
 		}
-		int op = operatorIndex.getRandom(false);
+		int op = operatorRandomizer.getRandom(false);
 		operators.setCurrentSpriteIndex(op);
-		firstNumberIndex = operationBoxLeft.GetComponentsInChildren<SimpleSpriteSequence>();
-		SecondNumberIndex = operationBoxRight.GetComponentsInChildren<SimpleSpriteSequence>();
-		int index = 0;
-		SimpleSpriteSequence[] sss = numPad.GetComponentsInChildren<SimpleSpriteSequence>();
+		firstNumberDigits = operationBoxLeft.GetComponentsInChildren<SimpleSpriteSequence>();
+		secondNumberDigits = operationBoxRight.GetComponentsInChildren<SimpleSpriteSequence>();
+		SimpleSpriteSequence[] padDigits = numPad.GetComponentsInChildren<SimpleSpriteSequence>();
 
-		for (int i = 0; i < sss.Length; i++) {
-			sss[i].setCurrentSpriteIndex(index++);
+		for (int i = 0; i < padDigits.Length; i++) {
+			padDigits[i].setCurrentSpriteIndex(i);
 		}
 
 		bool exit = false;
@@ -117,31 +116,31 @@ public class CalculMatematic : MainGameScript {
 			// Operands are drawn until the result fits three digits and no column carries or
 			// borrows. The first number's digits 1 and 2 are compared with both digits of the
 			// second, lining up tens and units.
-			resultat = operators.CurrentSpriteIndex == 0 ? firstIndex + SecondIndex : firstIndex - SecondIndex;
+			resultat = operators.CurrentSpriteIndex == 0 ? firstNumber + secondNumber : firstNumber - secondNumber;
 			if (resultat < 100 || resultat > 999) {
 				exit = false;
 			}
 			else {
 				// This relies on GetComponentsInChildren returning the digit sprites in hundreds,
 				// tens, units order.
-				int firstNr1 = (int)firstNumberIndex[1].CurrentSpriteIndex;
-				int firstNr2 = (int)firstNumberIndex[2].CurrentSpriteIndex;
+				int firstTens = (int)firstNumberDigits[1].CurrentSpriteIndex;
+				int firstUnits = (int)firstNumberDigits[2].CurrentSpriteIndex;
 
-				int secondNr1 = (int)SecondNumberIndex[0].CurrentSpriteIndex;
-				int secondNr2 = (int)SecondNumberIndex[1].CurrentSpriteIndex;
+				int secondTens = (int)secondNumberDigits[0].CurrentSpriteIndex;
+				int secondUnits = (int)secondNumberDigits[1].CurrentSpriteIndex;
 				if (operators.CurrentSpriteIndex == 0) {
-					if (firstNr1 + secondNr1 >= 10 || firstNr2 + secondNr2 >= 10) {
+					if (firstTens + secondTens >= 10 || firstUnits + secondUnits >= 10) {
 						exit = false;
 					}
 				}
-				else if (firstNr1 < secondNr1 || firstNr2 < secondNr2) {
+				else if (firstTens < secondTens || firstUnits < secondUnits) {
 					exit = false;
 				}
 			}
 		}
 
 		string operatorStr = operators.CurrentSpriteIndex == 0 ? "+" : "-";
-		Debug.Log(firstIndex + operatorStr + SecondIndex + "=" + resultat);
+		Debug.Log(firstNumber + operatorStr + secondNumber + "=" + resultat);
 	}
 
 	private void SetNumbers(GameObject target, MouseEventType type) {
@@ -173,11 +172,7 @@ public class CalculMatematic : MainGameScript {
 				int ten = (int)ResultNumbersZeci.CurrentSpriteIndex;
 				int hundred = (int)ResultNumbersSute.CurrentSpriteIndex;
 
-				int hundreds = 100 * hundred;
-				int tens = 10 * ten;
-				int units = unit;
-
-				BoxResult = hundreds + tens + units;
+				BoxResult = 100 * hundred + 10 * ten + unit;
 
 				StartCoroutine(CheckResult());
 
@@ -288,41 +283,41 @@ public class CalculMatematic : MainGameScript {
 
 	// First Number Generator
 	public int GetFirstNumber() {
-		if (!fIndex.randomRule.hasNumbersLeft()) {
-			fIndex.randomRule.Reset();
+		if (!firstNumberRandomizer.randomRule.hasNumbersLeft()) {
+			firstNumberRandomizer.randomRule.Reset();
 		}
-		firstIndex = fIndex.getRandom(false);
-		string b = firstIndex.ToString();
-		char[] phrase = b.ToCharArray();
-		for (int i = 0; i < b.Length; i++) {
-			FirstCifra = int.Parse(phrase[i].ToString());
-			firstNumberIndex[i].setCurrentSpriteIndex(FirstCifra);
+		firstNumber = firstNumberRandomizer.getRandom(false);
+		string digits = firstNumber.ToString();
+		char[] digitChars = digits.ToCharArray();
+		for (int i = 0; i < digits.Length; i++) {
+			FirstCifra = int.Parse(digitChars[i].ToString());
+			firstNumberDigits[i].setCurrentSpriteIndex(FirstCifra);
 
 		}
-		return firstIndex;
+		return firstNumber;
 	}
 
 	// Second Number Generator
 	public int GetSecondNumber() {
-		if (!sIndex.randomRule.hasNumbersLeft()) {
-			sIndex.randomRule.Reset();
+		if (!secondNumberRandomizer.randomRule.hasNumbersLeft()) {
+			secondNumberRandomizer.randomRule.Reset();
 		}
-		SecondIndex = sIndex.getRandom(false);
-		string b = SecondIndex.ToString();
-		char[] phrase = b.ToCharArray();
-		for (int i = 0; i < b.Length; i++) {
-			SecondCifra = int.Parse(phrase[i].ToString());
-			SecondNumberIndex[i].setCurrentSpriteIndex(SecondCifra);
+		secondNumber = secondNumberRandomizer.getRandom(false);
+		string digits = secondNumber.ToString();
+		char[] digitChars = digits.ToCharArray();
+		for (int i = 0; i < digits.Length; i++) {
+			SecondCifra = int.Parse(digitChars[i].ToString());
+			secondNumberDigits[i].setCurrentSpriteIndex(SecondCifra);
 		}
-		return SecondIndex;
+		return secondNumber;
 	}
 
 	public void RobotPositions() {
 		if (IsMoving) {
-			if (!robotPosIndex.randomRule.hasNumbersLeft()) {
-				robotPosIndex.randomRule.Reset();
+			if (!robotPosRandomizer.randomRule.hasNumbersLeft()) {
+				robotPosRandomizer.randomRule.Reset();
 			}
-			robotIndex = robotPosIndex.getRandom(false);
+			robotIndex = robotPosRandomizer.getRandom(false);
 			Robot.transform.position = RobotBottomPosition[robotIndex].transform.position;
 			RobotMove();
 		}
@@ -341,7 +336,7 @@ public class CalculMatematic : MainGameScript {
 	private void RobotKill(GameObject target, MouseEventType type) {
 		if (type == MouseEventType.onClick) {
 			pockFXClip.Play();
-			RobotLife.transform.localScale += new Vector3(index, 0f, 0f);
+			RobotLife.transform.localScale += new Vector3(robotLifeStep, 0f, 0f);
 			Instantiate(PunchSpikyFX, Robot.transform.position, Quaternion.identity);
 			// Each hit removes a bullet, counting down from index 5; the sixth hit takes buletOut
 			// below 0 and wins.

@@ -71,17 +71,17 @@ public class FindCityCoordonates : MainGameScript
         badFXClip = sManager.addSound(badFX, "SFX");
         clickFXClip = sManager.addSound(clickFX, "SFX");
 
-        foreach (GameObject obj in unitati)
+        foreach (GameObject button in unitati)
         {
-            obj.GetOrAddComponent<MouseEventSystem>().MouseEvent += UnitateClicked;
+            button.GetOrAddComponent<MouseEventSystem>().MouseEvent += UnitateClicked;
         }
-        foreach (GameObject obj in zeci)
+        foreach (GameObject button in zeci)
         {
-            obj.GetOrAddComponent<MouseEventSystem>().MouseEvent += ZeceClicked;
+            button.GetOrAddComponent<MouseEventSystem>().MouseEvent += ZeceClicked;
         }
-        foreach (GameObject obj in sute)
+        foreach (GameObject button in sute)
         {
-            obj.GetOrAddComponent<MouseEventSystem>().MouseEvent += SutaClicked;
+            button.GetOrAddComponent<MouseEventSystem>().MouseEvent += SutaClicked;
         }
 
         reloadBtn.GetOrAddComponent<MouseEventSystem>().MouseEvent += ReloadButtonClicked;
@@ -101,7 +101,7 @@ public class FindCityCoordonates : MainGameScript
         circleYCoords[3] = UnityEngine.Random.Range(1.5f, yCircleMax);
 
         
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < lineXCoords.Length; i++)
         {
             lineRenderer.SetPosition(i, new Vector3(lineXCoords[i], circleYCoords[i], 0));
         }
@@ -331,9 +331,9 @@ public class FindCityCoordonates : MainGameScript
         alreadyUsedCoords.Add(currentCoord);
         // Digit order is units at 0, tens at 1, hundreds at 2, e.g. 347 gives 7, 4, 3.
         lineNumbers[2].setCurrentSpriteIndex(currentCoord / 100);
-        int uz = currentCoord % 100;
-        lineNumbers[1].setCurrentSpriteIndex(uz / 10);
-        lineNumbers[0].setCurrentSpriteIndex(uz % 10);
+        int tensAndUnits = currentCoord % 100;
+        lineNumbers[1].setCurrentSpriteIndex(tensAndUnits / 10);
+        lineNumbers[0].setCurrentSpriteIndex(tensAndUnits % 10);
 
 
         float lineTime = timeCalc.calcTime(line.position, new Vector3(lineXCoords[asked], 0f, 0f));

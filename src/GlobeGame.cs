@@ -52,7 +52,7 @@ public class GlobeGame : MainGameScript
     public bool canClick;
     public bool isEnd;
 
-    int AIGlobeToAttackIndex;
+    int attackerIndex;
 
     void Start()
     {
@@ -87,19 +87,19 @@ public class GlobeGame : MainGameScript
 
     void AIMove()
     {
-        List<int> indexList = new List<int>();
+        List<int> computerGlobeIndices = new List<int>();
         for (int i = 0; i < globeControllers.Length; i++)
         {
             if(!globeControllers[i].isPlayersGlobe)
             {
-                indexList.Add(i);
+                computerGlobeIndices.Add(i);
             }
         }
 
-        if(indexList.Count > 0)
+        if(computerGlobeIndices.Count > 0)
         {
             // The source planet is picked at random, only from planets not owned by the player.
-            AIGlobeToAttackIndex = indexList[UnityEngine.Random.Range(0, indexList.Count)];
+            attackerIndex = computerGlobeIndices[UnityEngine.Random.Range(0, computerGlobeIndices.Count)];
 
             // Random.Range with ints excludes the upper bound, so this gives 0 to 2. A planet
             // holding 10 sends 2, 5 or 7.
@@ -110,13 +110,13 @@ public class GlobeGame : MainGameScript
             switch (randomAmmountIndex)
             {
                 case 0:
-                    amountToSendValue = Mathf.FloorToInt(globeControllers[AIGlobeToAttackIndex].globeNumber * 0.25f);
+                    amountToSendValue = Mathf.FloorToInt(globeControllers[attackerIndex].globeNumber * 0.25f);
                     break;
                 case 1:
-                    amountToSendValue = Mathf.FloorToInt(globeControllers[AIGlobeToAttackIndex].globeNumber * 0.5f);
+                    amountToSendValue = Mathf.FloorToInt(globeControllers[attackerIndex].globeNumber * 0.5f);
                     break;
                 case 2:
-                    amountToSendValue = Mathf.FloorToInt(globeControllers[AIGlobeToAttackIndex].globeNumber * 0.75f);
+                    amountToSendValue = Mathf.FloorToInt(globeControllers[attackerIndex].globeNumber * 0.75f);
                     break;
                 default:
                     break;
@@ -130,8 +130,8 @@ public class GlobeGame : MainGameScript
             }
             // The source pays as soon as the shot leaves. The target only changes when the effect
             // arrives about 2 seconds later.
-            globeControllers[AIGlobeToAttackIndex].globeNumber -= amountToSendValue;
-            globeControllers[AIGlobeToAttackIndex].RefreshNumbers();
+            globeControllers[attackerIndex].globeNumber -= amountToSendValue;
+            globeControllers[attackerIndex].RefreshNumbers();
 
             int otherGlobeIndex;
 
@@ -140,9 +140,9 @@ public class GlobeGame : MainGameScript
             do
             {
                 otherGlobeIndex = UnityEngine.Random.Range(0, globeControllers.Length);
-            }while (otherGlobeIndex == AIGlobeToAttackIndex);
+            }while (otherGlobeIndex == attackerIndex);
 
-            GameObject redEffect = Instantiate(redEffectObjectPrefab, globeControllers[AIGlobeToAttackIndex].transform.position, Quaternion.identity);
+            GameObject redEffect = Instantiate(redEffectObjectPrefab, globeControllers[attackerIndex].transform.position, Quaternion.identity);
             redEffect.transform.DORotate(new Vector3(globeControllers[otherGlobeIndex].transform.position.x, globeControllers[otherGlobeIndex].transform.position.y, globeControllers[otherGlobeIndex].transform.position.z - 180), 0.01f).SetEase(Ease.Linear);
 
             // Travel takes 2 seconds at constant speed, and the hit is applied only in the

@@ -33,7 +33,7 @@ public class GolfInTheNight : MainGameScript {
 	private Vector3 highlight1InitialScale;
 	private Randomizer rndBall;
 	private int cercType = 0;
-	private float baseballBatZCoordBeforeRelease;
+	private float batAngleBeforeRelease;
 	private Vector3 ballInitialPosition;
 	private Quaternion batInitialRotation;
 	private Vector3 highlight1InitialPosition;
@@ -59,9 +59,9 @@ public class GolfInTheNight : MainGameScript {
 		hitFXClip = sManager.addSound (hitFX, "SFX");
 		
 		//Events do
-		ColliderEventSystem e = baseballBat.GetOrAddComponent<ColliderEventSystem> ();
-		e.TriggerEntered += BaseballTriggerEntered;
-		e.TriggerExited += BaseballTriggerExited;
+		ColliderEventSystem batEvents = baseballBat.GetOrAddComponent<ColliderEventSystem> ();
+		batEvents.TriggerEntered += BaseballTriggerEntered;
+		batEvents.TriggerExited += BaseballTriggerExited;
 		
 		//Setup initial vectors and rotations
 		highlight1InitialScale = highlight1.transform.localScale;
@@ -128,7 +128,7 @@ public class GolfInTheNight : MainGameScript {
 	public void ReleaseBaseball () {
 		//baseballBat.transform.localRotation is used instead of baseballBat.transform.rotation because the baseballbat is a child of the main camera.
 		//If this is forgotten, the ball will move depending on the camera rotation as well - making it incompatible with the game objetise.
-		baseballBatZCoordBeforeRelease = baseballBat.transform.localRotation.eulerAngles.z;
+		batAngleBeforeRelease = baseballBat.transform.localRotation.eulerAngles.z;
 		// The highlights are detached so they stay where the bat was while it swings; Reset
 		// re-parents them.
 		highlight1.transform.parent = null;
@@ -162,10 +162,10 @@ public class GolfInTheNight : MainGameScript {
 		switch (cercType) {
 		case 0:
 			// Target window for cercType 0 is 265 to 275 degrees.
-			if(baseballBatZCoordBeforeRelease >= 265 && baseballBatZCoordBeforeRelease <= 275) {
+			if(batAngleBeforeRelease >= 265 && batAngleBeforeRelease <= 275) {
 				distance = goodDistance;
 			}
-			else if((baseballBatZCoordBeforeRelease < 90 && baseballBatZCoordBeforeRelease > 0) || (baseballBatZCoordBeforeRelease<360 && baseballBatZCoordBeforeRelease>270)) {
+			else if((batAngleBeforeRelease < 90 && batAngleBeforeRelease > 0) || (batAngleBeforeRelease<360 && batAngleBeforeRelease>270)) {
 				distance = goodDistance-115;
 			}
 			else {
@@ -175,10 +175,10 @@ public class GolfInTheNight : MainGameScript {
 		case 1:
 			
 			if(askText.CurrentSprite.GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex==0) {
-				if(baseballBatZCoordBeforeRelease >= 312 && baseballBatZCoordBeforeRelease <= 322) {
+				if(batAngleBeforeRelease >= 312 && batAngleBeforeRelease <= 322) {
 					distance = goodDistance;
 				}
-				else if((baseballBatZCoordBeforeRelease < 90 && baseballBatZCoordBeforeRelease > 0) || baseballBatZCoordBeforeRelease > 322) {
+				else if((batAngleBeforeRelease < 90 && batAngleBeforeRelease > 0) || batAngleBeforeRelease > 322) {
 					distance = goodDistance-115;
 				}
 				else {
@@ -186,10 +186,10 @@ public class GolfInTheNight : MainGameScript {
 				}
 			}
 			else {
-				if(baseballBatZCoordBeforeRelease >= 218 && baseballBatZCoordBeforeRelease <= 228) {
+				if(batAngleBeforeRelease >= 218 && batAngleBeforeRelease <= 228) {
 					distance = goodDistance;
 				}
-				else if((baseballBatZCoordBeforeRelease < 90 && baseballBatZCoordBeforeRelease > 0) || baseballBatZCoordBeforeRelease > 228) {
+				else if((batAngleBeforeRelease < 90 && batAngleBeforeRelease > 0) || batAngleBeforeRelease > 228) {
 					distance = goodDistance-115;
 				}
 				else {
@@ -200,10 +200,10 @@ public class GolfInTheNight : MainGameScript {
 		case 2:
 			if(askText.CurrentSprite.GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex==0) {
 				// The window here wraps around 0/360, so both ends are tested.
-				if((baseballBatZCoordBeforeRelease >= 000 && baseballBatZCoordBeforeRelease <= 005) || (baseballBatZCoordBeforeRelease >= 355 && baseballBatZCoordBeforeRelease <= 360)) {
+				if((batAngleBeforeRelease >= 0 && batAngleBeforeRelease <= 5) || (batAngleBeforeRelease >= 355 && batAngleBeforeRelease <= 360)) {
 					distance = goodDistance;
 				}
-				else if(baseballBatZCoordBeforeRelease>005 && baseballBatZCoordBeforeRelease<90) {
+				else if(batAngleBeforeRelease>5 && batAngleBeforeRelease<90) {
 					distance = goodDistance-115;
 				}
 				else {
@@ -211,10 +211,10 @@ public class GolfInTheNight : MainGameScript {
 				}
 			}
 			else if(askText.CurrentSprite.GetComponent<SimpleSpriteSequence>().CurrentSpriteIndex==1) {
-				if(baseballBatZCoordBeforeRelease >= 264 && baseballBatZCoordBeforeRelease <= 274) {
+				if(batAngleBeforeRelease >= 264 && batAngleBeforeRelease <= 274) {
 					distance = goodDistance;
 				}
-				else if((baseballBatZCoordBeforeRelease>0 && baseballBatZCoordBeforeRelease <= 90) || (baseballBatZCoordBeforeRelease>270 && baseballBatZCoordBeforeRelease <= 360)) {
+				else if((batAngleBeforeRelease>0 && batAngleBeforeRelease <= 90) || (batAngleBeforeRelease>270 && batAngleBeforeRelease <= 360)) {
 					distance = goodDistance-115;
 				}
 				else {
@@ -222,10 +222,10 @@ public class GolfInTheNight : MainGameScript {
 				}
 			}
 			else {
-				if(baseballBatZCoordBeforeRelease >= 175 && baseballBatZCoordBeforeRelease <= 180) {
+				if(batAngleBeforeRelease >= 175 && batAngleBeforeRelease <= 180) {
 					distance = goodDistance;
 				}
-				else if((baseballBatZCoordBeforeRelease>0 && baseballBatZCoordBeforeRelease <= 90) || (baseballBatZCoordBeforeRelease>180 && baseballBatZCoordBeforeRelease <= 360)) {
+				else if((batAngleBeforeRelease>0 && batAngleBeforeRelease <= 90) || (batAngleBeforeRelease>180 && batAngleBeforeRelease <= 360)) {
 					distance = goodDistance-115;
 				}
 				else {
