@@ -171,7 +171,7 @@ public class BirdsSelection : MainGameScript
                             // and the pad is not reset.
                             if (lifes.decreaseLifes() == 0)
                             {
-                                die(0);
+                                die(GameResult.LOSE);
                                 return;
                             }
 
@@ -205,7 +205,7 @@ public class BirdsSelection : MainGameScript
                             UnityEngine.Debug.Log("Bad Response");
                             if (lifes.decreaseLifes() == 0)
                             {
-                                die(0);
+                                die(GameResult.LOSE);
                                 return;
                             }
 
@@ -304,7 +304,7 @@ public class BirdsSelection : MainGameScript
         Pasari.SetActive(false);
         back.SetActive(false);
         canClick = false;
-        die(1);
+        die(GameResult.WIN);
 
     }
 

@@ -190,7 +190,7 @@ public class CalculMatematic : MainGameScript {
 				else {
 					if (lifes.decreaseLifes() == 0) {
 						Debug.Log("End game bad!");
-						die(0);
+						die(GameResult.LOSE);
 						return;
 					}
 					else {
@@ -350,7 +350,7 @@ public class CalculMatematic : MainGameScript {
 				Robot.transform.DOKill();
 				IsMoving = false;
 				Robot.transform.position = Vector3.zero;
-				die(1);
+				die(GameResult.WIN);
 			}
 		}
 	}

@@ -51,7 +51,7 @@ public class CameleonFishingLevelManager : MainGameScript
         if (currentLevelIndex >= levels.Length)
         {
             UnityEngine.Debug.Log("End game good!");
-            die(1);
+            die(GameResult.WIN);
            
             return;
         }
@@ -104,7 +104,7 @@ public class CameleonFishingLevelManager : MainGameScript
                     currentLevel = null;
                 }
 
-                die(0);
+                die(GameResult.LOSE);
             }
         }
         else

@@ -87,7 +87,7 @@ public class CameleonGridLevelManager : MainGameScript
         else
         {
             Debug.Log("End game good!");
-            die(1);
+            die(GameResult.WIN);
         }
     }
 
@@ -107,7 +107,7 @@ public class CameleonGridLevelManager : MainGameScript
             if (lifeHUD.decreaseLifes() == 0)
             {
                 Debug.Log("END GAME BAD");
-                die(0);
+                die(GameResult.LOSE);
             }
         }
         else

@@ -71,7 +71,7 @@ public class CameleonTongueLevelManager : MainGameScript {
 		else
 		{
 			Debug.Log ("End game good!");
-			die(1);
+			die(GameResult.WIN);
 		}
 	}
 

@@ -9,8 +9,8 @@ using DG.Tweening;
 
 /// <summary>
 /// Drives three division exercises that share one number pad; operationsIndex picks which one is
-/// live and setNumber checks taps against it. Seven good answers end the game with die(1), running
-/// out of lives ends it with die(0).
+/// live and setNumber checks taps against it. Seven good answers end the game with die(GameResult.WIN), running
+/// out of lives ends it with die(GameResult.LOSE).
 /// </summary>
 public class CosmosMathCalculation: MainGameScript
 {
@@ -170,7 +170,7 @@ public class CosmosMathCalculation: MainGameScript
         }
         Debug.Log("END GAME, GOOD");
 
-        die(1);  
+        die(GameResult.WIN);  
     }
     /// <summary>
     /// Builds all three exercises at once; only the one chosen by operationsIndex is checked.
@@ -322,11 +322,11 @@ public class CosmosMathCalculation: MainGameScript
                     Debug.Log("Bad Click");
                     badFXClip.Play();
                     
-                    // On the last life die(0) returns before the pad is locked and before any
+                    // On the last life die(GameResult.LOSE) returns before the pad is locked and before any
                     // coroutine re-enables it.
                     if (lifes.decreaseLifes() == 0)
                     {
-                        die(0);
+                        die(GameResult.LOSE);
                         return;
                     }
                     
@@ -370,7 +370,7 @@ public class CosmosMathCalculation: MainGameScript
                     
                     if (lifes.decreaseLifes() == 0)
                     {
-                        die(0);
+                        die(GameResult.LOSE);
                         return;
                     }
                     StartCoroutine(ReopenPadAfterWrongSO());
@@ -425,7 +425,7 @@ public class CosmosMathCalculation: MainGameScript
                         // plays no bad sound.
                         if (lifes.decreaseLifes() == 0)
                         {
-                            die(0);
+                            die(GameResult.LOSE);
                             return;
                         }
                         badFXClip.Play();

@@ -79,7 +79,7 @@ public class CubePoperLevelManager : MainGameScript
 		else
 		{ //WIN!
 			Debug.Log("End game good!");
-			die(1);
+			die(GameResult.WIN);
 		}
 	}
 	

@@ -272,7 +272,7 @@ public class FindCityCoordonates : MainGameScript
                 {
                     canClick = false;
                     Debug.Log("END GAME BAD");
-                    die(0);
+                    die(GameResult.LOSE);
                 }
                 ResetRightSideNumbers();
                 canClickUnitati = true;
@@ -299,7 +299,7 @@ public class FindCityCoordonates : MainGameScript
         if (asked >= toAsk)
         {
             Debug.Log("END GAME GOOD");
-            die(1);
+            die(GameResult.WIN);
             return;
         }
         ResetRightSideNumbers();

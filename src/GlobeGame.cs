@@ -318,7 +318,7 @@ public class GlobeGame : MainGameScript
     void GoodEffectDone(ParticleSystemEvent target)
     {
         Debug.Log("END GAME GOOD");
-        die(1);
+        die(GameResult.WIN);
     }
 
     /// <summary>
@@ -353,7 +353,7 @@ public class GlobeGame : MainGameScript
     public void EndGameBad()
     {
         Debug.Log("END GAME BAD");
-        die(0);
+        die(GameResult.LOSE);
     }
 
 

@@ -256,7 +256,7 @@ public class GolfInTheNight : MainGameScript {
 			if (lifeHUD.decreaseLifes() == 0) {
 				canClick = false;
 				Debug.Log ("END GAME BAD");
-				die(0);
+				die(GameResult.LOSE);
 			} else {
 				// Only short shots drop the ball to y -6.2.
 				if (distance < goodDistance)
@@ -281,7 +281,7 @@ public class GolfInTheNight : MainGameScript {
 		// Each askText sprite is one round, and the game is won after the last one.
 		if(cercType >= askText.sprites.Length)  {
 			Debug.Log ("END GAME GOOD");
-			die(1);
+			die(GameResult.WIN);
 		}
 		else {
 			Reset ();

@@ -192,7 +192,7 @@ public class MathDivision : MainGameScript
 				if (layerIndex >=5)
 				{
 					Debug.Log ("END GAME, GOOD");
-					die(1);
+					die(GameResult.WIN);
 					eqIndex = 0;
 					resIndex = 0;
 					layerIndex =0;
@@ -204,7 +204,7 @@ public class MathDivision : MainGameScript
 			{
 				if (lifes.decreaseLifes() == 0)
 				{
-					die(0);
+					die(GameResult.LOSE);
 				}
 				else
 				{

@@ -59,7 +59,7 @@ public class MeteoritUniter : MainGameScript {
 		if (meteorsOnScreen.Count >= maxMeteorCount)
 		{
 			Debug.Log("Screen is full!");
-			die(0);
+			die(GameResult.LOSE);
 			return;
 		}
 		
@@ -208,7 +208,7 @@ public class MeteoritUniter : MainGameScript {
 		if (collectedMeteors >= toCollect)
 		{ //WIN!
 			Debug.Log("End game good!");
-			die(1);
+			die(GameResult.WIN);
 		}
 	}
 	

@@ -111,7 +111,7 @@ public class MoleculeGameMain : MainGameScript
                 if (life == 0)
                 {
                     Debug.Log("END GAME BAD");
-                    die(0);
+                    die(GameResult.LOSE);
                 }
             }
             else if (mole.atom[indexAtom].nr % 2 != 0)
@@ -134,7 +134,7 @@ public class MoleculeGameMain : MainGameScript
         if (Asked >= toAsk)
         {
             Debug.Log("THE GAME IS END");
-            die(1);
+            die(GameResult.WIN);
         }
         return Asked;
     }

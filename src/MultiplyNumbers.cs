@@ -16,7 +16,7 @@ public class MultiplyNumbers : MainGameScript
 	public LifeHUD lifeHUD;
 	/// <summary>
 	/// The end check runs after the effect of a correct answer, so this many questions are answered
-	/// correctly before die(1).
+	/// correctly before die(GameResult.WIN).
 	/// </summary>
 	public int toAsk = 6;
 	public AudioClip goodFX;
@@ -141,7 +141,7 @@ public class MultiplyNumbers : MainGameScript
 					canClick = false;
 					Debug.Log("END GAME BAD");
 
-					die(0);
+					die(GameResult.LOSE);
 					return;
 				}
 				
@@ -157,7 +157,7 @@ public class MultiplyNumbers : MainGameScript
 		if(asked >= toAsk){
 			Debug.Log("END GAME GOOD");
 			
-			die(1);
+			die(GameResult.WIN);
 			return;
 		}
 

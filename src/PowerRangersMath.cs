@@ -313,12 +313,12 @@ public class PowerRangersMath : MainGameScript {
 							sManager.Play (badFXClip);
 							
 							// decreaseLifes returns the lives left. At zero, input stops and
-							// die(0) ends the game. The return skips the alreadyClicked
+							// die(GameResult.LOSE) ends the game. The return skips the alreadyClicked
 							// bookkeeping because the game is over.
 							if(lifeHUD.decreaseLifes() == 0){
 								canClick = false;
 								Debug.Log ("END GAME BAD");
-								die (0); // end game callback on bad
+								die (GameResult.LOSE); // end game callback on bad
 								return;
 							}
 							
@@ -387,7 +387,7 @@ public class PowerRangersMath : MainGameScript {
 							if(lifeHUD.decreaseLifes() == 0){
 								canClick = false;
 								Debug.Log ("END GAME BAD");
-								die (0); // end game callback on bad
+								die (GameResult.LOSE); // end game callback on bad
 								return;
 							}
 							
@@ -527,7 +527,7 @@ public class PowerRangersMath : MainGameScript {
 							if(lifeHUD.decreaseLifes() == 0){
 								canClick = false;
 								Debug.Log ("END GAME BAD");
-								die (0); // end game callback on bad
+								die (GameResult.LOSE); // end game callback on bad
 								return;
 							}
 							
@@ -587,7 +587,7 @@ public class PowerRangersMath : MainGameScript {
 							if(lifeHUD.decreaseLifes() == 0){
 								canClick = false;
 								Debug.Log ("END GAME BAD");
-								die (0); // end game callback on bad
+								die (GameResult.LOSE); // end game callback on bad
 								return;
 							}
 							
@@ -727,7 +727,7 @@ public class PowerRangersMath : MainGameScript {
 						if(lifeHUD.decreaseLifes() == 0){
 							canClick = false;
 							Debug.Log ("END GAME BAD");
-							die (0); // end game callback on bad
+							die (GameResult.LOSE); // end game callback on bad
 							return;
 						}
 						
@@ -846,7 +846,7 @@ public class PowerRangersMath : MainGameScript {
 						if(lifeHUD.decreaseLifes() == 0){
 							canClick = false;
 							Debug.Log ("END GAME BAD");
-							die (0); // end game callback on bad
+							die (GameResult.LOSE); // end game callback on bad
 							return;
 						}
 						
@@ -938,13 +938,13 @@ public class PowerRangersMath : MainGameScript {
 	
 	void GoodEffectDone (ParticleSystemEvent target)
 	{
-		// die(1) is the win callback. The comparison uses >= so the win still fires if score were
+		// die(GameResult.WIN) is the win callback. The comparison uses >= so the win still fires if score were
 		// to pass the count.
 		if(score >= leftNumbersParents.Length)
 		{
 			Debug.Log ("END GAME GOOD");
 			// end game callback on good
-			die (1); 
+			die (GameResult.WIN); 
 		}else{
 			
 			// let user continue playing

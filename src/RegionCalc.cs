@@ -120,7 +120,7 @@ public class RegionCalc : MainGameScript {
 						}
 						else {
 							canClick = false;
-							die(0);
+							die(GameResult.LOSE);
 						}
 					}
 				}
@@ -163,7 +163,7 @@ public class RegionCalc : MainGameScript {
 					if (currentHighestMapIndex > highestMapStartIndex + 2) {
 						canClick = false;
 						Debug.Log("end game good!");
-						die(1);
+						die(GameResult.WIN);
 					}
 				}
 				else {
@@ -173,7 +173,7 @@ public class RegionCalc : MainGameScript {
 					}
 					else {
 						canClick = false;
-						die(0);
+						die(GameResult.LOSE);
 					}
 				}
 			}

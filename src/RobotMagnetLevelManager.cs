@@ -43,7 +43,7 @@ public class RobotMagnetLevelManager : MainGameScript {
 
     private void levelDone() {
         Debug.Log("End game good!");
-        die(1);
+        die(GameResult.WIN);
     }
 
     private void DoSound(int soundType) {

@@ -114,7 +114,7 @@ public class RobotMath : MainGameScript
 					canClick = false;
 					Debug.Log("END GAME BAD");
 
-					die(0);
+					die(GameResult.LOSE);
 					return;
 				}
 				
@@ -135,7 +135,7 @@ public class RobotMath : MainGameScript
 		if(asked >= toAsk){
 			Debug.Log("END GAME GOOD");
 			
-			die(1);
+			die(GameResult.WIN);
 			return;
 		}
 

@@ -119,8 +119,8 @@ public class GameStateTests
         Application.LogCallback log = (msg, stack, type) => logs.Add(msg);
         Application.logMessageReceived += log;
         MainGameScript game = new GameObject("game").AddComponent<MainGameScript>();
-        game.die(first);
-        game.die(1 - first);
+        game.die((GameResult)first);
+        game.die((GameResult)(1 - first));
         game.die(GameResult.WIN);
         Application.logMessageReceived -= log;
         Assert.True(game.gameIsDead);

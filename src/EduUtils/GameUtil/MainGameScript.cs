@@ -9,11 +9,6 @@ namespace EduUtils.GameUtil
     {
         public bool gameIsDead { get; private set; }
 
-        public void die(int result)
-        {
-            die((GameResult)result);
-        }
-
         public void die(GameResult result)
         {
             if (gameIsDead)
